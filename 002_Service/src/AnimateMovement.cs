@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AnimateMovement : MonoBehaviour
+{
+	public void SetVelocity(float normalVel)
+	{
+	}
+
+	/// <summary>
+	/// A public field is serialized anyway, so this attribute changes nothing.
+	/// </summary>
+	[SerializeField]
+	public Animator animator;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Uses HorsemanController behaviour unchanged.
+/// </summary>
+public class GriffinController : HorsemanController
+{ }

@@ -1,0 +1,50 @@
+using Coffee.UIEffects;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Guarantees that a Button is on the same object as this component.
+/// </summary>
+[RequireComponent (typeof(Button))]
+public class PlayButtonClickAudio : MonoBehaviour
+{
+    private Button button;
+    private const string IS_SOUND = "IsSound";
+
+    private void Awake()
+    {
+        button = GetComponent<Button>();
+    }
+
+    private void OnEnable()
+    {
+        // The listener is added each time the object is enabled and removed each time it is
+        // disabled.
+        if (GetComponent<Button>())
+        {
+            GetComponent<Button>().onClick.AddListener(delegate { PlayAudio(); });
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (GetComponent<Button>())
+        {
+            // This removes every listener on the button, including ones set in the Inspector or by
+            // other scripts.
+            GetComponent<Button>().onClick.RemoveAllListeners();
+        }
+    }
+
+    void PlayAudio()
+    {
+        // When the key was never written, no sound plays.
+        if (PlayerPrefs.HasKey(IS_SOUND))
+        {
+            if (PlayerPrefs.GetInt(IS_SOUND) == 1)
+            {
+            }
+        }
+    }
+
+}

@@ -1,0 +1,141 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Keeps one pooled, initially hidden copy of each brick prefab and runs the deposit and use
+/// animations through named coroutines.
+/// </summary>
+public class PlayerRockDepositor : MonoBehaviour
+{
+	private void Awake()
+	{
+		for (int i = 0; i < this.bricks.Length; i++)
+		{
+			GameObject gameObject = Object.Instantiate<GameObject>(this.bricks[i]);
+			gameObject.SetActive(false);
+			this.brickList.Add(gameObject);
+		}
+		this.pc = base.GetComponent<PlayerController>();
+	}
+
+	private void EnableBricks(int length)
+	{
+		// Hides every brick at position length or later, so EnableBricks(0) hides them all.
+		for (int i = length; i < this.brickList.Count; i++)
+		{
+			if (this.brickList[i].activeInHierarchy)
+			{
+				this.brickList[i].SetActive(false);
+			}
+		}
+	}
+
+	private void Start()
+	{
+		this.size = this.bricks[0].transform.localScale;
+	}
+
+	private void OnEnable()
+	{
+		PlayerRock.BulkDepositRockEvent += this.BulkDepositRockCallback;
+		PlayerController.OnBeingCasted += this.BulkUseRockEvent;
+		PlayerController.OnPlayerRevive += this.UseRockCallback;
+	}
+
+	private void OnDisable()
+	{
+		PlayerRock.BulkDepositRockEvent -= this.BulkDepositRockCallback;
+		PlayerController.OnBeingCasted -= this.BulkUseRockEvent;
+		PlayerController.OnPlayerRevive -= this.UseRockCallback;
+	}
+
+	public void SetDepositor(bool enable)
+	{
+		this.enabled = enable;
+	}
+
+	private void BulkDepositRockCallback(int amount)
+	{
+		// A new bulk deposit is ignored while any brick is still showing.
+		for (int i = 0; i < this.brickList.Count; i++)
+		{
+			if (this.brickList[i].activeInHierarchy)
+			{
+				return;
+			}
+		}
+		this._counter = amount;
+		this.index = 0;
+		// Spreads the deposit over a fixed total of 0.3 seconds: 10 bricks gives 0.03 seconds
+		// each. An amount of zero gives an infinite delay.
+		this.delay = 0.3f / (float)amount;
+		base.StopCoroutine("Depositing");
+		base.StartCoroutine("Depositing");
+	}
+
+	private void BulkUseRockEvent(int amount)
+	{
+		this._counter = amount;
+		// Starts from the last amount bricks: with 8 bricks and amount 3, index is 5.
+		this.index = this.brickList.Count - amount;
+		this.delay = 0.22f / (float)amount;
+		base.StopCoroutine("Depositing");
+		base.StartCoroutine("Using");
+	}
+
+	private void UseRockCallback()
+	{
+		this._counter = this.brickList.Count;
+		this.EnableBricks(0);
+		this.index = 0;
+		this.delay = 0.3f / (float)this._counter;
+		base.StopCoroutine("Depositing");
+		base.StartCoroutine("Using");
+	}
+
+	public void Take()
+	{
+		// Wraps index back to 0 once it has run past the end of the list.
+		if (this.index >= this.brickList.Count)
+		{
+			this.index = 0;
+		}
+		// The bricks are hidden only when every one is active; a single hidden brick makes this a
+		// no-op.
+		for (int i = 0; i < this.brickList.Count; i++)
+		{
+			if (!this.brickList[i].activeInHierarchy)
+			{
+				return;
+			}
+		}
+		for (int j = 0; j < this.brickList.Count; j++)
+		{
+			this.brickList[j].SetActive(false);
+		}
+	}
+
+	[SerializeField]
+	private GameObject[] bricks;
+
+	[SerializeField]
+	private Vector3 size;
+
+	[SerializeField]
+	private Vector3 offset;
+
+	[SerializeField]
+	private Transform shadowCast;
+
+	private List<GameObject> brickList = new List<GameObject>();
+
+	private int index;
+
+	private float delay;
+
+	private int _counter;
+
+	private float highestPeakBrick;
+
+	private PlayerController pc;
+}

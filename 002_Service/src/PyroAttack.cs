@@ -1,0 +1,124 @@
+using System;
+using Dorrivex.Utility;
+using DG.Tweening;
+using UnityEngine;
+
+public class PyroAttack : MonoBehaviour
+{
+	private void Awake()
+	{
+		this.npcWC = base.GetComponentInParent<NPCWeaponController>();
+	}
+
+	public void ThrowStartCallback()
+	{
+		// Fires PyroAttackCallback four times at 0.2-second intervals.
+		Clock.SeExt.MakeRepeater(this, 0.2f, new Action(this.PyroAttackCallback), 4, true);
+	}
+
+	public void PyroAttackCallback()
+	{
+		if (this.npcWC == null)
+		{
+			return;
+		}
+		NPCController enemyTarget = this.npcWC.umWarrior.EnemyTarget;
+		if (enemyTarget == null)
+		{
+			return;
+		}
+		Transform transform;
+		// Launches from launchPoint for XyzMove attacks and from the hand ball otherwise.
+		if (this.npcWC.umAlife.AttackType == ALife.TrowAttackType.XyzMove)
+		{
+			transform = this.launchPoint;
+		}
+		else
+		{
+			transform = this.handBall.transform;
+		}
+		Vector3 position = transform.position;
+		GameObject particle = global::UnityEngine.Object.Instantiate<GameObject>(this.pyroPrefab, position, transform.rotation);
+		particle.SetActive(true);
+		// The hit goes to the player or the enemy base object, picked by which side owns the
+		// weapon, not to enemyTarget; enemyTarget only sets where the arc ends.
+		GameObject go = this.npcWC.isPlayer ? Globals.playerController.gameObject : Globals.enemyBaseController.gameObject;
+		this.dirTarget = position - transform.position;
+		Vector3 endPos = enemyTarget.transform.position + new Vector3(0f, 1f, 0f);
+		// Arcs backward and upward from the launch position (1.5 units back and 0.7 up, then 3
+		// back and 1.5 up), then ends 10% of the way from the target back toward that last point,
+		// over 0.25 seconds.
+		particle.transform.DOLocalPath(new Vector3[]
+		{
+			position,
+			position - transform.forward * 1.5f + new Vector3(0f, 0.7f, 0f),
+			position - transform.forward * 3f + new Vector3(0f, 1.5f, 0f),
+			endPos + (position - transform.forward * 3f - endPos) * 0.1f
+		}, 0.25f, PathType.CatmullRom, PathMode.Full3D, 10, null).onComplete += delegate()
+		{
+			GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.explosion.gameObject, particle.transform.position, particle.transform.rotation);
+			this.explosion.gameObject.SetActive(true);
+			this.explosion.Play();
+			NPCController umWarrior = null;
+			if (this.npcWC != null)
+			{
+				umWarrior = this.npcWC.umWarrior;
+			}
+			// Damages the NPC only when it is not poolable.
+			if (go.GetComponent<NPCController>() != null && !go.GetComponent<NPCController>().poolable)
+			{
+				WeaponProperty weaponProperty;
+				if (this.npcWC != null)
+				{
+					weaponProperty = this.npcWC.umWarrior.EquippedWeapon.Tier[this.npcWC.umWarrior.UpgradeLevel];
+				}
+				else
+				{
+					int num = (int)Mathf.Log((float)this.npcWC.umAlife.baseType, 2f) - 1;
+					int num2 = (int)(this.npcWC.umAlife.npcType - NPCType.Warrior);
+					int level = this.npcWC.umAlife.level;
+					weaponProperty = DatabaseManager.WeaponsWID[num, num2].Tier[level];
+				}
+				if (go.GetComponent<NPCController>().LayerId == 18)
+				{
+					Debug.LogWarning("We should try to make this int a here and see whats wrong!!!");
+				}
+				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, this.npcWC.umAlife.baseType, this.npcWC.umAlife.npcType, umWarrior, null);
+			}
+			// Towers and town halls both take the gold arrow damage, not the weapon damage.
+			PlayerTower component = go.GetComponent<PlayerTower>();
+			if (component != null)
+			{
+				component.Damage(PlayerTower._goldArrow.WeaponDamage, false);
+			}
+			PlayerTownHall component2 = go.GetComponent<PlayerTownHall>();
+			if (component2 != null)
+			{
+				component2.Damage(PlayerTower._goldArrow.WeaponDamage, false);
+			}
+			global::UnityEngine.Object.Destroy(particle);
+			// The explosion copy is destroyed right away only if its particle system is not
+			// playing.
+			if (!gameObject.GetComponent<ParticleSystem>().isPlaying)
+			{
+				global::UnityEngine.Object.Destroy(gameObject);
+			}
+		};
+	}
+
+	[SerializeField]
+	private GameObject pyroPrefab;
+
+	[SerializeField]
+	private GameObject handBall;
+
+	[SerializeField]
+	private Transform launchPoint;
+
+	[SerializeField]
+	private ParticleSystem explosion;
+
+	private NPCWeaponController npcWC;
+
+	private Vector3 dirTarget;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SendCollisionEventUpward3D : MonoBehaviour
+{
+	/// <summary>
+	/// Unity calls these only when one collider is a trigger and a Rigidbody is involved.
+	/// </summary>
+	private void OnTriggerEnter(Collider other)
+	{
+	}
+
+	private void OnTriggerExit(Collider other)
+	{
+	}
+}

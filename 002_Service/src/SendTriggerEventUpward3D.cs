@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public partial class SendTriggerEventUpward3D : MonoBehaviour
+{
+	private void OnTriggerEnter(Collider other)
+	{
+		// Fires for any collider, with no filter on what entered or left.
+		this.OnPlayerBaseEnterTrigger.Invoke();
+	}
+
+	private void OnTriggerExit(Collider other)
+	{
+		this.OnPlayerBaseExitTrigger.Invoke();
+	}
+}

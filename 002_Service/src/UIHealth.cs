@@ -1,0 +1,114 @@
+using TMPro;
+using UnityEngine;
+
+public class UIHealth : MonoBehaviour
+{
+    [SerializeField] private SpriteRenderer mask;
+    [SerializeField] private SpriteRenderer fill;
+    [SerializeField] private TMP_Text healthText;
+    [SerializeField] private bool autoFade;
+    /// <summary>
+    /// Set by SetHealth; LateUpdate and OnHealthChange read it without a null check, so SetHealth
+    /// must run first.
+    /// </summary>
+    private ALife life;
+
+    private void Awake()
+    {
+    }
+
+    private void Start()
+    {
+        if (autoFade)
+        {
+            HideUI(false);
+        }
+    }
+
+    private void OnEnable()
+    {
+        if (autoFade)
+        {
+            Entity.OnEntityDamaged += OnHealthChange;
+            Player.OnSwitchLane += OnHealthChange;
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (autoFade)
+        {
+            Entity.OnEntityDamaged -= OnHealthChange;
+            Player.OnSwitchLane -= OnHealthChange;
+        }
+    }
+
+    private void OnHealthChange()
+    {
+        switch (life.RemaindHealth)
+        {
+            case 0:
+                SetUI(false);
+                break;
+            // The bar is shown again only at exactly 5 or 17 remaining health, and hidden at 0.
+            case 5 or 17:
+                SetUI(true);
+                break;
+        }
+    }
+
+    private void OnDestroy()
+    {
+    }
+
+    public void HideUI(bool enable)
+    {
+        if (autoFade)
+        {
+            SetUI(enable);
+        }
+
+        if (!autoFade)
+        {
+            enabled = enable;
+        }
+    }
+
+    private void SetUI(bool enable)
+    {
+        // Writes to the shared materials, so visibility changes every renderer that uses them.
+        var mMask = mask.sharedMaterial;
+        var mFill = fill.sharedMaterial;
+        mMask.SetFloat("_Visible", enable ? 1 : 0);
+        mFill.SetFloat("_Visible", enable ? 1 : 0);
+        healthText.enabled = enable;
+    }
+
+    public void SetHealth(ALife _life)
+    {
+        life = _life;
+
+        if (autoFade)
+        {
+            // This also subscribes, as OnEnable does, so with autoFade the handler can be attached
+            // twice.
+            Entity.OnEntityDamaged += OnHealthChange;
+            Player.OnSwitchLane += OnHealthChange;
+        }
+    }
+
+    private void LateUpdate()
+    {
+        var maxHealth = life.MaximumHealth;
+        var remaindHealth = life.RemaindHealth;
+        // Maps the health fraction onto a width from 4.2 to 24; for example 50 of 100 gives 0.5 *
+        // 19.8 + 4.2 = 14.1.
+        var width = Mathf.Clamp((float)remaindHealth / maxHealth, 0, 1) * (24.0f - 4.2f) +
+                    4.2f;
+        mask.size = new Vector2((float)System.Math.Round(width, 3), mask.size.y);
+        healthText.text = $"{remaindHealth} / {maxHealth}";
+        // The left margin grows as the bar shrinks; at width 14.1 it is 4 + 24 * (1 - 14.1 / 24) =
+        // 13.9.
+        healthText.margin = new Vector4(4 + 24 * (1 - width / 24), 2, -2, 4);
+    }
+}

@@ -6,7 +6,7 @@ using PathCreation;
 /// Runs before scripts with the default order of 0, so its Awake and OnEnable come first.
 /// </summary>
 [DefaultExecutionOrder (-1010)]
-public class DataManager : MonoBehaviour {
+public partial class DataManager : MonoBehaviour {
     public static DataManager Instance;
     public ALife playerLife;
     public int maxLevel;
@@ -25,6 +25,7 @@ public class DataManager : MonoBehaviour {
     public LevelDataInfo[] levelDataInfos;
 
     private void Awake() {
+        Instance = this;
     }
 
     private void OnEnable() {

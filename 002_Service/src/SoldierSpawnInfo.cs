@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DataManager;
+using static DataManager;
 using UnityEngine;
 using UnityEngine.AI;
 

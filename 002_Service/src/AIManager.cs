@@ -56,27 +56,27 @@ public class AIManager : MonoBehaviour {
     private bool waveTimerStarted;
     private Coroutine nextAttackTimer;
     public static readonly Dictionary<BaseType, float> SpawnTimes = new() {
-        { BaseType.SwordsMan, SpawnTimeSwordsman },
-        { BaseType.SpearMan, SpawnTimeSpearman },
-        { BaseType.Archer, SpawnTimeArcher },
-        { BaseType.Horseman, SpawnTimeHorseman },
-        { BaseType.SpearHorseman, SpawnTimeSpearHorseman },
-        { BaseType.GriffinRider, SpawnTimeGriffinRider },
-        { BaseType.CannonFry, SpawnTimeGiant },
-        { BaseType.Pyromancer, SpawnTimePyromancer },
-        { BaseType.Balista, SpawnTimeBalista },
+        { BaseType.BarrackSwordsman, SpawnTimeSwordsman },
+        { BaseType.BarrackSpearman, SpawnTimeSpearman },
+        { BaseType.BarrackArcher, SpawnTimeArcher },
+        { BaseType.BarrackStables, SpawnTimeHorseman },
+        { BaseType.BarrackSpearHorseman, SpawnTimeSpearHorseman },
+        { BaseType.BarrackGriffinRider, SpawnTimeGriffinRider },
+        { BaseType.BarrackGiant, SpawnTimeGiant },
+        { BaseType.BarrackPyromancer, SpawnTimePyromancer },
+        { BaseType.BarrackBalista, SpawnTimeBalista },
     };
 
     public static readonly Dictionary<BaseType, NPCType> BaseToNPC = new() {
-        { BaseType.SwordsMan, NPCType.Swordsman },
-        { BaseType.SpearMan, NPCType.Spearman },
-        { BaseType.Archer, NPCType.Archer },
-        { BaseType.Horseman, NPCType.Horseman },
-        { BaseType.SpearHorseman, NPCType.SpearHorseman },
-        { BaseType.GriffinRider, NPCType.GrifinRider },
-        { BaseType.CannonFry, NPCType.CannonFry },
-        { BaseType.Pyromancer, NPCType.Pyromancer },
-        { BaseType.Balista, NPCType.Balista },
+        { BaseType.BarrackSwordsman, NPCType.Swordsman },
+        { BaseType.BarrackSpearman, NPCType.Spearman },
+        { BaseType.BarrackArcher, NPCType.Archer },
+        { BaseType.BarrackStables, NPCType.Horseman },
+        { BaseType.BarrackSpearHorseman, NPCType.SpearHorseman },
+        { BaseType.BarrackGriffinRider, NPCType.GriffinRider },
+        { BaseType.BarrackGiant, NPCType.Giant },
+        { BaseType.BarrackPyromancer, NPCType.Pyromancer },
+        { BaseType.BarrackBalista, NPCType.Balista },
     };
 
     public const float SpawnTimeSwordsman = 3f;
@@ -119,29 +119,32 @@ public class AIManager : MonoBehaviour {
     private void Start() {
         allNPC = new();
         allEnemy = new();
+        StartCoroutine(Tick());
     }
 
     private void OnEnable() {
         Soldier.OnSoldierDead += RemoveDeadNPC;
 
-        BaseTowerController.OnBaseDestroyEvent += OnPlayerTowerFall;
-        BaseTowerController.OnPlayerReincarnateEvent += PlayerRevive;
+        EventsController.OnPlayerTowerFallEvent += OnPlayerTowerFall;
+        EventsController.OnPlayerReviveEvent += PlayerRevive;
 
-        AISpawner.AIBaseDestroyEvent += OnEnemyTowerFall;
+        EventsController.OnEnemyTowerFallEvent += OnEnemyTowerFall;
 
         TowerDestroyController.PlayerTownhallDestroyEvent += PlayerTownhallFall;
+        EventsController.OnReachHomeEvent += OnHomeReach;
     }
 
 
     private void OnDisable() {
         Soldier.OnSoldierDead -= RemoveDeadNPC;
 
-        BaseTowerController.OnBaseDestroyEvent -= OnPlayerTowerFall;
-        BaseTowerController.OnPlayerReincarnateEvent -= PlayerRevive;
+        EventsController.OnPlayerTowerFallEvent -= OnPlayerTowerFall;
+        EventsController.OnPlayerReviveEvent -= PlayerRevive;
 
-        AISpawner.AIBaseDestroyEvent -= OnEnemyTowerFall;
+        EventsController.OnEnemyTowerFallEvent -= OnEnemyTowerFall;
 
         TowerDestroyController.PlayerTownhallDestroyEvent -= PlayerTownhallFall;
+        EventsController.OnReachHomeEvent -= OnHomeReach;
     }
 
     private void PlayerRevive() {
@@ -151,7 +154,7 @@ public class AIManager : MonoBehaviour {
     private void PlayerTownhallFall() {
         playerAttackEnemyTownhall = true;
         AttackTimerEnable(60);
-        MoveNPC(playerTownHall, allNPC, NPCState.Attack, true);
+        MoveNPC(playerTownHall, allNPC, NPCState.Attacking, true);
     }
 
     private void PlayerAttackTownhall(Transform player) {
@@ -180,9 +183,7 @@ public class AIManager : MonoBehaviour {
     private void OnPlayerTowerFall() {
         int towerCount = PlayerBaseManager.Instance.PlayerBase.bases.Count;
 
-        // Uses >= so extra destroy events after the threshold trigger the speed-up again, doubling
-        // speed once more on each.
-        if (PlayerBaseManager.Instance.KillCount >= towerCount) {
+        if (PlayerBaseManager.Instance.KillCount == towerCount) {
             PlayerAttackTownhall(playerTownHall);
         }
     }
@@ -207,19 +208,19 @@ public class AIManager : MonoBehaviour {
                     Quaternion.identity, spawnPoint);
                 NPCController controller = soldier.GetComponent<NPCController>();
                 controller.path = pathPoint;
-                controller.SetState(NPCState.Defend, true);
+                ChangeState(controller, NPCState.Defend, true);
                 // Toggling the component off and on re-runs its OnDisable/OnEnable after the state
                 // is set. The agent is disabled after that so it stays off once spawning returns.
                 controller.enabled = false;
                 controller.enabled = true;
-                controller.navMeshAgent.enabled = false;
+                controller.SetNavAgent(false);
             }
             else {
                 soldier = Instantiate(prefab, spawnPoint.position + new Vector3(UnityEngine.Random.Range(-5, 5), 0, UnityEngine.Random.Range(-5, 5)),
                     Quaternion.identity, spawnPoint);
                 NPCController controller = soldier.GetComponent<NPCController>();
-                controller.SetState(NPCState.Rest, false);
-                controller.navMeshAgent.enabled = false;
+                ChangeState(controller, NPCState.Rest, false);
+                controller.SetNavAgent(false);
                 controller.enabled = false;
                 controller.enabled = true;
             }
@@ -257,7 +258,7 @@ public class AIManager : MonoBehaviour {
             myList[i].path = pathPoint;
             if (!myList[i].CanFight())
                 continue;
-            myList[i].SetState(state, overrideAttack);
+            ChangeState(myList[i], state, overrideAttack);
         }
     }
 
@@ -269,9 +270,9 @@ public class AIManager : MonoBehaviour {
         for (int i = npcList.Count - 1; i >= 0; i--) {
             NPCController soldier = npcList[i];
 
-            if (soldier.GetState() == NPCState.Defend ||
-                soldier.GetState() == NPCState.GoingToDefend ||
-                soldier.GetState() == NPCState.Rest) {
+            if (soldier.state == NPCState.Defend ||
+                soldier.state == NPCState.GoingToDefend ||
+                soldier.state == NPCState.Rest) {
                 IndicatorManager.Instance.Detach(soldier.gameObject);
                 npcList.RemoveAt(i);
 
@@ -288,7 +289,7 @@ public class AIManager : MonoBehaviour {
         for (int i = allNPC.Count - 1; i >= 0; i--) {
             NPCController soldier = allNPC[i];
 
-            if (soldier.GetState() == NPCState.Die) {
+            if (soldier.state == NPCState.Dead) {
                 IndicatorManager.Instance.Detach(soldier.gameObject);
                 allNPC.RemoveAt(i);
                 Destroy(soldier.gameObject);
@@ -298,7 +299,7 @@ public class AIManager : MonoBehaviour {
         for (int i = allEnemy.Count - 1; i >= 0; i--) {
             NPCController soldier = allEnemy[i];
 
-            if (soldier.GetState() == NPCState.Die) {
+            if (soldier.state == NPCState.Dead) {
                 IndicatorManager.Instance.Detach(soldier.gameObject);
                 allEnemy.RemoveAt(i);
                 Destroy(soldier.gameObject);
@@ -312,21 +313,29 @@ public class AIManager : MonoBehaviour {
     /// the path is updated. With movePos set, it becomes both the state target and the direct move
     /// destination.
     /// </summary>
+    private static void ChangeState(NPCController npc, NPCState state, bool overrideAttack) {
+        // Without overrideAttack a unit that is already attacking keeps attacking.
+        if (!overrideAttack && npc.state == NPCState.Attacking)
+            return;
+        npc.lastState = npc.state;
+        npc.state = state;
+    }
+
     private void AITickForSoldiers(List<NPCController> soldierList, AINeededInfo aiInfo, Transform movePos = null) {
         if (soldierList != null) {
             foreach (var npc in soldierList) {
-                if (npc.GetState() == NPCState.NoUpdate) {
+                if (npc.state == NPCState.NoUpdate) {
                     continue;
                 }
 
                 npc.path = aiInfo.pathPoint;
                 if (aiInfo.stateToChange.HasValue==false) continue;
-                npc.SetState(
+                ChangeState(npc,
                     aiInfo.stateToChange.Value,
-                    aiInfo.overrideAttack,
-                    movePos ? movePos : aiInfo.pathPoint);
+                    aiInfo.overrideAttack);
+                npc.path = movePos ? movePos : aiInfo.pathPoint;
                 if (!movePos) continue;
-                npc.MoveToPosition(movePos.position);
+                npc.SetDestination(movePos.position);
             }
         }
     }
@@ -341,7 +350,7 @@ public class AIManager : MonoBehaviour {
             && !freeUnitPopup.enableRewardUnitPopup) {
             switch (GameSaveManager.Instance.GetData().stage) {
                 case 3: {
-                    freeUnitPopup.ShowNext();
+                    freeUnitPopup.ShowFreeUnitPopup();
 
                     // Waits about 5 seconds of frame time before spawning the free units, so they
                     // appear after the popup has been shown.
@@ -363,7 +372,7 @@ public class AIManager : MonoBehaviour {
                 }
                     break;
                 case 6: {
-                    freeUnitPopup.ShowNext();
+                    freeUnitPopup.ShowFreeUnitPopup();
 
                     float timer = 5;
                     while (timer > 0) {
@@ -439,7 +448,7 @@ public class AIManager : MonoBehaviour {
 
             if (isFirstWave) {
                 foreach (var t in enemySpawnDataList) {
-                    SpawnNPC((int)tempCount,t.attackLine,t.prefab,t.spawnPoint, t.list , t.list.Count); 
+                    SpawnNPC((int)tempCount,t.attackLine,t.prefab,t.spawnPoint, t.list , N); 
                     tempCount /= 2;
                 }
                 
@@ -535,7 +544,7 @@ public class AIManager : MonoBehaviour {
             foreach (var enemySpawnData in enemySpawnDataList) {
                 foreach (var controller in enemySpawnData.list) {
                     if (controller.enabled) {
-                        controller.SetState(NPCState.Attack, false);
+                        ChangeState(controller, NPCState.Attacking, false);
                     }
                 }
             }

@@ -24,4 +24,17 @@ internal class AINeededInfo
 	[Token(Token = "0x400011D")]
 	[FieldOffset(Offset = "0x10")]
 	public PathCreator retreatPath;
+
+	public Transform pathPoint;
+
+	public NPCState? stateToChange;
+
+	public bool overrideAttack;
+
+	public AINeededInfo(Transform pathPoint, List<NPCController> list, NPCState state)
+	{
+		this.pathPoint = pathPoint;
+		this.opponentList = list;
+		this.stateToChange = state;
+	}
 }

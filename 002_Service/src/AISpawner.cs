@@ -36,4 +36,27 @@ public class AISpawner : MonoBehaviour
 	private int[] lastNPCCount;
 
 	private int[] lastEnemyCount;
+
+	private Transform basePos;
+
+	private int count;
+
+	/// <summary>
+	/// A spawner for the enemy base at basePos, spawning count units at a time.
+	/// </summary>
+	public AISpawner(Transform basePos, int count)
+	{
+		this.basePos = basePos;
+		this.count = count;
+	}
+
+	public IEnumerator SpawnNext()
+	{
+		yield break;
+	}
+
+	public void SetBasePos(Transform basePos)
+	{
+		this.basePos = basePos;
+	}
 }

@@ -38,7 +38,7 @@ public partial class DataManager : MonoBehaviour {
     }
 
     public int EnemyTowerHealth() {
-        return default(int);
+        return Random.Range(towerHealthRange.x, towerHealthRange.y + 1);
     }
 
     public int GetCurrentSoliderCount(NPCType nPCType) {

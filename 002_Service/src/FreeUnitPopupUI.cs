@@ -56,6 +56,8 @@ public class FreeUnitPopupUI : IPopup
     private List<int> chosen;
     private bool waveStarted;
 
+    public bool enableRewardUnitPopup;
+
     /// <summary>
     /// Overrides IPopup.Start, so the base Start runs only if it is called explicitly from here.
     /// </summary>
@@ -88,8 +90,9 @@ public class FreeUnitPopupUI : IPopup
     }
 
     [Button]
-    private void ShowFreeUnitPopup()
+    public void ShowFreeUnitPopup()
     {
+        OpenPopup();
     }
 
     public override void OnPopupOpen()

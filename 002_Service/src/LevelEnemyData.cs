@@ -20,6 +20,6 @@ public class LevelEnemyData {
     public int towerHealth;
 
     public int GetTotal() {
-        return default(int);
+        return swordmenCount + archerCount + horsemenCount + spearmenCount + spearHorsemenCount + griffinRiderCount + giantCount + pyromancerCount + ballistaCount;
     }
 }

@@ -20,7 +20,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 
 	private void OnEnable()
 	{
-		EventManager<string, int>.Listen(EventName.AttackFromGroupEvent, new Action<string, int>(this.AttackStartCallback));
+		EventsController.OnSendMsgEvent += this.AttackStartCallback;
 	}
 
 	private void AttackStartCallback(string msg, int index)
@@ -37,7 +37,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 
 	private void OnDisable()
 	{
-		EventManager<string, int>.Unsubscribe(EventName.AttackFromGroupEvent, new Action<string, int>(this.AttackStartCallback));
+		EventsController.OnSendMsgEvent -= this.AttackStartCallback;
 	}
 
 	public void ReturnIndex(int index)
@@ -61,9 +61,9 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 		bool flag = false;
 		if (this.indices == null)
 		{
-			// The first call builds the slot stack. With one or zero slots the stack is empty, so
-			// nothing ever spawns.
-			bool flag2 = this.list.Count > 1;
+			// The first call builds the slot stack. With no slots the stack is empty, so nothing
+			// ever spawns.
+			bool flag2 = this.list.Count > 0;
 			List<int> list;
 			if (flag2)
 			{
@@ -163,4 +163,16 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 	private Stack<int> indices;
 
 	private int eliteCount;
+
+	public ColoniesType coloniesType;
+
+	/// <summary>
+	/// Shows the unit's health bar once it has been set up, at the end of the frame.
+	/// </summary>
+	private IEnumerator SetHealthBar(NPCController npc)
+	{
+		yield return new WaitForEndOfFrame();
+		npc.uiHealth.gameObject.SetActive(true);
+		npc.uiHealth.SetHealth(npc.life);
+	}
 }

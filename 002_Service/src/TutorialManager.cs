@@ -15,6 +15,11 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public static TutorialManager Instance { get; private set; }
 
+    /// <summary>
+    /// Reward paid when a stage is completed (from stage 2 on).
+    /// </summary>
+    public int StageEndReward;
+
     [SerializeField]
     private BaseController[] baseList;
 
@@ -82,6 +87,7 @@ public class TutorialManager : MonoBehaviour
 
     private void Awake()
     {
+        Instance = this;
     }
 
     private void Start()

@@ -23,16 +23,16 @@ public class WinChest : MonoBehaviour
 			GameEvents.BaseAttack += this.OpenChest;
 			GameEvents.BaseUpgrade += this.OpenChest;
 			GameEvents.BaseDefence += this.OpenChest;
-			GameEvents.ReturnHome += this.ReachHome;
-			GameEvents.BaseFalling += this.EnemyTowerFall;
+			EventsController.OnReachHomeEvent += this.ReachHome;
+			EventsController.OnEnemyTowerFallEvent += this.EnemyTowerFall;
 		}
 		else
 		{
 			GameEvents4Venus.BaseAttack += this.OpenChest;
 			GameEvents4Venus.BaseUpgrade += this.OpenChest;
 			GameEvents4Venus.BaseDefence += this.OpenChest;
-			GameEvents4Venus.ReturnHome += this.ReachHome;
-			GameEvents4Venus.BaseFalling += this.EnemyTowerFall;
+			EventsController.OnReachHomeEvent += this.ReachHome;
+			EventsController.OnEnemyTowerFallEvent += this.EnemyTowerFall;
 		}
 		// Re-enabling allows the chest to open again.
 		this.isOpened = false;
@@ -48,15 +48,15 @@ public class WinChest : MonoBehaviour
 			GameEvents.BaseAttack -= this.OpenChest;
 			GameEvents.BaseUpgrade -= this.OpenChest;
 			GameEvents.BaseDefence -= this.OpenChest;
-			GameEvents.ReturnHome -= this.ReachHome;
-			GameEvents.BaseFalling -= this.EnemyTowerFall;
+			EventsController.OnReachHomeEvent -= this.ReachHome;
+			EventsController.OnEnemyTowerFallEvent -= this.EnemyTowerFall;
 			return;
 		}
 		GameEvents4Venus.BaseAttack -= this.OpenChest;
 		GameEvents4Venus.BaseUpgrade -= this.OpenChest;
 		GameEvents4Venus.BaseDefence -= this.OpenChest;
-		GameEvents4Venus.ReturnHome -= this.ReachHome;
-		GameEvents4Venus.BaseFalling -= this.EnemyTowerFall;
+		EventsController.OnReachHomeEvent -= this.ReachHome;
+		EventsController.OnEnemyTowerFallEvent -= this.EnemyTowerFall;
 	}
 	private void EnemyTowerFall()
 	{
@@ -109,17 +109,16 @@ public class WinChest : MonoBehaviour
 	private static void CompleteStage()
 	{
 		// Both event buses are raised regardless of which mode is active. Cannons listening to
-		// ReturnHome stop shooting here.
+		// the reach-home event stop shooting here.
 		GameEvents.MarkerFade(MarkerType.Base, null);
-		GameEvents.ReturnHome();
+		EventsController.RaiseReachHomeEvent();
 		GameEvents4Venus.MarkerFade(MarkerType.Base, null);
-		GameEvents4Venus.ReturnHome();
 		// The stage-end reward is skipped on stage 1, but coins are paid on every stage.
 		if (DevelopSection.Instance.CurrentStageIndex > 1)
 		{
-			GameManager.I.AddReward(TutorialManager.Instance.StageEndReward);
+			GameManager.Instance.AddReward(TutorialManager.Instance.StageEndReward);
 		}
 		Socket.Instance.MaxStageLevel = DevelopSection.Instance.CurrentStageIndex;
-		CurrancyEvents.AddValue(CurrancyType.Coin, PlayerBase.CoinReward * StatsManager.BaseCoinMultiplier, true);
+		PPController.AddCoin(PlayerBase.CoinReward * StatsManager.BaseCoinMultiplier);
 	}
 }

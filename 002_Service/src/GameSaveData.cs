@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class GameSaveData
+{
+	public GameType gameState;
+
+	public int stage;
+}

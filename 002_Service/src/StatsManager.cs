@@ -1,0 +1,4 @@
+public static class StatsManager
+{
+	public static int BaseCoinMultiplier = 1;
+}

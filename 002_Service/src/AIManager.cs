@@ -95,6 +95,7 @@ public class AIManager : MonoBehaviour {
 
     private void Awake() {
         Instance = this;
+        ShuffleAllBase();
     }
 
     /// <summary>

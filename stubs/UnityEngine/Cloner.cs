@@ -77,7 +77,7 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (var fi in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (fi.IsNotSerialized || typeof(Delegate).IsAssignableFrom(fi.FieldType)) continue;
+					if ((fi.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(fi.FieldType)) continue;
 					if (IsEngine(t) || (fi.IsPublic || fi.IsDefined(typeof(SerializeField))) && !fi.IsInitOnly && Serializable(fi.FieldType, 0))
 						list.Add(fi);
 				}

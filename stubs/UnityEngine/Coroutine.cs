@@ -57,16 +57,20 @@ namespace UnityEngine
 				case WaitForSeconds w: until = Time.time + w.seconds; break;
 				case WaitForEndOfFrame _: wait = Wait.EndOfFrame; break;
 				case WaitForFixedUpdate _: wait = Wait.Fixed; break;
+				case AsyncOperation op: if (!op.isDone) Nest(new WaitUntil(() => op.isDone)); break;
 				case Coroutine c: if (c.wait != Wait.Done) { wait = Wait.Child; c.waiters.Add(this); } break;
-				case IEnumerator e:
-					var child = new Coroutine { owner = owner, routine = e };
-					owner.coroutines.Add(child);
-					Engine.routines.Add(child);
-					wait = Wait.Child;
-					child.waiters.Add(this);
-					child.Advance();
-					break;
+				case IEnumerator e: Nest(e); break;
 			}
+		}
+
+		void Nest(IEnumerator e)
+		{
+			var child = new Coroutine { owner = owner, routine = e };
+			owner.coroutines.Add(child);
+			Engine.routines.Add(child);
+			wait = Wait.Child;
+			child.waiters.Add(this);
+			child.Advance();
 		}
 
 		void Finish()

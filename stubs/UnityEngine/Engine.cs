@@ -106,6 +106,7 @@ namespace UnityEngine
 			{
 				if (!g.activeSelf || g.destroyed) return;
 				list.AddRange(g.components.OfType<MonoBehaviour>().OrderBy(m => m.awoken ? 0 : m.order));
+				foreach (var c in g.components.ToArray()) if (!(c is MonoBehaviour)) c.Activated();
 				foreach (var ch in g.transform.children.ToArray()) Walk(ch.gameObject);
 			}
 			Walk(go);

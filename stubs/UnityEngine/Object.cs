@@ -172,7 +172,7 @@ namespace UnityEngine
 			if (old != null)
 			{
 				components[components.IndexOf(old)] = t;
-				t.CopyTransform(old);
+				t.TakeOver(old);
 				old.destroyed = true;
 			}
 			else components.Insert(0, t);
@@ -212,7 +212,7 @@ namespace UnityEngine
 				Engine.Register(mb);
 				if (activeInHierarchy) Engine.AwakeAndEnable(mb);
 			}
-			else Engine.Added(c);
+			else { Engine.Added(c); if (activeInHierarchy) c.Activated(); }
 			return c;
 		}
 		internal void AddRaw(Component c) { c.go = this; components.Add(c); if (c is MonoBehaviour mb) Engine.Register(mb); else Engine.Added(c); }

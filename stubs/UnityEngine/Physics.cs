@@ -219,17 +219,19 @@ namespace UnityEngine
 		internal static void CheckContacts()
 		{
 			var live = Engine.builtins.OfType<Collider>().Where(c => c.Live).ToArray();
+			var bounds = live.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
 				{
 					Collider a = live[i], b = live[j];
+					if (!bounds[i].Intersects(bounds[j])) continue;
 					if (a.gameObject == b.gameObject || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if (ra != null && ra == rb) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
-					if (a.bounds.Intersects(b.bounds)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+					now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
 				}
 			foreach (var pair in contacts.Keys.ToArray())
 				if (!now.Contains(pair)) { var c = contacts[pair]; contacts.Remove(pair); Notify(pair.Item1, pair.Item2, c == null ? "OnTriggerExit" : "OnCollisionExit"); }

@@ -18,9 +18,10 @@ namespace UnityEngine
 			{
 				if (values != null) return values;
 				values = new Dictionary<string, object>();
-				if (File.Exists(filePath))
+				var text = File.Exists(filePath) ? File.ReadAllText(filePath) : "";
+				if (text.Trim() != "")
 				{
-					using var doc = JsonDocument.Parse(File.ReadAllText(filePath));
+					using var doc = JsonDocument.Parse(text);
 					foreach (var p in doc.RootElement.EnumerateObject())
 					{
 						var v = p.Value.EnumerateObject().GetEnumerator(); v.MoveNext();

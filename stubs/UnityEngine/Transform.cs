@@ -17,6 +17,16 @@ namespace UnityEngine
 
 		internal virtual void CopyTransform(Transform o) { m_LocalPosition = o.m_LocalPosition; m_LocalRotation = o.m_LocalRotation; m_LocalScale = o.m_LocalScale; }
 
+		internal void TakeOver(Transform old)
+		{
+			CopyTransform(old);
+			m_Parent = old.m_Parent;
+			if (m_Parent != null) m_Parent.children[m_Parent.children.IndexOf(old)] = this;
+			children.AddRange(old.children);
+			foreach (var c in children) c.m_Parent = this;
+			old.children.Clear();
+		}
+
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.Normalized(); }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }

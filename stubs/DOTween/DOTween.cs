@@ -57,7 +57,16 @@ namespace DG.Tweening
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
 
-		static TweenManager() => Engine.Updating += Update;
+		static TweenManager()
+		{
+			Engine.Updating += Update;
+			Engine.Resetting += () =>
+			{
+				foreach (Tween t in tweens)
+					t.active = false;
+				tweens.Clear();
+			};
+		}
 
 		internal static void Add(Tween t) => tweens.Add(t);
 

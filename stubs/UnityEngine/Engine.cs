@@ -18,6 +18,7 @@ namespace UnityEngine
 		static bool sorted = true;
 		internal static Action sceneLoadPending;
 		public static event Action<float, float> Updating;
+		public static event Action Resetting;
 
 		internal class Invocation { public MonoBehaviour target; public string method; public float due, rate; }
 
@@ -66,6 +67,7 @@ namespace UnityEngine
 			Time.ResetState();
 			SceneManagement.SceneManager.ResetState();
 			Application.openedURLs.Clear();
+			Resetting?.Invoke();
 		}
 
 		static void RunInvokes()

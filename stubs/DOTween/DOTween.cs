@@ -1,4 +1,5 @@
 // Stand-in for DOTween's entry points (DG.Tweening.DOTween, DOVirtual) and its tween manager, which runs the tweens on the engine's frame loop.
+using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
@@ -76,17 +77,23 @@ namespace DG.Tweening
 		{
 			foreach (Tween t in tweens.ToArray())
 			{
-				if (!t.active || !t.playing || t.parent != null)
+				if (!t.active || t.parent != null)
 					continue;
-				// Safe mode: a tween whose target was destroyed is killed without its callbacks.
+				// Safe mode: a tween whose target was destroyed, or whose update fails, is killed without its callbacks.
 				if (t.TargetDestroyed)
 					t.active = false;
 				else
-				{
-					t.Goto(t.elapsed + (t.independentUpdate ? unscaledDeltaTime : deltaTime));
-					if (t.complete && t.autoKill)
+					try
+					{
+						t.Goto(t.elapsed + (t.independentUpdate ? unscaledDeltaTime : deltaTime));
+						if (t.complete)
+							t.active = false;
+					}
+					catch (Exception e)
+					{
+						Debug.LogException(e);
 						t.active = false;
-				}
+					}
 			}
 			tweens.RemoveAll(t => !t.active);
 		}

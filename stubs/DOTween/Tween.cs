@@ -15,7 +15,7 @@ namespace DG.Tweening
 		internal int loops = 1, completedLoops;
 		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
-		internal bool active = true, playing = true, started, complete, autoKill = true, independentUpdate;
+		internal bool active = true, started, complete, independentUpdate;
 		internal Sequence parent;
 
 		internal Tween() => TweenManager.Add(this);
@@ -56,13 +56,26 @@ namespace DG.Tweening
 			Apply((loopType == LoopType.Incremental ? n : 0) + EaseManager.Evaluate(ease, f));
 			int steps = (end ? Math.Max(loops, 1) : n) - completedLoops;
 			completedLoops += steps;
-			onUpdate?.Invoke();
+			Call(onUpdate);
 			for (int i = 0; i < steps; i++)
-				onStepComplete?.Invoke();
+				Call(onStepComplete);
 			if (end)
 			{
 				complete = true;
-				onComplete?.Invoke();
+				Call(onComplete);
+			}
+		}
+
+		// As in DOTween's safe mode, an error in a callback is logged and the tween goes on.
+		internal static void Call(TweenCallback callback)
+		{
+			try
+			{
+				callback?.Invoke();
+			}
+			catch (Exception e)
+			{
+				UnityEngine.Debug.LogException(e);
 			}
 		}
 
@@ -129,7 +142,7 @@ namespace DG.Tweening
 				if (callback != null)
 				{
 					if (at > reached && at <= p)
-						callback();
+						Call(callback);
 				}
 				else if (at <= p && !tween.complete && !tween.TargetDestroyed)
 					tween.Goto(p - at);

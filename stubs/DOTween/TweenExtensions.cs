@@ -67,7 +67,6 @@ namespace DG.Tweening
 			t.Rewind();
 			if (!includeDelay)
 				t.elapsed = t.delay;
-			t.playing = true;
 		}
 	}
 }

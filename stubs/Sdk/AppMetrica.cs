@@ -1,0 +1,4 @@
+// Stand-in for the AppMetrica SDK: the configuration type that the scripts name.
+public class YandexAppMetricaConfig
+{
+}

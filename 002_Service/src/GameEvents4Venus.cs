@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Stage events of the older game mode (GameManager.IsNewVenuGame false), shaped like GameEvents.
+/// Stage events used while GameManager.IsNewVenuGame is false, shaped like GameEvents.
 /// </summary>
 public static class GameEvents4Venus
 {

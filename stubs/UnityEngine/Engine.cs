@@ -34,9 +34,7 @@ namespace UnityEngine
 			if (!sorted) { behaviours.Sort((a, b) => a.order != b.order ? a.order.CompareTo(b.order) : a.seq.CompareTo(b.seq)); sorted = true; }
 			foreach (var mb in behaviours.ToArray())
 				if (!mb.started && mb.isActiveAndEnabled && mb.awoken) { mb.started = true; Message(mb, "Start"); }
-			Time.inFixedTimeStep = true;
 			ForEachLive("FixedUpdate");
-			Time.inFixedTimeStep = false;
 			Coroutine.Resume(Coroutine.Wait.Fixed);
 			ForEachLive("Update");
 			Coroutine.Resume(Coroutine.Wait.Frame);
@@ -75,12 +73,12 @@ namespace UnityEngine
 				if (!invokes.Contains(inv) || inv.due > Time.time) continue;
 				if (!inv.target) { invokes.Remove(inv); continue; }
 				if (inv.rate < 0) invokes.Remove(inv); else inv.due += inv.rate;
-				Send(inv.target, inv.method, null);
+				Message(inv.target, inv.method);
 			}
 		}
 		internal static void AddInvoke(MonoBehaviour target, string method, float time, float rate)
 		{
-			if (Messages.FindByName(target.GetType(), method, 0) == null) { Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + method + " couldn't be called."); return; }
+			if (Messages.Find(target.GetType(), method, 0) == null) { Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + method + " couldn't be called."); return; }
 			invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, rate = rate });
 		}
 
@@ -180,11 +178,6 @@ namespace UnityEngine
 
 		internal static bool Message(Object target, string name) => Call(target, Messages.Find(target.GetType(), name, 0), null);
 		internal static void Message(Object target, string name, object arg) => Call(target, Messages.Find(target.GetType(), name, 1), new[] { arg });
-		internal static bool Send(Object target, string name, object arg)
-		{
-			var m = Messages.FindByName(target.GetType(), name, arg == null ? 0 : 1) ?? Messages.FindByName(target.GetType(), name, arg == null ? 1 : 0);
-			return m != null && Call(target, m, m.GetParameters().Length == 0 ? null : new[] { arg });
-		}
 		static bool Call(Object target, MethodInfo m, object[] args)
 		{
 			if (m == null) return false;
@@ -197,8 +190,7 @@ namespace UnityEngine
 	static class Messages
 	{
 		static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
-		internal static MethodInfo Find(Type type, string name, int args) => FindByName(type, name, args);
-		internal static MethodInfo FindByName(Type type, string name, int args)
+		internal static MethodInfo Find(Type type, string name, int args)
 		{
 			if (cache.TryGetValue((type, name, args), out var m)) return m;
 			for (var t = type; t != null && m == null && t != typeof(Object); t = t.BaseType)

@@ -3,21 +3,16 @@ namespace UnityEngine
 {
 	public static class Time
 	{
+		static float levelLoadTime;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad => time - levelLoadTime;
-		public static float fixedTime => time;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-		public static float smoothDeltaTime => deltaTime;
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static bool inFixedTimeStep { get; internal set; }
-		static float levelLoadTime;
 
 		internal static void Advance(float dt)
 		{

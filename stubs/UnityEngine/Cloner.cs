@@ -107,6 +107,7 @@ namespace UnityEngine
 				case null: return null;
 				case Object o: return o is null ? null : map.TryGetValue(o, out var n) ? n : o;
 				case string _: return v;
+				case Events.UnityEventBase _: return New(v.GetType());
 				case Array a:
 					var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map, depth + 1), i);

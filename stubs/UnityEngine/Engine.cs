@@ -183,7 +183,7 @@ namespace UnityEngine
 		static bool Call(Object target, MethodInfo m, object[] args)
 		{
 			if (m == null) return false;
-			try { m.Invoke(target, args); }
+			try { if (m.Invoke(target, args) is System.Collections.IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException, target); }
 			return true;
 		}

@@ -72,7 +72,7 @@ namespace UnityEngine
 		{
 			foreach (var inv in invokes.ToArray())
 			{
-				if (!invokes.Contains(inv) || inv.due > Time.time) continue;
+				if (!invokes.Contains(inv) || inv.due > Time.time + 1e-5f) continue;
 				if (!inv.target) { invokes.Remove(inv); continue; }
 				if (inv.rate < 0) invokes.Remove(inv); else inv.due += inv.rate;
 				Message(inv.target, inv.method);

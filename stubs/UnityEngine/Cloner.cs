@@ -122,7 +122,7 @@ namespace UnityEngine
 					return nd;
 			}
 			var t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || depth > 7 || (IsEngine(t) && !t.IsDefined(typeof(SerializableAttribute), false))) return v;
+			if (t.IsPrimitive || t.IsEnum || depth > 7 || IsEngine(t) && (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false))) return v;
 			var copy = t.IsValueType ? v : New(t);
 			CopyFields(v, copy, map, depth + 1);
 			return copy;

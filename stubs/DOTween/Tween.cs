@@ -18,6 +18,9 @@ namespace DG.Tweening
 		internal bool active = true, started, complete, independentUpdate;
 		internal Sequence parent;
 
+		// Frame times add up in floats, so a time within this of a step counts as reached (as for the engine's waits).
+		internal const float Tolerance = 1e-5f;
+
 		internal Tween() => TweenManager.Add(this);
 
 		internal float FullDuration => loops < 0 ? float.PositiveInfinity : delay + duration * loops;
@@ -34,15 +37,15 @@ namespace DG.Tweening
 		internal void Goto(float to)
 		{
 			elapsed = to;
-			if (to < delay || complete)
+			if (to < delay - Tolerance || complete)
 				return;
 			if (!started)
 			{
 				started = true;
 				Startup();
 			}
-			float t = to - delay, full = FullDuration - delay;
-			bool end = t >= full;
+			float t = Math.Max(to - delay, 0), full = FullDuration - delay;
+			bool end = t >= full - Tolerance;
 			int n = duration > 0 ? (int)(Math.Min(t, full) / duration) : loops;
 			float pos = duration > 0 ? Math.Min(t, full) - n * duration : 0;
 			if (end || duration <= 0)
@@ -141,10 +144,10 @@ namespace DG.Tweening
 				var (at, tween, callback) = items[i];
 				if (callback != null)
 				{
-					if (at > reached && at <= p)
+					if (at > reached + Tolerance && at <= p + Tolerance)
 						Call(callback);
 				}
-				else if (at <= p && !tween.complete && !tween.TargetDestroyed)
+				else if (at <= p + Tolerance && !tween.complete && !tween.TargetDestroyed)
 					tween.Goto(p - at);
 			}
 			reached = p;

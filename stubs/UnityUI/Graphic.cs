@@ -1,6 +1,7 @@
 // Stand-in for Unity UI's graphics (UnityEngine.UI.Graphic, MaskableGraphic, Image, Text): the state the scripts set and read.
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : MonoBehaviour
 	{
 		[SerializeField] protected Color m_Color = Color.white;

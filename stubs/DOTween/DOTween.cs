@@ -23,7 +23,7 @@ namespace DG.Tweening
 			return new TweenerCore<Color, Color, ColorOptions>(null, duration, () =>
 			{
 				Color start = getter();
-				return x => setter(start + (endValue - start) * x);
+				return x => setter(ShortcutExtensions.Lerp(start, endValue, x));
 			});
 		}
 

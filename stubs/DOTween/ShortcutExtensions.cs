@@ -128,6 +128,8 @@ namespace DG.Tweening
 
 		private static float Short(float angle) => ((angle % 360 + 540) % 360) - 180;
 
+		internal static Color Lerp(Color a, Color b, float x) => new Color(a.r + (b.r - a.r) * x, a.g + (b.g - a.g) * x, a.b + (b.b - a.b) * x, a.a + (b.a - a.a) * x);
+
 		internal static TweenerCore<Color, Color, ColorOptions> Fade(Graphic target, float endValue, float duration)
 		{
 			return new TweenerCore<Color, Color, ColorOptions>(target, duration, () =>
@@ -157,7 +159,7 @@ namespace DG.Tweening
 			return new TweenerCore<Color, Color, ColorOptions>(target, duration, () =>
 			{
 				Color start = target.color;
-				return x => target.color = start + (endValue - start) * x;
+				return x => target.color = ShortcutExtensions.Lerp(start, endValue, x);
 			});
 		}
 	}

@@ -64,7 +64,7 @@ namespace DG.Tweening
 				return x =>
 				{
 					Quaternion now = Quaternion.Euler(byValue * x);
-					target.rotation = now * Quaternion.Inverse(last) * target.rotation;
+					target.rotation = now * new Quaternion(-last.x, -last.y, -last.z, last.w) * target.rotation;
 					last = now;
 				};
 			});

@@ -18,7 +18,7 @@ namespace UnityEngine
 		static bool sorted = true;
 		internal static Action sceneLoadPending;
 		public static event Action<float, float> Updating;
-		public static event Action Resetting;
+		public static event Action Resetting; // raised at the end of Reset; the DOTween stand-in kills its tweens on it
 
 		internal class Invocation { public MonoBehaviour target; public string method; public float due, rate; }
 

@@ -179,7 +179,7 @@ namespace UnityEngine
 		}
 
 		internal static bool Message(Object target, string name) => Call(target, Messages.Find(target.GetType(), name, 0), null);
-		internal static void Message(Object target, string name, object arg) => Call(target, Messages.Find(target.GetType(), name, 1), new[] { arg });
+		internal static bool Message(Object target, string name, object arg) => Call(target, Messages.Find(target.GetType(), name, 1), new[] { arg });
 		static bool Call(Object target, MethodInfo m, object[] args)
 		{
 			if (m == null) return false;

@@ -8,7 +8,8 @@ using Xunit;
 
 public class WavesStageEndTests : EngineTest
 {
-	readonly List<string> errors = new List<string>();
+	readonly System.IO.StringWriter log = new System.IO.StringWriter();
+	readonly System.IO.TextWriter stderr = System.Console.Error;
 	readonly GameObject prefabs = new GameObject("prefabs");
 	AIManager ai;
 	FreeUnitPopupUI popup;
@@ -20,7 +21,7 @@ public class WavesStageEndTests : EngineTest
 
 	public WavesStageEndTests()
 	{
-		Application.logMessageReceived += Log;
+		System.Console.SetError(log);
 		prefabs.SetActive(false);
 		var gm = new GameObject("gm").AddComponent<GameManager>();
 		gm.NPCLifeMultipliers[""] = new NPCLifeMultiplier();
@@ -28,7 +29,7 @@ public class WavesStageEndTests : EngineTest
 
 	public override void Dispose()
 	{
-		Application.logMessageReceived -= Log;
+		System.Console.SetError(stderr);
 		DevelopSection.Instance.CurrentStageIndex = 1;
 		PlayerBase.CoinReward = 0;
 		StatsManager.BaseCoinMultiplier = 1;
@@ -36,10 +37,7 @@ public class WavesStageEndTests : EngineTest
 		base.Dispose();
 	}
 
-	void Log(string msg, string trace, LogType type)
-	{
-		if (type == LogType.Exception) errors.Add(msg);
-	}
+	void NoExceptions() => Assert.DoesNotContain("Exception:", log.ToString());
 
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 	static void Set(object o, string field, object value) => o.GetType().GetField(field, Any).SetValue(o, value);
@@ -141,7 +139,7 @@ public class WavesStageEndTests : EngineTest
 		Assert.All(AllNPC, u => Assert.True(u.state == NPCState.Defend && u.path == bases[0]));
 		Assert.False(FreeUnitManager.Instance.shouldSpawn);
 		Assert.Equal(1f, ui.hintGroup.alpha);
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -162,7 +160,7 @@ public class WavesStageEndTests : EngineTest
 		Assert.Same(npcData.defendLine, player.path);
 		Engine.RunFor(1f);
 		Assert.Same(npcData.attackLine, player.path);
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -214,7 +212,7 @@ public class WavesStageEndTests : EngineTest
 		Assert.Empty(AllNPC);
 		Engine.Step();
 		Assert.True(units[0] == null && units[1] == null);
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -234,7 +232,7 @@ public class WavesStageEndTests : EngineTest
 		Assert.Same(ai.enemyHeroDefendPoint, ai.enemyHero.path);
 		Engine.RunFor(20f);
 		Assert.Same(npcData.defendLine, player.path);
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -307,7 +305,7 @@ public class WavesStageEndTests : EngineTest
 		EventsController.RaiseSendMsgEvent("attack", 2);
 		Assert.Equal(NPCState.Attacking, info.list[2].state);
 		Assert.Equal(info.list[2].movement.groupAttack.position, info.list[2].GetComponent<NavMeshAgent>().destination);
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Fact]
@@ -417,7 +415,7 @@ public class WavesStageEndTests : EngineTest
 		chest.enabled = true;
 		GameEvents.BaseDefence();
 		Assert.Equal(1150, PlayerPrefs.GetInt("Coin"));
-		Assert.Empty(errors);
+		NoExceptions();
 	}
 
 	[Theory]

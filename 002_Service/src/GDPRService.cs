@@ -4,18 +4,17 @@ public class GDPRService : MonoBehaviour
 {
 	private void Awake()
 	{
+		Instance = this;
 	}
 
-	/// <summary>
-	/// Always returns false, so a caller never sees the consent dialog as already shown.
-	/// </summary>
 	public bool IsShown()
 	{
-		return false;
+		return isConsentDialogShown;
 	}
 
 	private void Start()
 	{
+		CheckToOpen();
 	}
 
 	private void OnEnable()
@@ -32,6 +31,11 @@ public class GDPRService : MonoBehaviour
 
 	private void CheckToOpen()
 	{
+		if (!isConsentDialogShown)
+		{
+			isConsentDialogShown = true;
+			privacyPolicyUI.OpenPrivacyPolicyPopUP();
+		}
 	}
 
 	public static GDPRService Instance;

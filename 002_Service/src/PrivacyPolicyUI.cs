@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -5,14 +6,20 @@ public class PrivacyPolicyUI : MonoBehaviour
 {
 	private void Start()
 	{
+		SelectCorrectPopup();
 	}
 
 	private void SelectCorrectPopup()
 	{
+		testPopup.SetActive(!isRelease);
+		releasePopup.SetActive(isRelease);
 	}
 
 	public void OpenPrivacyPolicyPopUP()
 	{
+		canvas.SetActive(true);
+		privacyPolicyPopup.localScale = Vector3.zero;
+		privacyPolicyPopup.DOScale(1f, 0.5f).SetEase(Ease.OutBack);
 	}
 
 	/// <summary>
@@ -24,14 +31,17 @@ public class PrivacyPolicyUI : MonoBehaviour
 
 	public void ClosePrivacyPolicyPopUP()
 	{
+		canvas.SetActive(false);
 	}
 
 	public void GOTOPrivacyPolicyLink()
 	{
+		Application.OpenURL(PRIVACY_POLICY);
 	}
 
 	public void GoToTermsOfService()
 	{
+		Application.OpenURL(TERMS_OF_SERVICE);
 	}
 
 	public const string PRIVACY_POLICY = "https://studio.example/privacy.html";

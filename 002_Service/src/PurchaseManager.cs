@@ -11,7 +11,7 @@ public class PurchaseManager : MonoBehaviour
     public static string lastPurchasedId;
     private void Awake()
     {
-        
+        Instance = this;
     }
 
     private void Start()
@@ -63,5 +63,6 @@ public class PurchaseManager : MonoBehaviour
 
     public void RemoveAd()
     {
+        Store.Buy(Store.DEFAULT_REMOVE_AD);
     }
 }

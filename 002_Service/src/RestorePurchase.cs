@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class RestorePurchase : MonoBehaviour
 {
@@ -7,5 +8,6 @@ public class RestorePurchase : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
+		GetComponent<Button>().onClick.AddListener(Store.Restore);
 	}
 }

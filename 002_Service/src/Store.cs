@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using System.Collections.Generic;
 
-public class Store : MonoBehaviour
+public class Store : MonoBehaviour, IStoreListener
 {
     #region Listeners
 
@@ -26,9 +26,11 @@ public class Store : MonoBehaviour
     /// The product id must match the id registered in the store catalog, or WithID finds nothing.
     /// </summary>
     public const string DEFAULT_REMOVE_AD = "crafting.island.battle.removead";
+    public const string REMOVE_ADS_1 = "crafting.island.battle.removeads1";
+    public const string SPECIAL_VERSION_ZOMBIE = "crafting.island.battle.specialversionzombie";
     #endregion
 
-    public bool IsRemoveAd { get { return false; }}
+    public bool IsRemoveAd { get { return IsPurchased(DEFAULT_REMOVE_AD); }}
     
     private void Awake()
     {
@@ -37,7 +39,18 @@ public class Store : MonoBehaviour
 
     private void Start()
     {
-        
+        var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        foreach (var id in InappProducts)
+            builder.AddProduct(id, id == DEFAULT_VIRTUAL_CURENCY ? ProductType.Consumable : ProductType.NonConsumable);
+        UnityPurchasing.Initialize(this, builder);
+    }
+
+    public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+    {
+        m_StoreController = controller;
+        m_StoreExtensionProvider = extensions;
+        OnStoreInit();
+        OnStoreInitialized?.Invoke();
     }
 
 	/// <summary>
@@ -84,7 +97,19 @@ public class Store : MonoBehaviour
 
     private void OnPurchaseResult(Product Prod)
     {
-       
+        OnPurchaseComplete?.Invoke(Prod.definition.id, true);
+    }
+
+    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
+    {
+        OnPurchaseResult(e.purchasedProduct);
+        return PurchaseProcessingResult.Complete;
+    }
+
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
+    {
+        Debug.Log("Purchase of " + product.definition.id + " failed: " + reason);
+        OnPurchaseComplete?.Invoke(product.definition.id, false);
     }
 
 
@@ -92,7 +117,10 @@ public class Store : MonoBehaviour
 
     public static void Buy(string id)
     {
-        
+        if (Instance != null && Instance.IsInitialized())
+            m_StoreController.InitiatePurchase(id);
+        else
+            OnPurchaseComplete?.Invoke(id, false);
     }
 
 
@@ -102,18 +130,26 @@ public class Store : MonoBehaviour
 
     public static void Restore()
     {
-        
+        if (Instance != null && Instance.IsInitialized())
+            m_StoreExtensionProvider.GetExtension<IAppleExtensions>().RestoreTransactions(result => Debug.Log("Restore result: " + result));
+        else
+            Debug.Log("Restore failed: store not initialized");
     }
 
 	private bool IsInitialized()
 	{
-		return false;
+		return m_StoreController != null && m_StoreExtensionProvider != null;
 	}
 
 	#endregion
 	public static bool IsPurchased(string id)
     {
         bool _hasPurchase = false;
+        if (Instance != null && Instance.IsInitialized())
+        {
+            var product = m_StoreController.products.WithID(id);
+            _hasPurchase = product != null && product.hasReceipt;
+        }
         return _hasPurchase;
     }
 }

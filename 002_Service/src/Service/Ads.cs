@@ -23,6 +23,7 @@ namespace Service {
         private string interstitialAdUnitId;
         private string rewardedAdUnitId;
         private bool firstTimeBannerLoaded;
+        private System.Action<bool> rewardedCallback;
 
         private void Start()
         {
@@ -49,14 +50,23 @@ namespace Service {
                 Debug.LogFormat("<color=orange>no ad pack BUY FAILED! </color>");
             }
         }
+        private void OnRewardedAdWatched(string adUnitId, MaxSdkBase.Reward reward, MaxSdkBase.AdInfo info)
+        {
+            interstitialShown = false;
+            rewardedCallback?.Invoke(true);
+            rewardedCallback = null;
+        }
+
         private void OnEnable()
         {
-            GameEvents.IAP_OnPurchaseEvent += OnPurchase;
+            Store.OnPurchaseComplete += OnPurchase;
+            MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent += OnRewardedAdWatched;
         }
         
         private void OnDisable()
         {
-            GameEvents.IAP_OnPurchaseEvent -= OnPurchase;
+            Store.OnPurchaseComplete -= OnPurchase;
+            MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent -= OnRewardedAdWatched;
         }
 
         public void ShowBanner()
@@ -87,7 +97,7 @@ namespace Service {
                 showAdCount = 0;
                 PlayerPrefs.SetInt("showAdCount", 0);
                 // Below the memory threshold the show is skipped, except on level 0.
-                if (MaxSdkUtils.GetAvailableMemory() < 15 && Data.Data.Instance.levelNum != 0)
+                if (MaxSdkUtils.GetAvailableMemory() < 15 && global::Data.Data.Instance.levelNum != 0)
                 {
                     Debug.LogFormat("<color=red>BYPASSInterstitial because no memory left</color>");
                     return;
@@ -113,8 +123,8 @@ namespace Service {
         }
 
         /// <summary>
-        /// When ads are disabled, the callback gets false at once. Otherwise this method never
-        /// calls it.
+        /// When ads are disabled, the callback gets false at once. Otherwise it gets true once the
+        /// rewarded ad has been watched.
         /// </summary>
         public void ShowVideoAd(System.Action<bool> isRewarded)
         {
@@ -126,6 +136,7 @@ namespace Service {
                 return;
             }
 
+            rewardedCallback = isRewarded;
             MaxSdk.ShowRewardedAd(rewardedAdUnitId);
             // Marks an ad as on screen, which makes CheckToShowInterstitialAd return without
             // showing.

@@ -1,0 +1,4 @@
+public interface IActionCommand
+{
+    ActionFinished ToActionFinished();
+}

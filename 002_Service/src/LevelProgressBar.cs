@@ -1,0 +1,7 @@
+public static class LevelProgressBar
+{
+    public static int GetTotalLevelCount()
+    {
+        return PPController.GetItem(PPKeys.LevelNo);
+    }
+}

@@ -23,6 +23,12 @@ public class ServicesTests : EngineTest
 
     void OnLog(string text, string stack, LogType type) => log.Add(text);
 
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        base.Dispose();
+    }
+
     static void Set(object o, string field, object value) =>
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
 

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Data
 {
     public class Data
@@ -6,7 +8,7 @@ namespace Data
 
         public int levelNum
         {
-            get { return PPController.GetItem(PPKeys.LevelNo); }
+            get { return PlayerPrefs.GetInt(PPKeys.LevelNo.ToString(), 0); }
         }
     }
 }

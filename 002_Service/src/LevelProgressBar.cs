@@ -1,7 +1,9 @@
+using UnityEngine;
+
 public static class LevelProgressBar
 {
     public static int GetTotalLevelCount()
     {
-        return PPController.GetItem(PPKeys.LevelNo);
+        return PlayerPrefs.GetInt(PPKeys.LevelNo.ToString(), 0);
     }
 }

@@ -199,8 +199,11 @@ public class ServicesTests : EngineTest
         var results = new List<(string, bool)>();
         Store.OnPurchaseComplete += (id, ok) => results.Add((id, ok));
         UnityPurchasing.MarkBought(Store.REMOVE_ADS_1);
+        var button = Make<Button>();
+        button.gameObject.AddComponent<RestorePurchase>();
+        button.onClick.Invoke();
         PurchaseManager.Instance.RestorePurchase();
-        Assert.Equal(new[] { (Store.REMOVE_ADS_1, true) }, results);
+        Assert.Equal(new[] { (Store.REMOVE_ADS_1, true), (Store.REMOVE_ADS_1, true) }, results);
         Store.Buy("unknown");
         Assert.Equal(("unknown", false), results.Last());
         Store.OnPurchaseComplete = null;

@@ -4,7 +4,7 @@ namespace TapticPlugin
 	public enum ImpactFeedback
 	{
 		Light,
-		SoftCompat,
+		Medium,
 		Heavy
 	}
 
@@ -12,11 +12,11 @@ namespace TapticPlugin
 	{
 		public static Haptics Instance { get; } = new Haptics();
 
-		public ImpactFeedback? LastFeedback;
+		public ImpactFeedback? LastImpact;
 
 		public void ImpactOccurred(ImpactFeedback feedback)
 		{
-			LastFeedback = feedback;
+			LastImpact = feedback;
 		}
 	}
 }

@@ -15,8 +15,11 @@ namespace DG.Tweening
 		internal int loops = 1, completedLoops;
 		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
-		internal bool active = true, playing = true, started, complete, autoKill = true, independentUpdate;
+		internal bool active = true, started, complete, independentUpdate;
 		internal Sequence parent;
+
+		// Frame times add up in floats, so a time within this of a step counts as reached (as for the engine's waits).
+		internal const float Tolerance = 1e-5f;
 
 		internal Tween() => TweenManager.Add(this);
 
@@ -34,15 +37,15 @@ namespace DG.Tweening
 		internal void Goto(float to)
 		{
 			elapsed = to;
-			if (to < delay || complete)
+			if (to < delay - Tolerance || complete)
 				return;
 			if (!started)
 			{
 				started = true;
 				Startup();
 			}
-			float t = to - delay, full = FullDuration - delay;
-			bool end = t >= full;
+			float t = Math.Max(to - delay, 0), full = FullDuration - delay;
+			bool end = t >= full - Tolerance;
 			int n = duration > 0 ? (int)(Math.Min(t, full) / duration) : loops;
 			float pos = duration > 0 ? Math.Min(t, full) - n * duration : 0;
 			if (end || duration <= 0)
@@ -56,13 +59,26 @@ namespace DG.Tweening
 			Apply((loopType == LoopType.Incremental ? n : 0) + EaseManager.Evaluate(ease, f));
 			int steps = (end ? Math.Max(loops, 1) : n) - completedLoops;
 			completedLoops += steps;
-			onUpdate?.Invoke();
+			Call(onUpdate);
 			for (int i = 0; i < steps; i++)
-				onStepComplete?.Invoke();
+				Call(onStepComplete);
 			if (end)
 			{
 				complete = true;
-				onComplete?.Invoke();
+				Call(onComplete);
+			}
+		}
+
+		// As in DOTween's safe mode, an error in a callback is logged and the tween goes on.
+		internal static void Call(TweenCallback callback)
+		{
+			try
+			{
+				callback?.Invoke();
+			}
+			catch (Exception e)
+			{
+				UnityEngine.Debug.LogException(e);
 			}
 		}
 
@@ -128,10 +144,10 @@ namespace DG.Tweening
 				var (at, tween, callback) = items[i];
 				if (callback != null)
 				{
-					if (at > reached && at <= p)
-						callback();
+					if (at > reached + Tolerance && at <= p + Tolerance)
+						Call(callback);
 				}
-				else if (at <= p && !tween.complete && !tween.TargetDestroyed)
+				else if (at <= p + Tolerance && !tween.complete && !tween.TargetDestroyed)
 					tween.Goto(p - at);
 			}
 			reached = p;

@@ -137,7 +137,7 @@ public class ServicesTests : EngineTest
         try
         {
             var ads = Services().Ads;
-            PlayerPrefs.SetInt(PPKeys.LevelNo.ToString(), level);
+            PlayerPrefs.SetInt("LevelNo", level);
             PlayerPrefs.SetInt("showAdCount", 1);
             if (noAds) PlayerPrefs.SetInt("hasNoAdPackPurchased", 1);
             ads.interstitialShown = videoOn;
@@ -252,7 +252,7 @@ public class ServicesTests : EngineTest
     {
         var rate = RatePopup(false, out var rateButton);
         SaveRateTime(DateTime.Now.AddDays(-4));
-        PlayerPrefs.SetInt(PPKeys.LevelNo.ToString(), 5);
+        PlayerPrefs.SetInt("LevelNo", 5);
         var closed = 0;
         Action onClose = () => closed++;
         Rate.OnRatePopupCloseEvent += onClose;
@@ -284,7 +284,7 @@ public class ServicesTests : EngineTest
         var rate = RatePopup(debug, out _);
         if (rated) Rate.SetFlagToRate();
         SaveRateTime(DateTime.Now.AddSeconds(-secondsAgo));
-        PlayerPrefs.SetInt(PPKeys.LevelNo.ToString(), levels);
+        PlayerPrefs.SetInt("LevelNo", levels);
         Assert.Equal(shown, rate.CheckForRating());
         Assert.Equal(shown, rateCanvas.gameObject.activeSelf);
     }

@@ -8,7 +8,7 @@ namespace Data
 
         public int levelNum
         {
-            get { return PlayerPrefs.GetInt(PPKeys.LevelNo.ToString(), 0); }
+            get { return PlayerPrefs.GetInt("LevelNo", 0); }
         }
     }
 }

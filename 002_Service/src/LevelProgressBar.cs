@@ -4,6 +4,6 @@ public static class LevelProgressBar
 {
     public static int GetTotalLevelCount()
     {
-        return PlayerPrefs.GetInt(PPKeys.LevelNo.ToString(), 0);
+        return PlayerPrefs.GetInt("LevelNo", 0);
     }
 }

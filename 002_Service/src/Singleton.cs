@@ -10,5 +10,10 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	/// </summary>
 	protected static T instance;
 
-	public static T Instance => null;
+	public static T Instance => instance != null ? instance : (instance = FindObjectOfType<T>());
+
+	protected bool CanPlay(AudioSource audioSource)
+	{
+		return audioSource != null;
+	}
 }

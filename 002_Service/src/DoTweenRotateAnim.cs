@@ -23,9 +23,9 @@ public class DoTweenRotateAnim : MonoBehaviour
        
         Tweener tweener = null;
 
-        // Not isLoop repeats forever, adding the rotation on each cycle; isLoop plays twice from
+        // isLoop repeats forever, adding the rotation on each cycle; not isLoop plays twice from
         // the start.
-        if (!isLoop)
+        if (isLoop)
         {
             tweener = transform.DORotate(rotateSpeed, duration);
             tweener.SetLoops(-1, LoopType.Incremental);

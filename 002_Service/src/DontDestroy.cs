@@ -5,6 +5,6 @@ public class DontDestroy : MonoBehaviour
 {
     private void Awake()
     {
-       
+        DontDestroyOnLoad(gameObject);
     }
 }

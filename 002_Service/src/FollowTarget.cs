@@ -73,15 +73,15 @@ public class FollowTarget : MonoBehaviour
 
     private void OnZoomToggleClicked()
     {
-        ZoomToggle(ToggleType.zoomInOut);
+        ZoomToggle(ToggleType.IsZoomed);
     }
 
     /// <summary>
-    /// Only zoomInOut flips the zoom state; other toggle types do nothing.
+    /// Only IsZoomed flips the zoom state; other toggle types do nothing.
     /// </summary>
     private void ZoomToggle(ToggleType toggle)
     {
-        if(toggle== ToggleType.zoomInOut)
+        if(toggle== ToggleType.IsZoomed)
         {
             if (isZooming)
             {
@@ -117,15 +117,14 @@ public class FollowTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// In third person the offset stays zoomCameraPosTPS, so only first person moves to zero. The
-    /// UI camera always returns to zero.
+    /// Both view modes return the main and UI cameras to zero.
     /// </summary>
     public void ZoomOut()
     {
         isZooming = false;
         if(tpCamera)
         {
-            cameraInitPos = zoomCameraPosTPS;
+            cameraInitPos = Vector3.zero;
         }
         else
         {

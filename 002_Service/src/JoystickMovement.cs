@@ -5,6 +5,7 @@ public class JoystickMovement : MonoBehaviour
     public float moveSpeed;
 
     private CharacterController characterController;
+    private Joystick joystick;
 
     private void Awake()
     {
@@ -14,6 +15,16 @@ public class JoystickMovement : MonoBehaviour
     public void SetCharController(bool isActive)
     {
         characterController.enabled = isActive;
+    }
+
+    /// <summary>
+    /// The scene's joystick input on the ground plane: horizontal on x, vertical on z.
+    /// </summary>
+    public Vector3 GetMovement()
+    {
+        if (joystick == null)
+            joystick = FindObjectOfType<Joystick>();
+        return new Vector3(joystick.Horizontal, 0, joystick.Vertical);
     }
 
     public void Move(Vector3 moveDirection)

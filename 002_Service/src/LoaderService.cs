@@ -5,14 +5,20 @@ public class LoaderService : MonoBehaviour
 {
 	private void Awake()
 	{
+		Instance = this;
 	}
 
 	public void Show()
 	{
+		isOpen = true;
+		lastTimeOpened = DateTime.Now;
+		loader.SetActive(true);
 	}
 
 	public void Hide()
 	{
+		isOpen = false;
+		loader.SetActive(false);
 	}
 
 	private void Update()

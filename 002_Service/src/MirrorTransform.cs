@@ -12,5 +12,17 @@ public class MirrorTransform : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {
+        if (mirrorPosition)
+            transform.position = copyFrom.position + offset;
+        if (mirrorRotation)
+            transform.rotation = copyFrom.rotation * Quaternion.Euler(rotationOffset);
+    }
+
+    /// <summary>
+    /// Called after copyFrom is moved to another parent, so the copy follows at once.
+    /// </summary>
+    public void SetParentChange()
+    {
+        LateUpdate();
     }
 }

@@ -20,4 +20,20 @@ public partial class NotchOffset : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Moves the object down by the notch, the screen height above the safe area.
+    /// </summary>
+    void Doit()
+    {
+        transform.localPosition = new Vector3(0, Screen.safeArea.yMax - Screen.height, 0);
+    }
+
+    /// <summary>
+    /// Moves the object in from the side by the notch, the screen width left of the safe area.
+    /// </summary>
+    void DoitSides()
+    {
+        transform.localPosition = new Vector3(Screen.safeArea.xMin, 0, 0);
+    }
 }

@@ -22,18 +22,17 @@ public partial class PPController : MonoBehaviour
     }
 
     /// <summary>
-    /// Coins start at 150 when the key was never written. A negative amount is refused only once
-    /// the balance is already zero or below, so a large spend can still take a positive balance
-    /// below zero.
+    /// Coins start at 150 when the key was never written. A negative amount is refused when the
+    /// balance cannot pay it.
     /// </summary>
     public static void AddCoin(int amount = 1)
     {
-        var coinAmount = PlayerPrefs.GetInt(PPKeys.Coins.ToString(), 150);
+        var coinAmount = PlayerPrefs.GetInt(PPKeys.Coin.ToString(), 150);
 
-        if (amount < 0 && coinAmount <= 0)
+        if (amount < 0 && coinAmount + amount < 0)
             return;
 
-        PlayerPrefs.SetInt(PPKeys.Coins.ToString(), coinAmount + amount);
+        PlayerPrefs.SetInt(PPKeys.Coin.ToString(), coinAmount + amount);
 
         GameEvents.AmountChangedEvent();
     }
@@ -115,19 +114,19 @@ public partial class PPController : MonoBehaviour
     }
 
     /// <summary>
-    /// RockCount and CollectedRockCount are separate keys. The collected total is only adjusted
-    /// when it already reads zero, and RockCount is always reduced, even below zero.
+    /// Rock and CollectedRockCount are separate keys. The collected total is only adjusted while
+    /// it holds rock, and Rock is always reduced, even below zero.
     /// </summary>
     public static void UseRock(int amount = 1)
     {
-        var rockAmount = PlayerPrefs.GetInt(PPKeys.RockCount.ToString(), 0);
+        var rockAmount = PlayerPrefs.GetInt(PPKeys.Rock.ToString(), 0);
 
-        if (GetRockCount() == 0)
+        if (GetRockCount() > 0)
         {
             BulkDepositRock(-amount);
         }
 
-        PlayerPrefs.SetInt(PPKeys.RockCount.ToString(), rockAmount - amount);
+        PlayerPrefs.SetInt(PPKeys.Rock.ToString(), rockAmount - amount);
     }
 
     /// <summary>
@@ -166,7 +165,7 @@ public partial class PPController : MonoBehaviour
         PlayerPrefs.SetInt("NPCCount" + NPCType.Elite + key, soldier + count);
         Debug.LogError(" SOLDIER ITEM OTOMATiK KAYDEDİLDİ ==> " + key.ToString() + " - " + GetSoldierCount(key));
 
-        tryToSend(NPCType.Elite + key);
+        tryToSend("" + NPCType.Elite + key);
     }
 
     public static void SetEliteSoldierCount(NPCType key, int amount)
@@ -174,7 +173,7 @@ public partial class PPController : MonoBehaviour
         PlayerPrefs.SetInt("NPCCount" + NPCType.Elite + key, amount);
         Debug.LogError(" SOLDIER ITEM OTOMATiK KAYDEDİLDİ ==> " + key.ToString() + " - " + GetSoldierCount(key));
 
-        tryToSend(NPCType.Elite + key);
+        tryToSend("" + NPCType.Elite + key);
     }
 
 
@@ -190,5 +189,19 @@ public partial class PPController : MonoBehaviour
     public static int GetBothSoldierCount(NPCType key)
     {
         return GetEliteSoldierCount(key) + GetSoldierCount(key);
+    }
+
+    /// <summary>
+    /// Tells the barrack of the key's NPC type that its soldier count changed.
+    /// </summary>
+    static void tryToSend(NPCType key)
+    {
+        tryToSend(key.ToString());
+    }
+
+    static void tryToSend(string key)
+    {
+        if (System.Enum.TryParse(key.Replace(NPCType.Elite.ToString(), ""), out NPCType npcType))
+            EventsController.RaiseBarrackUpdateEvent(npcType);
     }
 }

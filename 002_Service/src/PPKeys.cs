@@ -107,5 +107,12 @@ public enum PPKeys
 	ExtraArmorLevel,
 	// Token: 0x04000269 RID: 617
 	[Token(Token = "0x4000269")]
-	ExtraHPLevel
+	ExtraHPLevel,
+	PlayerWeaponLevel,
+	CollectedRockCount,
+	CompleteBaseCount,
+	PlayerDiedCount,
+	NpcDiedCount,
+	isFirstLevelKey,
+	wasKilledKey
 }

@@ -43,6 +43,7 @@ public class PlayButtonClickAudio : MonoBehaviour
         {
             if (PlayerPrefs.GetInt(IS_SOUND) == 1)
             {
+                AudioManager.Instance.buttonAS.Play();
             }
         }
     }

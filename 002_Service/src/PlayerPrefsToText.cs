@@ -24,5 +24,6 @@ public class PlayerPrefsToText : MonoBehaviour
 
     private void CustomUpdate()
     {
+        label.text = prefix + PlayerPrefs.GetInt(key.ToString());
     }
 }

@@ -30,9 +30,9 @@ public class PlayerUI : MonoBehaviour
     {
         // Each handler added here is removed in OnDisable, so re-enabling does not register it
         // twice.
-        EventsController.OnSendingRockEvent += PlayerGetCoin;
-        EventsController.OnDamageStatisticChangeEvent += PlayerDamageDealCallback;
-        EventsController.OnBulkDepositRockRequest += BulkDepositRockCallback;
+        EventsController.OnPlayerGetCoinEvent += PlayerGetCoin;
+        EventsController.OnPlayerDamageDealEvent += PlayerDamageDealCallback;
+        EventsController.OnBulkDepositRockEvent += BulkDepositRockCallback;
     }
 
     void PlayerGetCoin(int amount, Vector3 pos)
@@ -47,9 +47,9 @@ public class PlayerUI : MonoBehaviour
 
     private void OnDisable()
     {
-        EventsController.OnSendingRockEvent -= PlayerGetCoin;
-        EventsController.OnDamageStatisticChangeEvent -= PlayerDamageDealCallback;
-        EventsController.OnBulkDepositRockRequest -= BulkDepositRockCallback;
+        EventsController.OnPlayerGetCoinEvent -= PlayerGetCoin;
+        EventsController.OnPlayerDamageDealEvent -= PlayerDamageDealCallback;
+        EventsController.OnBulkDepositRockEvent -= BulkDepositRockCallback;
     }
 
     private void PlayerDamageDealCallback(int amount, Vector3 pos)

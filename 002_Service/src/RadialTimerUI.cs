@@ -24,18 +24,29 @@ public class RadialTimerUI : MonoBehaviour
 
     private void OnEnable()
     {
+        EventsController.OnSoldierSpawnStart += StartSpawning;
+        EventsController.OnBarrackUpdateEvent += BarrackUpdateEvent;
     }
 
     private void OnDisable()
     {
+        EventsController.OnSoldierSpawnStart -= StartSpawning;
+        EventsController.OnBarrackUpdateEvent -= BarrackUpdateEvent;
     }
 
+    /// <summary>
+    /// A barrack update of this timer's type leaves no spawn pending.
+    /// </summary>
     private void BarrackUpdateEvent(NPCType npcType)
     {
+        if (npcType == _npcType)
+            spawnTime = 0;
     }
 
     private void StartSpawning(NPCType npcType, float duration)
     {
+        if (npcType != _npcType)
+            return;
         float animationDuration = duration;
         // True when no spawn is pending; in that case the fill lasts half the duration, so 10 s
         // gives a 5 s fill.

@@ -42,6 +42,14 @@ public class ReturnHomeMarker : MonoBehaviour
         mainCamera = camera;
     }
     //---------------------------------------------------------------------------------------------
+    /// <summary>
+    /// Caches the current Camera.main again.
+    /// </summary>
+    public void ResetCamera()
+    {
+        mainCamera = Camera.main;
+    }
+    //---------------------------------------------------------------------------------------------
     public void SetHomeIcon(Sprite sprite)
     {
         // Sets the same sprite on this object's Image and on the home icon's Image.

@@ -7,9 +7,11 @@ public class SendCollisionEventUpward3D : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider other)
 	{
+		SendMessageUpwards("OnTriggerEnterFromChild", other, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void OnTriggerExit(Collider other)
 	{
+		SendMessageUpwards("OnTriggerExitFromChild", other, SendMessageOptions.DontRequireReceiver);
 	}
 }

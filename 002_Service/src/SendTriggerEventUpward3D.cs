@@ -3,6 +3,9 @@ using UnityEngine.Events;
 
 public partial class SendTriggerEventUpward3D : MonoBehaviour
 {
+	public UnityEvent OnPlayerBaseEnterTrigger;
+	public UnityEvent OnPlayerBaseExitTrigger;
+
 	private void OnTriggerEnter(Collider other)
 	{
 		// Fires for any collider, with no filter on what entered or left.

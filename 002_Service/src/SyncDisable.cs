@@ -11,5 +11,6 @@ public class SyncDisable : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
+		disableEvent?.Invoke();
 	}
 }

@@ -19,14 +19,14 @@ public class ToggleButton : MonoBehaviour
     {
         switch (toggleType)
         {
-            case ToggleType.SFX:
-                state = GameManager.User.GetSFXSetting() == 1;
+            case ToggleType.IsSound:
+                state = PlayerPrefs.GetInt("IsSound") == 1;
                 break;
-            case ToggleType.BGM:
-                state = GameManager.User.GetBGMSetting() == 1;
+            case ToggleType.IsMusic:
+                state = PlayerPrefs.GetInt("BgMusic") == 1;
                 break;
-            case ToggleType.Vibration:
-                state = GameManager.User.GetVibrationSetting() == 1;
+            case ToggleType.IsHaptic:
+                state = PlayerPrefs.GetInt("ishaptic") == 1;
                 break;
             case ToggleType.Notification:
                 state = GameManager.User.GetNotificationSetting() == 1;
@@ -66,16 +66,16 @@ public class ToggleButton : MonoBehaviour
 
         switch (toggleType)
         {
-            case ToggleType.SFX:
+            case ToggleType.IsSound:
                 // Sound and music flip their own stored setting, so they rely on it matching the
                 // local state; vibration and notification write the new state directly.
-                SoundPlayer.FlipSFXSetting();
+                PlayerPrefs.SetInt("IsSound", PlayerPrefs.GetInt("IsSound") == 0 ? 1 : 0);
                 break;
-            case ToggleType.BGM:
-                SoundPlayer.FlipBGMSetting();
+            case ToggleType.IsMusic:
+                AudioManager.Instance.ToggleMusic();
                 break;
-            case ToggleType.Vibration:
-                GameManager.User.SetVibration(state ? 1 : 0);
+            case ToggleType.IsHaptic:
+                PlayerPrefs.SetInt("ishaptic", state ? 1 : 0);
                 break;
             case ToggleType.Notification:
                 GameManager.User.SetNotificationSetting(state ? 1 : 0);

@@ -20,5 +20,6 @@ public enum ToggleType
 	IsHaptic,
 	// Token: 0x04000434 RID: 1076
 	[Token(Token = "0x4000434")]
-	IsZoomed
+	IsZoomed,
+	Notification
 }

@@ -8,10 +8,14 @@ public class UIHealth : MonoBehaviour
     [SerializeField] private TMP_Text healthText;
     [SerializeField] private bool autoFade;
     /// <summary>
-    /// Set by SetHealth; LateUpdate and OnHealthChange read it without a null check, so SetHealth
-    /// must run first.
+    /// Set by SetHealth(ALife); without it LateUpdate and OnHealthChange read the values given to
+    /// SetHealth(health, maxHealth) or Initialize.
     /// </summary>
     private ALife life;
+    private float health, maxHealth;
+
+    private float Health => life != null ? life.Health : health;
+    private float MaxHealth => life != null ? life.MaxHealth : maxHealth;
 
     private void Awake()
     {
@@ -45,7 +49,7 @@ public class UIHealth : MonoBehaviour
 
     private void OnHealthChange()
     {
-        switch (life.RemaindHealth)
+        switch (Health)
         {
             case 0:
                 SetUI(false);
@@ -87,20 +91,35 @@ public class UIHealth : MonoBehaviour
     public void SetHealth(ALife _life)
     {
         life = _life;
+    }
 
-        if (autoFade)
-        {
-            // This also subscribes, as OnEnable does, so with autoFade the handler can be attached
-            // twice.
-            Entity.OnEntityDamaged += OnHealthChange;
-            Player.OnSwitchLane += OnHealthChange;
-        }
+    public void SetHealth(float health, float maxHealth)
+    {
+        this.health = health;
+        this.maxHealth = maxHealth;
+    }
+
+    /// <summary>
+    /// Starts the bar full at maxHealth.
+    /// </summary>
+    public void Initialize(int maxHealth)
+    {
+        SetHealth(maxHealth, maxHealth);
+    }
+
+    /// <summary>
+    /// Sizes the fill behind the bar to the given health, on the bar's 4.2 to 24 scale.
+    /// </summary>
+    public void SetBarFillEffect(float health)
+    {
+        var width = Mathf.Clamp(health / MaxHealth, 0, 1) * (24.0f - 4.2f) + 4.2f;
+        fill.size = new Vector2(width, fill.size.y);
     }
 
     private void LateUpdate()
     {
-        var maxHealth = life.MaximumHealth;
-        var remaindHealth = life.RemaindHealth;
+        var maxHealth = MaxHealth;
+        var remaindHealth = Health;
         // Maps the health fraction onto a width from 4.2 to 24; for example 50 of 100 gives 0.5 *
         // 19.8 + 4.2 = 14.1.
         var width = Mathf.Clamp((float)remaindHealth / maxHealth, 0, 1) * (24.0f - 4.2f) +

@@ -7,6 +7,14 @@ public class ZRotation : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
+		if (isSelf)
+		{
+			transform.Rotate(Vector3.back, rotationSpeed * Time.deltaTime);
+		}
+		else
+		{
+			transform.RotateAround(Vector3.zero, Vector3.back, rotationSpeed * Time.deltaTime);
+		}
 	}
 
 	public float rotationSpeed;

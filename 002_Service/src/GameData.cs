@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public static class GameData
+{
+    public static Direction HomeDirection;
+
+    public static int CurrentSkin
+    {
+        get => PlayerPrefs.GetInt("CurrentSkin");
+        set => PlayerPrefs.SetInt("CurrentSkin", value);
+    }
+
+    public static int PlayerSkin
+    {
+        get => PlayerPrefs.GetInt("PlayerSkin");
+        set => PlayerPrefs.SetInt("PlayerSkin", value);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class NotchOffsetItem
+{
+    public string objectName;
+    public bool isSides;
+}

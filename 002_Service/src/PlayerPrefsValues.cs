@@ -1,0 +1,7 @@
+/// <summary>
+/// PlayerPrefs keys of the camera settings.
+/// </summary>
+public static class PlayerPrefsValues
+{
+    public const string IS_ZOOM = "IsZoom";
+}

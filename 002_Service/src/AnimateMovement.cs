@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class AnimateMovement : MonoBehaviour
 {
+	public void AnimatorMovementDefinition(Animator newAnimator)
+	{
+		animator = newAnimator;
+	}
+
 	public void SetVelocity(float normalVel)
 	{
 	}

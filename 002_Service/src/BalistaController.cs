@@ -28,6 +28,15 @@ public class BalistaController : MonoBehaviour
 
     private void OnHealthChange()
     {
+        if (life != null && life.isDead)
+            DisableAttack();
+    }
+
+    public void DisableAttack()
+    {
+        // Toggling the animator off and on resets it, cancelling a shot in progress.
+        animatorBalista.enabled = false;
+        animatorBalista.enabled = true;
     }
 
     // Start is called before the first frame update
@@ -50,6 +59,7 @@ public class BalistaController : MonoBehaviour
 
     private void LoadBoltCallback()
     {
+        childBolt.SetActive(true);
     }
 
     private void FireBoltCallback()
@@ -66,10 +76,10 @@ public class BalistaController : MonoBehaviour
 
         // The loaded bolt is shown again after a 2 second wait; the coroutine runs on this
         // component, so disabling it stops the reload.
-        StartCoroutine(Helper.DelayToInvokeDo(() =>
+        Helper.Wait(this, 2, () =>
         {
             childBolt.SetActive(true);
-        }, 2));
+        });
     }
 
     private void CustomUpdate()

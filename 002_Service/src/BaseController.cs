@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 
@@ -5,7 +6,7 @@ using TMPro;
 /// Clicking any child of this object in the Scene view selects this root object instead.
 /// </summary>
 [SelectionBase]
-public class BaseController : MonoBehaviour {
+public class BaseController : MonoBehaviour, ITakeDamage, IDoHeal {
     [SerializeField] private bool isEnemy;
     [SerializeField] public BaseType baseType;
     [SerializeField] public int brickToUpgrade;
@@ -23,6 +24,16 @@ public class BaseController : MonoBehaviour {
     private Transform playerTarget;
     private float repeatDelay;
 
+    public static BaseController instance;
+    /// <summary>
+    /// The base the player builds now; until one is set, the last base to wake up.
+    /// </summary>
+    public static BaseController CurrentBase;
+    public Transform TowerParent;
+    public List<EnemyTower> enemyTowers = new List<EnemyTower>();
+    public List<EnemyTower> guardians = new List<EnemyTower>();
+    public BaseData data = new BaseData();
+
     /// <summary>
     /// Read-only outside the class, so the side can only be set in the Inspector.
     /// </summary>
@@ -33,6 +44,44 @@ public class BaseController : MonoBehaviour {
     }
 
     private void Awake() {
+        instance = this;
+    }
+
+    public BaseController GetCurrentBase() {
+        return CurrentBase != null ? CurrentBase : this;
+    }
+
+    /// <summary>
+    /// Progress is the rock deposited toward this base.
+    /// </summary>
+    public void UpdateBaseProgress(int progress) {
+        this.brickUsed = progress;
+        UpdateInfos();
+    }
+
+    public void UpdateInfos() {
+        if (this.label != null) {
+            this.label.text = this.brickUsed + "/" + this.brickToUpgrade;
+        }
+    }
+
+    /// <summary>
+    /// Called when a tower or guardian has left the lists; refreshes the shown info.
+    /// </summary>
+    public void EndTowerTop() {
+        UpdateInfos();
+    }
+
+    public BaseData GetData() {
+        return this.data;
+    }
+
+    public void TakeDamage(int damage) {
+        GetComponentInChildren<ALife>().TakeDamage(damage);
+    }
+
+    public void Heal(int amount) {
+        GetComponentInChildren<ALife>().Heal(amount);
     }
 
     public void SetLayer() {

@@ -58,5 +58,7 @@ public enum BaseType
 	BarrackPyromancer,
 	// Token: 0x0400019B RID: 411
 	[Token(Token = "0x400019B")]
-	BarrackBalista
+	BarrackBalista,
+	Player,
+	HERO
 }

@@ -24,15 +24,15 @@ public class Canon : MonoBehaviour
 	{
 		if (GameManager.IsNewVenuGame)
 		{
-			GameEvents.BaseFalling += this.EnemyTownHallFall;
+			EventsController.OnEnemyTowerFallEvent += this.EnemyTownHallFall;
 			GameEvents.ChestFalling += this.EnemyTownHallFall;
-			GameEvents.ReturnHome += this.PlayerHomeReturn;
+			EventsController.OnReachHomeEvent += this.PlayerHomeReturn;
 		}
 		else
 		{
-			GameEvents4Venus.BaseFalling += this.EnemyTownHallFall;
+			EventsController.OnEnemyTowerFallEvent += this.EnemyTownHallFall;
 			GameEvents4Venus.ChestFalling += this.EnemyTownHallFall;
-			GameEvents4Venus.ReturnHome += this.PlayerHomeReturn;
+			EventsController.OnReachHomeEvent += this.PlayerHomeReturn;
 		}
 	}
 	private void Start()
@@ -44,12 +44,12 @@ public class Canon : MonoBehaviour
 	{
 		if (GameManager.IsNewVenuGame)
 		{
-			GameEvents.TowerLevelUp += this.TowerLevelUp;
+			EventsController.OnWatchTowerLevelUpEvent += this.TowerLevelUp;
 			GameEvents.BaseWon += this.PlayerHomeReturn;
 		}
 		else
 		{
-			GameEvents4Venus.TowerLevelUp += this.TowerLevelUp;
+			EventsController.OnWatchTowerLevelUpEvent += this.TowerLevelUp;
 			GameEvents4Venus.BaseWon += this.PlayerHomeReturn;
 		}
 		// An enemy already inside the trigger when the cannon is enabled raises no enter event, so
@@ -67,12 +67,12 @@ public class Canon : MonoBehaviour
 	{
 		if (GameManager.IsNewVenuGame)
 		{
-			GameEvents.TowerLevelUp -= this.TowerLevelUp;
+			EventsController.OnWatchTowerLevelUpEvent -= this.TowerLevelUp;
 			GameEvents.BaseWon -= this.PlayerHomeReturn;
 		}
 		else
 		{
-			GameEvents4Venus.TowerLevelUp -= this.TowerLevelUp;
+			EventsController.OnWatchTowerLevelUpEvent -= this.TowerLevelUp;
 			GameEvents4Venus.BaseWon -= this.PlayerHomeReturn;
 		}
 		// This mirrors OnEnable: disabling counts as the enemy leaving, so pending shots are
@@ -148,12 +148,12 @@ public class Canon : MonoBehaviour
 			if (!(collider.tag != this.attackTag) && !(collider.gameObject.layer != LayerMask.NameToLayer(this.attackLayer)))
 			{
 				float maxHealth = collider.GetComponent<BaseController>().GetData().ep.GetFloat(AttributeType.MaxHealth);
-				// The distance is measured from this cannon's transform. Past damageRadius the
-				// value goes negative, and the 35 minimum then still applies.
-				float falloff = (this.damageRadius - Vector3.Distance(collider.transform.position, base.transform.position)) / this.damageRadius;
+				// The distance is measured from the blast point. Past damageRadius the value goes
+				// negative, and the 35 minimum then still applies.
+				float falloff = (this.damageRadius - Vector3.Distance(collider.transform.position, this.dirTarget.transform.position)) / this.damageRadius;
 				// For example, with maxHealth 200, falloff 0.5 and maxDamage 0.2, the raw value is
 				// 50, which is capped to 40. If the raw value is below 35, it is raised to 35.
-				collider.GetComponent<BaseController>().TakeDamage(Mathf.Clamp(maxHealth * falloff * 0.5f, 35f, maxHealth * this.maxDamage));
+				collider.GetComponent<BaseController>().TakeDamage(Mathf.RoundToInt(Mathf.Clamp(maxHealth * falloff * 0.5f, 35f, maxHealth * this.maxDamage)));
 			}
 		}
 	}

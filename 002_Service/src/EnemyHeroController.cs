@@ -40,6 +40,14 @@ public class EnemyHeroController : NPCController
 
 	private bool isDead;
 
+	public static EnemyHeroController instance;
+
+	private int armor;
+
+	private Transform defendPoint;
+
+	private Transform attackPoint;
+
 	public override void Awake()
 	{
 		if (weaponTrail != null)
@@ -48,6 +56,7 @@ public class EnemyHeroController : NPCController
 		}
 		// Spawn position is recorded before base setup runs.
 		startPos = base.transform.position;
+		instance = this;
 		base.Awake();
 	}
 
@@ -99,24 +108,22 @@ public class EnemyHeroController : NPCController
 			yield return null;
 		}
 		goingToHeal = false;
-		// The hero snaps to the spawn position recorded in Awake, not to returnPos, once it is
-		// within 0.2 units of the target.
-		base.transform.position = startPos;
+		base.transform.position = returnPos;
 		yield return null;
 	}
 
 	private void PlayerHelthLevelUp()
 	{
-		if (GameManager.skills.HealthLevel < maxLevel.x)
+		if (PPController.GetItem(PPKeys.PlayerHealthLevel) < maxLevel.x)
 		{
-			int upgradeLevel = GameManager.skills.HealthLevel + 1;
+			int upgradeLevel = PPController.GetItem(PPKeys.PlayerHealthLevel) + 1;
 			byte shouldUsePlayerPrefs = 0;
 			// The new level is stored only when this returns true, yet analytics and the stat
 			// curves below still use upgradeLevel.
 			if (FixedInt.ShouldUsePlayerPrefs(upgradeLevel, ref shouldUsePlayerPrefs))
 			{
 				AppsFlyerUtils.SendLevelProgress(GameConstants.HERO_UPGRADE, upgradeLevel);
-				GameManager.skills.HealthLevel = upgradeLevel;
+				PPController.SetItem(PPKeys.PlayerHealthLevel, upgradeLevel);
 			}
 			AppsFlyerUtils.SendLevelProgress(GameConstants.PLAYER_UPGRADE_HP, upgradeLevel);
 		}
@@ -124,14 +131,14 @@ public class EnemyHeroController : NPCController
 
 	private void DamageLevelUp()
 	{
-		if (GameManager.skills.AttackLevel < maxLevel.y)
+		if (PPController.GetItem(PPKeys.DamageLevel) < maxLevel.y)
 		{
-			int upgradeLevel = GameManager.skills.AttackLevel + 1;
+			int upgradeLevel = PPController.GetItem(PPKeys.DamageLevel) + 1;
 			byte shouldUsePlayerPrefs = 0;
 			if (FixedInt.ShouldUsePlayerPrefs(upgradeLevel, ref shouldUsePlayerPrefs))
 			{
 				AppsFlyerUtils.SendLevelProgress(GameConstants.HERO_UPGRADE, upgradeLevel);
-				GameManager.skills.AttackLevel = upgradeLevel;
+				PPController.SetItem(PPKeys.DamageLevel, upgradeLevel);
 			}
 			SetDamage(damageUpgrade.Evaluate(upgradeLevel));
 			AppsFlyerUtils.SendLevelProgress(GameConstants.PLAYER_UPGRADE_DMG, upgradeLevel);
@@ -140,19 +147,42 @@ public class EnemyHeroController : NPCController
 
 	private void ArmorLevelUp()
 	{
-		if (GameManager.skills.ArmorLevel < maxLevel.z)
+		if (PPController.GetItem(PPKeys.ArmorLevel) < maxLevel.z)
 		{
-			int upgradeLevel = GameManager.skills.ArmorLevel + 1;
+			int upgradeLevel = PPController.GetItem(PPKeys.ArmorLevel) + 1;
 			byte shouldUsePlayerPrefs = 0;
 			if (FixedInt.ShouldUsePlayerPrefs(upgradeLevel, ref shouldUsePlayerPrefs))
 			{
 				AppsFlyerUtils.SendLevelProgress(GameConstants.HERO_UPGRADE, upgradeLevel);
-				GameManager.skills.ArmorLevel = upgradeLevel;
+				PPController.SetItem(PPKeys.ArmorLevel, upgradeLevel);
 			}
 			// The curve value is truncated, so 3.7 gives 3 armour.
 			SetArmor((int)armorUpgrade.Evaluate(upgradeLevel));
 			AppsFlyerUtils.SendLevelProgress(GameConstants.PLAYER_UPGRADE_ARMOR, upgradeLevel);
 		}
+	}
+
+	public void SetDamage(float damage)
+	{
+		damageDeal = (int)damage;
+	}
+
+	public void SetArmor(int value)
+	{
+		armor = value;
+	}
+
+	public void PreConfig(Transform defendPoint, Transform attackPoint)
+	{
+		this.defendPoint = defendPoint;
+		this.attackPoint = attackPoint;
+	}
+
+	public void SetDefend()
+	{
+		path = defendPoint;
+		state = NPCState.Defend;
+		GoBackToPosition(defendPoint.position);
 	}
 
 	public void GoBackToPosition(Vector3 returnPos)
@@ -177,10 +207,10 @@ public class EnemyHeroController : NPCController
 		}
 	}
 
-	protected override void OnHealthChange()
+	protected internal override void OnHealthChange()
 	{
 		base.OnHealthChange();
-		bool num = Health <= 0;
+		bool num = life.Health <= 0;
 		if (num)
 		{
 			// Setting the destination to its own position halts the agent where it fell.

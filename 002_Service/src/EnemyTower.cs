@@ -15,7 +15,7 @@ public class EnemyTower : ALife
 
     private void OnEnable()
     {
-        EventsController.OnReviveEvent += OnPlayerRevive;
+        EventsController.OnPlayerReviveEvent += OnPlayerRevive;
         EventsController.onNotEnoughCash += OnNotEnoughCash;
     }
 
@@ -38,7 +38,7 @@ public class EnemyTower : ALife
     {
         // Mirrors the subscriptions in OnEnable so a disabled tower stops reacting to revive and
         // cash events.
-        EventsController.OnReviveEvent -= OnPlayerRevive;
+        EventsController.OnPlayerReviveEvent -= OnPlayerRevive;
         EventsController.onNotEnoughCash -= OnNotEnoughCash;
     }
 
@@ -47,8 +47,8 @@ public class EnemyTower : ALife
         BaseController baseController = ServiceLocator.Instance.GetService<BaseController>();
         baseController.enemyTowers.Remove(this);
         baseController.EndTowerTop();
-        health.DynamicValue = 2;
-        health.ResetHealth();
+        MaxHealth = 2;
+        ResetHealth();
     }
 
     private void OnHomeReach()
@@ -58,19 +58,19 @@ public class EnemyTower : ALife
 
     private void Start()
     {
-        health.DynamicValue = 2;
-        health.ResetHealth();
+        MaxHealth = 2;
+        ResetHealth();
     }
 
     public override void OnHealthChange()
     {
-        if (!health.IsDead)
+        if (!isDead)
         {
             // Only a tower not yet marked dead collapses, so Die() keeps Collapse from running
             // twice for one death.
-            if (health.currentHealth <= 0)
+            if (Health <= 0)
             {
-                health.Die();
+                Die();
                 Collapse();
             }
 
@@ -120,7 +120,7 @@ public class EnemyTower : ALife
         }
 
         // Health goes back to 2, the same value Start sets.
-        health.DynamicValue = 2;
-        health.ResetHealth();
+        MaxHealth = 2;
+        ResetHealth();
     }
 }

@@ -48,9 +48,14 @@ public class HorsemanController : MonoBehaviour
 		}
 	}
 
+	private void Update()
+	{
+		CustomUpdate();
+	}
+
 	private void CustomUpdate()
 	{
-		if (PlayerController.instance.life.isDead)
+		if (PlayerController.instance.GetLife().isDead)
 		{
 			// Setting the destination to its own position halts the agent without clearing
 			// isStopped.

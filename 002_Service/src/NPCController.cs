@@ -22,6 +22,12 @@ public class NPCController : MonoBehaviour
 	[SerializeField] private Transform playerT;
 	[HideInInspector] public NPCState lastState;
 	[SerializeField] public NPCController currentTarget;
+	[HideInInspector] public Transform path;
+	[HideInInspector] public NPCMovement movement;
+	[HideInInspector] public UIHealth uiHealth;
+	public bool poolable;
+	public Weapon EquippedWeapon;
+	public int UpgradeLevel;
 	protected Vector3 lastPosition;
 	private static readonly float[] points = new[] { 1f, .75f, .5f, .25f, 0f };
 	protected float playerAttackDuration;
@@ -35,6 +41,8 @@ public class NPCController : MonoBehaviour
 		navmeshMovement = GetComponent<NavmeshMovement>();
 		animator = GetComponent<Animator>();
 		life = GetComponent<ALife>();
+		movement = GetComponent<NPCMovement>();
+		uiHealth = GetComponentInChildren<UIHealth>();
 
 		// Jitters the stop distance by up to one unit either way so units in a group do not all
 		// stop on the same ring.
@@ -72,12 +80,12 @@ public class NPCController : MonoBehaviour
 		// UpdateListener rather than AddListener, so re-enabling a pooled unit does not stack
 		// PlayerAttacked handlers.
 		EventManager.UpdateListener(GameEvent.OnPlayerAttack, PlayerAttacked);
-		EventManager.AddListener(GameEvent.PlayerLevelUp, PlayerLevelUpEvent);
+		EventsController.OnPlayerLevelUpEvent += PlayerLevelUpEvent;
 	}
 
 	public virtual void OnDisable()
 	{
-		EventManager.RemoveListener(GameEvent.PlayerLevelUp, PlayerLevelUpEvent);
+		EventsController.OnPlayerLevelUpEvent -= PlayerLevelUpEvent;
 	}
 
 
@@ -86,15 +94,15 @@ public class NPCController : MonoBehaviour
 		// Example: a soldier at multiplier 2 gains 60 health, another type gains 240; the total is
 		// capped at 400.
 		var l = (this.npcType == NPCType.Soldier) ? 30 : 120;
-		this.life.health += l * GameManager.Instance.CurrentLCD.lifeMultiplier;
+		this.life.Health += l * GameManager.Instance.CurrentLCD.lifeMultiplier;
 		if (isElite)
 		{
 			// Integer division: 75 health adds 37, not 38.
-			this.life.health += Mathf.CeilToInt(this.life.health / 2);
+			this.life.Health += Mathf.CeilToInt(this.life.Health / 2);
 		}
 
-		if (this.life.health > 400)
-			this.life.health = 400;
+		if (this.life.Health > 400)
+			this.life.Health = 400;
 	}
 
 	public void DisableAttack(bool disableMelee)
@@ -170,24 +178,24 @@ public class NPCController : MonoBehaviour
 	protected void PlayerAttacked()
 	{
 		HapticManager.Light();
-		// Two separate random rolls: the death check and the actual damage can differ.
 		if (this.playerAttackDuration < .25f)
 		{
-			if (this.life.health - UnityEngine.Random.Range(1, 3) <= 0)
+			var damage = UnityEngine.Random.Range(1, 3);
+			if (this.life.Health - damage <= 0)
 			{
 				DisableAllAttack();
-				this.life.health = 0;
+				this.life.Health = 0;
 			}
 			else
-				this.life.health -= UnityEngine.Random.Range(1, 3);
+				this.life.Health -= damage;
 		}
 		else
 		{
 			DisableAllAttack();
 			// Assignment inside the condition: health drops by exactly 2, since the upper bound of
 			// the integer Range is excluded.
-			if ((this.life.health = this.life.health - UnityEngine.Random.Range(2, 3)) <= 0)
-				this.life.health = 0;
+			if ((this.life.Health = this.life.Health - UnityEngine.Random.Range(2, 3)) <= 0)
+				this.life.Health = 0;
 		}
 
 		// Nothing here increases playerAttackDuration, so the first branch runs unless a subclass
@@ -195,7 +203,7 @@ public class NPCController : MonoBehaviour
 		this.playerAttackDuration = 0;
 	}
 
-	protected virtual void OnHealthChange()
+	protected internal virtual void OnHealthChange()
 	{
 		if (this.state == NPCState.Dead)
 		{
@@ -257,8 +265,7 @@ public class NPCController : MonoBehaviour
 			{
 				navmeshMovement.DisableMovement();
 				this.state = NPCState.Attacking;
-				// DOLookAt takes a world point, but target here is an offset from this unit.
-				this.transform.DOLookAt(target, .3f, AxisConstraint.Y);
+				this.transform.DOLookAt(this.transform.position + target, .3f, AxisConstraint.Y);
 			}
 		}
 		else
@@ -270,6 +277,52 @@ public class NPCController : MonoBehaviour
 	public void DisableMovement()
 	{
 		this.navmeshMovement.DisableMovement();
+	}
+
+	public int LayerId
+	{
+		get { return this.gameObject.layer; }
+	}
+
+	public bool CanFight()
+	{
+		return this.state != NPCState.Dead && !this.life.isDead;
+	}
+
+	public void DieHandle()
+	{
+		this.lastState = this.state;
+		this.state = NPCState.Dead;
+	}
+
+	/// <summary>
+	/// Activates the pooled unit of this slot with full health; rank 0 is a regular unit, higher
+	/// ranks are elites.
+	/// </summary>
+	public void InstantiateNPC(int rank, int index, bool isElite, int chosen)
+	{
+		this.posIndex = index;
+		this.isElite = isElite;
+		this.weaponController.isElite = isElite;
+		this.life.level = rank;
+		this.gameObject.SetActive(true);
+		this.chosen = chosen;
+		this.lastState = this.state;
+		this.state = NPCState.Ready;
+		this.life.SetMaxHealth(this.initLife * this.lifeMultiplier);
+	}
+
+	public void OnTargetPoint()
+	{
+		if (this.path != null)
+			this.SetDestination(this.path.position);
+	}
+
+	public void GetHitByNPC(int damage, Vector3 hitPos, BaseType baseType, NPCType npcType, NPCController attacker,
+		object extra)
+	{
+		this.HitByNPC();
+		this.life.TakeDamage(damage);
 	}
 
 	public void ReturnIndex()

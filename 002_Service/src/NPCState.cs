@@ -20,5 +20,10 @@ public enum NPCState
 	Dead,
 	// Token: 0x04000216 RID: 534
 	[Token(Token = "0x4000216")]
-	Override
+	Override,
+	Defend,
+	GoingToDefend,
+	Rest,
+	Moving,
+	NoUpdate
 }

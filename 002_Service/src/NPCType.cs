@@ -33,5 +33,9 @@ public enum NPCType
 	Pyromancer,
 	// Token: 0x04000235 RID: 565
 	[Token(Token = "0x4000235")]
-	Balista
+	Balista,
+	Soldier,
+	Elite,
+	Priest,
+	Warrior
 }

@@ -24,6 +24,7 @@ public class NPCWeaponController : MonoBehaviour
 	[HideInInspector] public bool attackOnce;
 	[HideInInspector] public int maxDamage;
 	[SerializeField] private bool isMount;
+	[HideInInspector] public bool isPlayer;
 
 	private void Awake()
 	{

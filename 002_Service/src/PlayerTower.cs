@@ -1,4 +1,4 @@
-using DataManager;
+using static DataManager;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -9,20 +9,13 @@ public class PlayerTower : ALife
 	{
 		this.baseController = base.GetComponent<BaseController>();
 		this.uIHealth = base.GetComponentInChildren<UIHealth>();
+		this.nPCController = base.GetComponentInChildren<NPCController>();
 	}
 
 	private void OnEnable()
 	{
 		GameManager.eventVersion2.AddListener(new EventVersion2.EventAction2(this.OnLevelUp));
-		// Assigning when the delegate is null and adding otherwise produce the same subscription.
-		if (WaveHandler.OnBaseCreate != null)
-		{
-			WaveHandler.OnBaseCreate += this.OnBaseCreate;
-		}
-		else
-		{
-			WaveHandler.OnBaseCreate = new WaveHandler.BaseCreate(this.OnBaseCreate);
-		}
+		EventsController.OnBaseCreateEvent += this.OnBaseCreate;
 	}
 
 	private void OnLevelUp()
@@ -35,15 +28,15 @@ public class PlayerTower : ALife
 		if (this.uIHealth != null)
 		{
 			this.uIHealth.SetHealth(base.Health, base.MaxHealth);
-			// The fill effect always uses tower template level 1, whatever the current level.
-			this.uIHealth.SetBarFillEffect(DatabaseManager.TowerTemplates.list[0].Level[1].health);
+			// LevelPlayers is 1-based, so level 1 reads template entry 0.
+			this.uIHealth.SetBarFillEffect(DatabaseManager.TowerTemplates.list[0].Level[GameManager.LevelPlayers - 1].health);
 		}
 	}
 
 	private void OnDisable()
 	{
 		GameManager.eventVersion2.RemoveListener(new EventVersion2.EventAction2(this.OnLevelUp));
-		WaveHandler.OnBaseCreate -= this.OnBaseCreate;
+		EventsController.OnBaseCreateEvent -= this.OnBaseCreate;
 	}
 
 	/// <summary>
@@ -109,6 +102,10 @@ public class PlayerTower : ALife
 		GameEndManager.Instance.NewHeroTowerFallen(this);
 		Debug.LogError("Something we missing here ? :(");
 	}
+
+	public static GoldArrow _goldArrow = new GoldArrow();
+
+	public GameObject healthBar;
 
 	private NPCController nPCController;
 

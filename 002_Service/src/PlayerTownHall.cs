@@ -20,8 +20,13 @@ public class PlayerTownHall : ALife
 	private void OnEnable()
 	{
 		GameManager.eventVersion2.AddListener(new EventVersion2.EventAction2(this.OnPlaySceneOpen));
-		RadialTimerUI.Callback += this.OnLevelUp;
-		PlayerController.OnPlayerRevive += this.OnPlayerRevive;
+		EventsController.OnTownHallLevelUpEvent += this.OnLevelUp;
+		EventsController.OnPlayerReviveEvent += this.OnPlayerRevive;
+	}
+
+	private void OnPlaySceneOpen()
+	{
+		this.OnHealthChange();
 	}
 
 	private void DisableLife()
@@ -45,8 +50,8 @@ public class PlayerTownHall : ALife
 		// RemoveListener gets a new delegate object, so it relies on delegate equality (same
 		// method and target) to find the one added in OnEnable.
 		GameManager.eventVersion2.RemoveListener(new EventVersion2.EventAction2(this.OnPlaySceneOpen));
-		RadialTimerUI.Callback -= this.OnLevelUp;
-		PlayerController.OnPlayerRevive -= this.OnPlayerRevive;
+		EventsController.OnTownHallLevelUpEvent -= this.OnLevelUp;
+		EventsController.OnPlayerReviveEvent -= this.OnPlayerRevive;
 		// The result is saved on every disable, so disabling the castle counts as the level
 		// ending. Level 1 and the other levels store the same values: 0 stars on a loss, 10
 		// otherwise, plus whole seconds left.
@@ -107,7 +112,7 @@ public class PlayerTownHall : ALife
 		}
 		// Above 70% shows the intact castle, from over 40% to 70% shows broken1, and 40% or less
 		// shows both broken models. A MaxHealth of zero makes the ratio NaN or infinite.
-		float num = base.Health / base.MaxHealth;
+		float num = (float)base.Health / base.MaxHealth;
 		if (num <= 0.7f && num > 0.4f)
 		{
 			this.castle.gameObject.SetActive(false);
@@ -147,6 +152,16 @@ public class PlayerTownHall : ALife
 			this.brokenParts.GetChild(i).gameObject.SetActive(false);
 		}
 	}
+
+	public const int LIFE_BONUS_AT_LEVEL_UP = 100;
+
+	public Transform castle;
+
+	public GameObject broken1;
+
+	public GameObject broken2;
+
+	public UIHealth uiHealth;
 
 	public Transform brokenParts;
 

@@ -22,14 +22,14 @@ public class PyroAttack : MonoBehaviour
 		{
 			return;
 		}
-		NPCController enemyTarget = this.npcWC.umWarrior.EnemyTarget;
+		NPCController enemyTarget = this.npcWC.GetComponent<NPCController>().currentTarget;
 		if (enemyTarget == null)
 		{
 			return;
 		}
 		Transform transform;
 		// Launches from launchPoint for XyzMove attacks and from the hand ball otherwise.
-		if (this.npcWC.umAlife.AttackType == ALife.TrowAttackType.XyzMove)
+		if (this.npcWC.GetComponent<NPCController>().life.AttackType == ALife.TrowAttackType.XyzMove)
 		{
 			transform = this.launchPoint;
 		}
@@ -62,7 +62,7 @@ public class PyroAttack : MonoBehaviour
 			NPCController umWarrior = null;
 			if (this.npcWC != null)
 			{
-				umWarrior = this.npcWC.umWarrior;
+				umWarrior = this.npcWC.GetComponent<NPCController>();
 			}
 			// Damages the NPC only when it is not poolable.
 			if (go.GetComponent<NPCController>() != null && !go.GetComponent<NPCController>().poolable)
@@ -70,20 +70,20 @@ public class PyroAttack : MonoBehaviour
 				WeaponProperty weaponProperty;
 				if (this.npcWC != null)
 				{
-					weaponProperty = this.npcWC.umWarrior.EquippedWeapon.Tier[this.npcWC.umWarrior.UpgradeLevel];
+					weaponProperty = this.npcWC.GetComponent<NPCController>().EquippedWeapon.Tier[this.npcWC.GetComponent<NPCController>().UpgradeLevel];
 				}
 				else
 				{
-					int num = (int)Mathf.Log((float)this.npcWC.umAlife.baseType, 2f) - 1;
-					int num2 = (int)(this.npcWC.umAlife.npcType - NPCType.Warrior);
-					int level = this.npcWC.umAlife.level;
+					int num = (int)Mathf.Log((float)this.npcWC.GetComponent<NPCController>().life.baseType, 2f) - 1;
+					int num2 = (int)(this.npcWC.GetComponent<NPCController>().life.npcType - NPCType.Warrior);
+					int level = this.npcWC.GetComponent<NPCController>().life.level;
 					weaponProperty = DatabaseManager.WeaponsWID[num, num2].Tier[level];
 				}
 				if (go.GetComponent<NPCController>().LayerId == 18)
 				{
 					Debug.LogWarning("We should try to make this int a here and see whats wrong!!!");
 				}
-				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, this.npcWC.umAlife.baseType, this.npcWC.umAlife.npcType, umWarrior, null);
+				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, this.npcWC.GetComponent<NPCController>().life.baseType, this.npcWC.GetComponent<NPCController>().life.npcType, umWarrior, null);
 			}
 			// Towers and town halls both take the gold arrow damage, not the weapon damage.
 			PlayerTower component = go.GetComponent<PlayerTower>();

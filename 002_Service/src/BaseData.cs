@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BaseData
+{
+	public EntityProperties ep = new EntityProperties();
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BuildingTemplate
+{
+	public BuildingLevel[] Level = new BuildingLevel[0];
+}

@@ -1,0 +1,5 @@
+public enum ColoniesTag
+{
+	Colonies_1,
+	Colonies_2
+}

@@ -1,0 +1,6 @@
+public enum ColoniesType
+{
+	Sword,
+	Bow,
+	Spear
+}

@@ -1,0 +1,8 @@
+public class Drop
+{
+	public enum Type
+	{
+		Diamond,
+		Bronze
+	}
+}

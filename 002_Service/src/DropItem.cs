@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DropItem : MonoBehaviour
+{
+	public Drop.Type dropType;
+}

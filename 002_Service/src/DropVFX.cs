@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DropVFX : MonoBehaviour
+{
+	public SoundData dropSound;
+}

@@ -1,0 +1,8 @@
+public enum GameEvent
+{
+	OnHealthChange,
+	OnPlayerAttack,
+	OnSoldierKilled,
+	OnEliteSoldierKilled,
+	OnNPCVoiceHit
+}

@@ -1,0 +1,5 @@
+public static class Globals
+{
+	public static PlayerController playerController;
+	public static BaseController enemyBaseController;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class NPCLifeMultiplier
+{
+	public int Value = 1;
+}

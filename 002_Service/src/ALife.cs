@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Health of a unit, tower or town hall. Every change runs OnHealthChange, which the owner
-/// overrides (towers, town hall) or receives (the unit's NPCController); at 0 the owner dies once.
+/// overrides (towers, town hall) or receives (the unit's NPCController, the player through
+/// GameEvents); at 0 the owner dies once.
 /// </summary>
 public class ALife : MonoBehaviour, ITakeDamage, IDoHeal
 {
@@ -89,6 +90,8 @@ public class ALife : MonoBehaviour, ITakeDamage, IDoHeal
 		var npc = GetComponent<NPCController>();
 		if (npc != null && !wasDead)
 			npc.OnHealthChange();
+		if (GetComponent<PlayerController>() != null)
+			GameEvents.OnPlayerHealthChange();
 		EventManager.Broadcast(GameEvent.OnHealthChange, gameObject);
 		EventManager.TriggerEvent(Constants.RalterelEvent.HealthChange);
 	}

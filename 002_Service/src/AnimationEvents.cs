@@ -8,51 +8,51 @@ public class AnimationEvents : MonoBehaviour
 {
 	private void AxeAttackEvent()
 	{
-		SendMessageUpwards("AxeAttackCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("AxeAttackCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void SwordAttackEvent()
 	{
-		SendMessageUpwards("SwordAttackCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("SwordAttackCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void SwordAttackStartEvent()
 	{
-		SendMessageUpwards("SwordAttackStartCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("SwordAttackStartCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void BowAttackEvent()
 	{
-		SendMessageUpwards("BowAttackCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("BowAttackCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void ChestOpenEvent()
 	{
-		SendMessageUpwards("ChestOpenCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("ChestOpenCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void PyroAttackEvent()
 	{
-		SendMessageUpwards("PyroAttackCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("PyroAttackCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void ThrowStartEvent()
 	{
-		SendMessageUpwards("ThrowStartCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("ThrowStartCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void LoadBoltEvent()
 	{
-		SendMessageUpwards("LoadBoltCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("LoadBoltCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void FireBoltEvent()
 	{
-		SendMessageUpwards("FireBoltCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("FireBoltCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void HammerThrowStartEvent()
 	{
-		SendMessageUpwards("HammerThrowStartCallback", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("HammerThrowStartCallback", null, SendMessageOptions.DontRequireReceiver);
 	}
 }

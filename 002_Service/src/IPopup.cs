@@ -1,3 +1,4 @@
+using Service;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,10 @@ public abstract class IPopup : MonoBehaviour
 
     protected UIManager uIManager;
 
+    public BaseType baseType;
+
+    private int videoUpgradeIndex;
+
     public virtual void OnPopupOpen()
     {
     }
@@ -32,16 +37,25 @@ public abstract class IPopup : MonoBehaviour
 
     public virtual void OnDestroy()
     {
+        EventsController.OnCloseOtherPopupEvent -= CloseMyPopup;
     }
 
     public abstract void DoUpgrade(int index);
 
     public virtual void Awake()
     {
+        canvasGroup = GetComponent<CanvasGroup>();
+        uIManager = FindObjectOfType<UIManager>();
+        EventsController.OnCloseOtherPopupEvent += CloseMyPopup;
     }
 
     private void CloseMyPopup(IPopup popup)
     {
+        if (popup != this && isOpened)
+        {
+            OnCloseForOtherPopup();
+            ClosePopup();
+        }
     }
 
     private void PlayerTowerFall()
@@ -54,6 +68,14 @@ public abstract class IPopup : MonoBehaviour
 
     public virtual void OpenPopup()
     {
+        gameObject.SetActive(true);
+        EventsController.RaiseCloseOtherPopupEvent(this);
+        LastPopup = this;
+        isOpened = true;
+        canvasGroup.alpha = 1f;
+        canvasGroup.interactable = true;
+        canvasGroup.blocksRaycasts = true;
+        OnPopupOpen();
     }
 
     public virtual void CloseNotClicking()
@@ -62,10 +84,20 @@ public abstract class IPopup : MonoBehaviour
 
     public virtual void ClosePopup()
     {
+        if (!isOpened)
+            return;
+        if (LastPopup == this)
+            LastPopup = null;
+        isOpened = false;
+        canvasGroup.alpha = 0f;
+        canvasGroup.interactable = false;
+        canvasGroup.blocksRaycasts = false;
+        OnPopupClose();
     }
 
     public virtual void OnSawVideoAd()
     {
+        DoUpgrade(videoUpgradeIndex);
     }
 
     /// <summary>
@@ -74,5 +106,7 @@ public abstract class IPopup : MonoBehaviour
     /// </summary>
     public virtual void UpgradeWithVideo(int index, string adPlacement)
     {
+        videoUpgradeIndex = index;
+        GameService.Instance.Ads.ShowVideoAd(ok => { if (ok) OnSawVideoAd(); });
     }
 }

@@ -33,6 +33,7 @@ public class MarketPopupUI : IPopup
     public TMP_Text coinFullText;
     [SerializeField] private Image bg;
     [SerializeField, Header("Tutorial")] private GameObject tutorialHand;
+    [SerializeField] private Transform playerTransform;
     private bool isRunning;
 
     private int adCoinVal;
@@ -45,6 +46,7 @@ public class MarketPopupUI : IPopup
     public override void OnPopupOpen()
     {
         base.OnPopupOpen();
+        adMultplier = PlayerPrefs.GetInt("adMult", 1);
         UpdateInfo();
     }
 
@@ -65,8 +67,8 @@ public class MarketPopupUI : IPopup
             rockAdText.text = (rock / 2).ToString();
             multiplierText.text = $"x{adMultplier}";
             // The leading minus is part of the text shown for the coin price.
-            coinFullText.text = $"-{FormatHelper.FormatTo999(fullCoinVal)}";
-            coinAdText.text = $"-{FormatHelper.FormatTo999(adCoinVal)}";
+            coinFullText.text = $"-{Helper.FormatNumber(fullCoinVal)}";
+            coinAdText.text = $"-{Helper.FormatNumber(adCoinVal)}";
         }
         else if (GlobalLocalization.CurrentLanguageIndex == 1)
         {
@@ -88,6 +90,7 @@ public class MarketPopupUI : IPopup
 
     public void OnAdBuyPressed()
     {
+        UpgradeWithVideo(0, "Market");
     }
 
     /// <summary>
@@ -95,12 +98,11 @@ public class MarketPopupUI : IPopup
     /// </summary>
     private void GiveAdReward()
     {
-        if (GameManager.Instance.RockCount >= 3500)
+        if (PPController.GetRockCount() >= 3500)
         {
-            GameManager.Instance.DepositRock(-3500);
-            GameManager.Instance.DepositCoin(adCoinVal);
-            // Integer division, so a multiplier of 3 shows as x1 and 1 shows as x0.
-            MessageManager.Instance.AddMessage($"<color=#75DFFF>x{adMultplier / 2} Coins Bought!", 1);
+            PPController.BulkDepositRock(-3500);
+            PPController.AddCoin(adCoinVal);
+            MessageManager.Instance.AddMessage($"<color=#75DFFF>x{adMultplier} Coins Bought!", 1);
             adMultplier += 1;
             PlayerPrefs.SetInt("adMult", adMultplier);
             // Refreshes the labels so they show the new multiplier and recomputed coin values.
@@ -111,7 +113,7 @@ public class MarketPopupUI : IPopup
             // are freed and the shovel is unlocked.
             if (GameManager.TutorialFinished == false)
             {
-                OnPopupClose();
+                ClosePopup();
                 GameManager.TutorialFinished = true;
                 MyanimalAi[] trappedAnimalsLeft = AnimalManager.Instance.GetTrappedAnimalsLeft();
                 // Mathf.Min keeps this from indexing past the array when fewer than two trapped
@@ -130,10 +132,21 @@ public class MarketPopupUI : IPopup
 
     public void OnFullBuyPressed()
     {
+        if (PPController.GetRockCount() >= 7000)
+        {
+            PPController.BulkDepositRock(-7000);
+            PPController.AddCoin(fullCoinVal);
+            UpdateInfo();
+        }
+        else
+        {
+            MessageManager.Instance.AddMessage("Need 7000 bark!<sprite=26>", 0);
+        }
     }
 
     public override void OnSawVideoAd()
     {
+        GiveAdReward();
     }
 
     public override void DoUpgrade(int index)

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,6 +21,7 @@ public class MountDinoUI : IPopup
 
     MountAI mountAI;
     CanvasGroup dinoCanvasGroup;
+    Tween timerTween;
 
     public override void OnPopupOpen()
     {
@@ -49,10 +51,18 @@ public class MountDinoUI : IPopup
 
     public override void Awake()
     {
+        base.Awake();
     }
 
+    /// <summary>
+    /// Fills the timer again and counts it down over Duration; it hides when it runs out.
+    /// </summary>
     public void AddTime()
     {
+        timerTween?.Kill();
+        dinoTimer.gameObject.SetActive(true);
+        dinoTimer.fillAmount = 1f;
+        timerTween = DOTween.To(() => dinoTimer.fillAmount, x => dinoTimer.fillAmount = x, 0f, Duration).OnComplete(DisableTimer);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using ConfigDTO;
+using Service;
 using TMPro;
 using UnityEngine.UI;
 using TrailsFX;
@@ -22,7 +23,7 @@ public class RebuildBasePopup : IPopup
 
     private void OnEnable()
     {
-        EventDispatcher.Instance.Register(EventName.PlayerBaseFall, PlayerBaseFallCallback);
+        EventsController.OnPlayerBaseFallEvent += PlayerBaseFallCallback;
     }
 
     private void PlayerBaseFallCallback()
@@ -34,13 +35,13 @@ public class RebuildBasePopup : IPopup
 
     private void OnDisable()
     {
-        EventDispatcher.Instance.Unregister(EventName.PlayerBaseFall, PlayerBaseFallCallback);
+        EventsController.OnPlayerBaseFallEvent -= PlayerBaseFallCallback;
     }
 
     [Button]
     public void ShowRebuildPopup()
     {
-        Open();
+        OpenPopup();
     }
 
     public override void OnPopupOpen()
@@ -74,7 +75,7 @@ public class RebuildBasePopup : IPopup
 
         if (fallenBaseCount == 1)
         {
-            this.LateCall(adNoThanksAfter, () =>
+            Helper.Wait(this, adNoThanksAfter, () =>
             {
                 noThanks.gameObject.SetActive(true);
             });
@@ -101,7 +102,7 @@ public class RebuildBasePopup : IPopup
                 adNoThanksAfter = adNoThanksAfter + 0f;
             }
 
-            this.LateCall(adNoThanksAfter, () =>
+            Helper.Wait(this, adNoThanksAfter, () =>
             {
                 noThanks.gameObject.SetActive(true);
             });
@@ -112,7 +113,7 @@ public class RebuildBasePopup : IPopup
     {
         // The rebuild only completes from the rewarded-ad callback; the analytics call below runs
         // whether or not the ad is shown.
-        AdsManager.Instance.TryShowRewardedAd(CompleteRebuildPlayerBase);
+        GameService.Instance.Ads.ShowVideoAd(ok => { if (ok) EventsController.RaiseRebuildAllBaseEvent(); });
         Analytics.ShowCheeringAdRebuildBase(StackManager.Instance.playerBaseCount);
     }
 

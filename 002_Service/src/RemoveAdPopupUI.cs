@@ -21,7 +21,7 @@ public class RemoveAdPopupUI : IPopup
 
     public void BuyRemoveAd()
     {
-        iapManager.BuyIAP_Consumable(iapManager.uniqueIDs[Constants.RemoveAds]);
+        Store.Buy(Store.DEFAULT_REMOVE_AD);
     }
 
     [Button]
@@ -61,8 +61,8 @@ public class RemoveAdPopupUI : IPopup
         // check running.
         showPopup = false;
         StopAllCoroutines();
-        this.LateCall(1f, ShowPopupNow);
-        EventDispatcher.Instance.Register(EventName.PurchaseComplete, OnPurchaseComplete);
+        Helper.Wait(this, 1f, ShowPopupNow);
+        Store.OnPurchaseComplete += OnPurchaseComplete;
     }
     private void ShowPopupNow()
     {
@@ -75,7 +75,7 @@ public class RemoveAdPopupUI : IPopup
 
     private void OnDisable()
     {
-        EventDispatcher.Instance.Unregister(EventName.PurchaseComplete, OnPurchaseComplete);
+        Store.OnPurchaseComplete -= OnPurchaseComplete;
     }
 
     private void OnPurchaseComplete(string id, bool isComplete)

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TMPro;
 using ConfigDTO;
+using Service;
 
 /// <summary>
 /// Coin pop-up; its two static flags are shared by every instance and reset only when the home is
@@ -32,12 +33,12 @@ public class RewardCoinPopup : IPopup
 
     private void OnEnable()
     {
-        EventDispatcher.Instance.Register(EventName.HomeReach, HomeReach);
+        EventsController.OnReachHomeEvent += HomeReach;
     }
 
     private void OnDisable()
     {
-        EventDispatcher.Instance.Unregister(EventName.HomeReach, HomeReach);
+        EventsController.OnReachHomeEvent -= HomeReach;
     }
 
     public override void OnCloseForOtherPopup()
@@ -55,7 +56,7 @@ public class RewardCoinPopup : IPopup
                 // HasShownReward is set before this check, so a repeat request still marks the
                 // reward as shown without reopening.
                 if (ShowRate) return;
-                Open();
+                OpenPopup();
                 ShowRate = true;
             }
         });
@@ -93,7 +94,7 @@ public class RewardCoinPopup : IPopup
         if (check > 15000)
             check = 15000;
 
-        GameData.PlayerMoney += (int)check;
+        PPController.AddCoin((int)check);
     }
 
     public override void OnPopupClose()
@@ -118,20 +119,8 @@ public class RewardCoinPopup : IPopup
 
     public void OnTakeRewardPressed()
     {
-        // Same credit as SaveMultiplier, so accepting the reward credits it a second time before
-        // the ad is even tried.
-        long check = (PlayerPrefs.GetInt(Constants.MoneyEarned)) * (CoinMultiplier - 1);
-
-        if (check < (PlayerPrefs.GetInt(Constants.MoneyEarned))) 
-            check = PlayerPrefs.GetInt(Constants.MoneyEarned);
-
-        if (check > 15000)
-            check = 15000;
-
-        GameData.PlayerMoney += (int)check;
-
-        // The pop-up closes only in the ad callback; the coins above are already added either way.
-        AdsManager.Instance.TryShowRewardedAd(() => { DoUpgrade(0); });
+        // The pop-up closes only in the ad callback; the coins were credited when it opened.
+        GameService.Instance.Ads.ShowVideoAd(ok => { if (ok) DoUpgrade(0); });
     }
 
     public void OnNoThanksPressed()

@@ -1,6 +1,7 @@
 using ConfigDTO;
 using DanielLochner.Assets.SimpleScrollSnap;
 using TMPro;
+using Service;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,7 +58,7 @@ public class ShopUI : IPopup
                 buySkins[7].SetActive(true);
                 buySkins[7].transform.localPosition += new Vector3(0f, 800f, 0f);
 
-                this.LateCall(2f, () =>
+                Helper.Wait(this, 2f, () =>
                 {
                     buySkins[7].SetActive(false);
                     buySkins[7].transform.localPosition -= new Vector3(0f, 800f, 0f);
@@ -81,13 +82,13 @@ public class ShopUI : IPopup
                     buttons[PlayerPrefs.GetInt("TryUseSkin")].GetComponentInChildren<TMP_Text>(true).text = "UNLOCK";
             }
 
-            if (IAPManager.IsPurchased(Constants.RemoveAds))
+            if (Store.IsPurchased(Store.DEFAULT_REMOVE_AD))
             {
                 buttons[5].gameObject.SetActive(false);
                 buySkins[5].SetActive(true);
             }
 
-            if (IAPManager.IsPurchased(Constants.RemoveAds1))
+            if (Store.IsPurchased(Store.REMOVE_ADS_1))
             {
                 buttons[6].gameObject.SetActive(false);
                 buySkins[6].SetActive(true);
@@ -141,8 +142,9 @@ public class ShopUI : IPopup
 
     public void UnlockAd(int id)
     {
-        AdsManager.Instance.TryShowRewardedAd(() =>
+        GameService.Instance.Ads.ShowVideoAd(ok =>
         {
+            if (!ok) return;
             PlayerPrefs.DeleteKey("TryUseSkin");
             PlayerPrefs.SetInt(Constants.NewIndicatorHidden, 0);
             buttons[0].gameObject.SetActive(true);
@@ -153,7 +155,7 @@ public class ShopUI : IPopup
 
     public void Open()
     {
-        show(0);
+        OpenPopup();
     }
 
     public override void OnPopupOpen()
@@ -165,11 +167,12 @@ public class ShopUI : IPopup
 
     public void Close()
     {
-        hide(0);
+        ClosePopup();
     }
 
     public override void OnPopupClose()
     {
+        uIManager.opened = false;
     }
 
     public void RemoveAds()
@@ -184,7 +187,7 @@ public class ShopUI : IPopup
         iapManager = FindObjectOfType<IAPManager>();
         iapManager.InitializePurchasing();
 
-        EventDispatcher.Instance.Register(EventName.PurchaseComplete, OnPurchaseComplete);
+        Store.OnPurchaseComplete += OnPurchaseComplete;
     }
 
     private void OnDisable()
@@ -192,14 +195,14 @@ public class ShopUI : IPopup
         iapManager = FindObjectOfType<IAPManager>();
         iapManager.InitializePurchasing();
 
-        EventDispatcher.Instance.Unregister(EventName.PurchaseComplete, OnPurchaseComplete);
+        Store.OnPurchaseComplete -= OnPurchaseComplete;
     }
 
     private void OnPurchaseComplete(string id, bool isComplete)
     {
         if (isComplete)
         {
-            if ((id == iapManager.uniqueIDs[Constants.RemoveAds]))
+            if ((id == Store.DEFAULT_REMOVE_AD))
             {
                 buttons[5].gameObject.SetActive(false);
                 buySkins[5].SetActive(true);
@@ -219,7 +222,7 @@ public class ShopUI : IPopup
                 }
             }
 
-            if (id == iapManager.uniqueIDs[Constants.RemoveAds1])
+            if (id == Store.REMOVE_ADS_1)
             {
                 buttons[6].gameObject.SetActive(false);
                 buySkins[6].SetActive(true);
@@ -240,9 +243,9 @@ public class ShopUI : IPopup
                 }
             }
 
-            if ((id == iapManager.uniqueIDs[Constants.SpecialVersionZombie]))
+            if ((id == Store.SPECIAL_VERSION_ZOMBIE))
             {
-                this.LateCall(2f, () =>
+                Helper.Wait(this, 2f, () =>
                 {
 #if SPECIAL_VERSION_ZOMBIE
                     Singleton<SkinUI>.Instance.SelectSkin(2 + 0);
@@ -250,7 +253,7 @@ public class ShopUI : IPopup
                     buySkins[9].SetActive(false);
                     buySkins[9].transform.localPosition -= new Vector3(0f, 800f, 0f);
 
-                    show(0);
+                    OpenPopup();
                     SelectSkin(9);
                 });
             }
@@ -258,6 +261,15 @@ public class ShopUI : IPopup
     }
 
     public override void DoUpgrade(int index)
+    {
+    }
+
+    public void RefreshIcon()
+    {
+        shopButton.GetComponent<Image>().sprite = icons[GameData.CurrentSkin];
+    }
+
+    public void UnequipAllHats()
     {
     }
 }

@@ -15,7 +15,7 @@ public class SkinSelectPopup : IPopup
 
     public override void Awake()
     {
-        
+        base.Awake();
     }
 
     public override void Start()
@@ -48,7 +48,7 @@ public class SkinSelectPopup : IPopup
         GameManager.User.GetUserProgress.skinId = id;
         GameManager.User.SaveDataToServer();
 
-        OnPopupClose();
+        ClosePopup();
     }
 
     public override void OnPopupClose()

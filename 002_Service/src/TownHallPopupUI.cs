@@ -1,5 +1,6 @@
 using System;
 using Melvavan;
+using Service;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +20,7 @@ public class TownHallPopupUI : IPopup
     
     private void SetInfo()
     {
-        int level = GameManager.User.GetUserProgress.GetBaseLevel(BaseType.TownHall);
+        int level = GameManager.User.GetUserProgress.GetBaseLevel(BaseType.PlayerTownHall);
         levelText.text = level.ToString();
         // Reads the price at the current level before the max check, so upgrades needs an entry
         // for every reachable level, including the last one.
@@ -31,7 +32,7 @@ public class TownHallPopupUI : IPopup
             levelUpHolder.blocksRaycasts = true;
             priceText.text = upgradeCost.ToString();
             // Entry 0 of coinCost colours an affordable price, entry 1 an unaffordable one.
-            priceText.color = AssetManager._Current.coinCost[GameManager.User.GetGold() >= upgradeCost ? 0 : 1];
+            priceText.color = AssetManager._Current.coinCost[PPController.GetItem(PPKeys.Coin) >= upgradeCost ? 0 : 1];
             adUpgrade.AddButtonListener("TownHall");
             adUpgrade.descText.text = upgradeCost.ToString();
         }
@@ -45,8 +46,9 @@ public class TownHallPopupUI : IPopup
 
     public void OnButtonPressed()
     {
-        if (GameManager.User.GetGold() >= AssetManager._Current.townHall.GetNextUpgradeCost())
+        if (PPController.GetItem(PPKeys.Coin) >= AssetManager._Current.townHall.GetNextUpgradeCost())
         {
+            PPController.AddCoin(-AssetManager._Current.townHall.GetNextUpgradeCost());
             DoUpgrade(0);
         }
         else
@@ -62,9 +64,7 @@ public class TownHallPopupUI : IPopup
 
     public override void DoUpgrade(int index)
     {
-        // Gold is charged on the ad path too, because OnSawVideoAd also ends up here.
-        GameManager.User.ConsumeGold(AssetManager._Current.townHall.GetNextUpgradeCost());
-        GameManager.User.GetUserProgress.UpgradeBase(BaseType.TownHall);
+        GameManager.User.GetUserProgress.UpgradeBase(BaseType.PlayerTownHall);
         SoundPlayer.Play(SoundPlayer.sfx.LevelUp);
         // Refreshes the display after the level rises so the next price and max state show.
         SetInfo();
@@ -76,16 +76,16 @@ public class TownHallPopupUI : IPopup
             if (rndTest == 1)
             {
                 // Interestial
-                Advertisement._Current.RequestForInterstitialAD();
+                GameService.Instance.Ads.CheckToShowInterstitialAd();
             }
             else
             {
-                Advertisement._Current.CheckForInterestialAD();   
+                GameService.Instance.Ads.CheckToShowInterstitialAd();   
             }
         }
         else
         {
-            Advertisement._Current.CheckForInterestialAD();   
+            GameService.Instance.Ads.CheckToShowInterstitialAd();   
         }
     }
 }

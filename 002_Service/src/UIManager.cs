@@ -126,5 +126,7 @@ public class UIManager : MonoBehaviour
         if(opened) {
             return;
         }
+        opened = true;
+        shopUI.OpenPopup();
     }
 }

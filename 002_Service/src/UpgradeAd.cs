@@ -13,13 +13,14 @@ public class UpgradeAd : MonoBehaviour
     [SerializeField] private Image switchButton;
     private Button button;
     private string _placement;
+    public int AdCount;
 
     private void Awake()
     {
         button = GetComponentInChildren<Button>();
         // Plays the placement that AddButtonListener set most recently; before that call it is
         // null.
-        button.onClick.AddListener(() => Advertisement._Current.ShowRewardedAd(_placement));
+        button.onClick.AddListener(() => GetComponentInParent<IPopup>().UpgradeWithVideo(index, _placement));
     }
     
     private void OnEnable()
@@ -57,6 +58,11 @@ public class UpgradeAd : MonoBehaviour
         {
             button.interactable = true;
         }
+    }
+
+    public void CheckButton()
+    {
+        descText.text = AdCount.ToString();
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using Melvavan;
+using Service;
 using TMPro;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -11,12 +12,11 @@ public class WatchTowerPopupUI : IPopup
     [SerializeField] private CanvasGroup levelUpHolder;
     [SerializeField] private GameObject adUpgrade;
     
-    [SerializeField] private BaseType baseType;
     private PPKeys levelKey;
 
     public override void Awake()
     {
-        
+        base.Awake();
     }
     
     public override void OnPopupOpen()
@@ -26,8 +26,9 @@ public class WatchTowerPopupUI : IPopup
 
     public void OnButtonPressed()
     {
-        if (GameManager.User.GetGold() >= AssetManager._Current.watchTower.GetNextUpgradeCost())
+        if (PPController.GetItem(PPKeys.Coin) >= AssetManager._Current.watchTower.GetNextUpgradeCost())
         {
+            PPController.AddCoin(-AssetManager._Current.watchTower.GetNextUpgradeCost());
             DoUpgrade(0);
         }
         else
@@ -50,7 +51,7 @@ public class WatchTowerPopupUI : IPopup
             levelUpHolder.alpha = 1;
             levelUpHolder.blocksRaycasts = true;
             priceText.text = upgradeCost.ToString();
-            priceText.color = AssetManager._Current.coinCost[GameManager.User.GetGold() >= upgradeCost ? 0 : 1];
+            priceText.color = AssetManager._Current.coinCost[PPController.GetItem(PPKeys.Coin) >= upgradeCost ? 0 : 1];
 
             // The UpgradeAd component is looked up on each refresh, so it must sit on the
             // adUpgrade object.
@@ -69,8 +70,6 @@ public class WatchTowerPopupUI : IPopup
 
     public override void DoUpgrade(int index)
     {
-        // Gold is charged whether the upgrade came from the button or a rewarded ad.
-        GameManager.User.ConsumeGold(AssetManager._Current.watchTower.GetNextUpgradeCost());
         GameManager.User.GetUserProgress.UpgradeBase(baseType);
         SoundPlayer.Play(SoundPlayer.sfx.LevelUp);
         SetInfo();
@@ -82,16 +81,16 @@ public class WatchTowerPopupUI : IPopup
             if (rndTest == 1)
             {
                 // Interestial
-                Advertisement._Current.RequestForInterstitialAD();
+                GameService.Instance.Ads.CheckToShowInterstitialAd();
             }
             else
             {
-                Advertisement._Current.CheckForInterestialAD();   
+                GameService.Instance.Ads.CheckToShowInterstitialAd();   
             }
         }
         else
         {
-            Advertisement._Current.CheckForInterestialAD();   
+            GameService.Instance.Ads.CheckToShowInterstitialAd();   
         }
     }
 }

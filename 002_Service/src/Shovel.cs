@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Shovel : MonoBehaviour
+{
+    public Weapon Weapon;
+}

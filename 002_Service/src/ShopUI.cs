@@ -184,17 +184,11 @@ public class ShopUI : IPopup
     {
         RefreshIcon();
 
-        iapManager = FindObjectOfType<IAPManager>();
-        iapManager.InitializePurchasing();
-
         Store.OnPurchaseComplete += OnPurchaseComplete;
     }
 
     private void OnDisable()
     {
-        iapManager = FindObjectOfType<IAPManager>();
-        iapManager.InitializePurchasing();
-
         Store.OnPurchaseComplete -= OnPurchaseComplete;
     }
 

@@ -54,13 +54,13 @@ public class AutoMiner : MonoBehaviour
 
     private void OnEnable()
     {
-        EventManager.StartListening(Constants.RalterelEvent.AutoMinerLevelUP, AutoMinerLevelUP);
+        EventsController.OnMinerLevelUpEvent += AutoMinerLevelUP;
 
     }
 
     private void OnDisable()
     {
-        EventManager.StopListening(Constants.RalterelEvent.AutoMinerLevelUP, AutoMinerLevelUP);
+        EventsController.OnMinerLevelUpEvent -= AutoMinerLevelUP;
     }
 
     void AutoMinerLevelUP()
@@ -99,9 +99,9 @@ public class AutoMiner : MonoBehaviour
 
         brickCountText.text = currentBrickCount.ToString() + " / " + autoMinerCapacity.ToString();
 
+        seq = DOTween.Sequence();
         if (!isFull)
         {
-            seq.Restart();
             for (int i = 0; i < storeBricksRoot.childCount; i++)
             {
                 int index = i;
@@ -109,14 +109,14 @@ public class AutoMiner : MonoBehaviour
                 seq.AppendCallback(() => brick.SetActive(false));
                 if (brick.activeInHierarchy)
                 {
-                    if (GameManager.Instance.IsVibrationActive)
-                        Singleton<VibrationManager>.Instance.ImpactFeedback(Constants.VibrationType.Medium);
+                    HapticManager.Medium();
                     // The saved key is read back and increased per brick, so the saved value and
                     // currentBrickCount move in step; brickId also sets the stacked height of the
                     // store brick.
                     brickId = PlayerPrefs.GetInt(AutoMinerBrickKey, 0);
                     PlayerPrefs.SetInt(AutoMinerBrickKey, brickId + 1);
                     currentBrickCount++;
+                    enableCollision = true;
                     // Only counts up to the number of trolley slots get a visible brick; counts
                     // beyond that are kept but not drawn.
                     if (currentBrickCount <= trolleyBricksRoot.childCount)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.AI;
@@ -25,6 +26,8 @@ public partial class PlayerController : MonoBehaviour
     private bool isOldSkin;
     [HideInInspector] public bool onMount;
 
+    public static PlayerController instance;
+
     public void DisableAnimation(bool value)
     {
         animator.enabled = !value;
@@ -47,10 +50,12 @@ public partial class PlayerController : MonoBehaviour
 
     private void Awake()
     {
+        instance = this;
         agent = GetComponent<NavMeshAgent>();
         charController = GetComponent<CharacterController>();
         life = GetComponent<ALife>();
         playerWeapon = gameObject.GetComponent<PlayerWeaponController>();
+        joystickMovement = GetComponent<JoystickMovement>();
     }
 
     /// <summary>
@@ -64,13 +69,13 @@ public partial class PlayerController : MonoBehaviour
 
         GameEvents.OnPlayerHealthChange += OnHealthChange;
 
-        GameEvents.OnLevelUp += PlayerLevelUpEvent;
-        GameEvents.OnHeal += PlayerHealEvent;
-        GameEvents.OnTowerFall += PlayerTowerFall;
-        GameEvents.OnRevive += PlayerReviveEvent;
+        EventsController.OnPlayerLevelUpEvent += PlayerLevelUpEvent;
+        EventsController.OnPlayerHealEvent += PlayerHealEvent;
+        EventsController.OnPlayerTowerFallEvent += PlayerTowerFall;
+        EventsController.OnPlayerReviveEvent += PlayerReviveEvent;
 
         // The armor level is reset to zero on every start.
-        PPController.SetItem(PPKeys.PlayerArmorLevel, 0);
+        PPController.SetItem(PPKeys.ArmorLevel, 0);
 
         uIHealth.Initialize(GlobalGameConfig.instance.playerData.health);
         life.SetMaxHealth(GlobalGameConfig.instance.playerData.health);
@@ -92,7 +97,7 @@ public partial class PlayerController : MonoBehaviour
 
         // In the tutorial, a near-idle joystick, below 0.1, is replaced by constant forward
         // movement.
-        if (GameManager.instance.IsTutorial())
+        if (GameManager.Instance.IsTutorial())
         {
             if (input.magnitude < 0.1f)
                 input = Vector3.forward;
@@ -149,24 +154,24 @@ public partial class PlayerController : MonoBehaviour
     {
         disabled = false;
         uIHealth.gameObject.SetActive(true);
-        GameEvents.UpdatePlayerHealthEvent(life.CurrentHealth);
+        GameEvents.UpdatePlayerHealthEvent(life.Health);
     }
 
     private void LockPlayerHealth()
     {
         disabled = true;
         uIHealth.gameObject.SetActive(false);
-        GameEvents.UpdatePlayerHealthEvent(life.CurrentHealth);
+        GameEvents.UpdatePlayerHealthEvent(life.Health);
     }
 
     private void OnDisable()
     {
         GameEvents.OnPlayerHealthChange -= OnHealthChange;
 
-        GameEvents.OnLevelUp -= PlayerLevelUpEvent;
-        GameEvents.OnHeal -= PlayerHealEvent;
-        GameEvents.OnTowerFall -= PlayerTowerFall;
-        GameEvents.OnRevive -= PlayerReviveEvent;
+        EventsController.OnPlayerLevelUpEvent -= PlayerLevelUpEvent;
+        EventsController.OnPlayerHealEvent -= PlayerHealEvent;
+        EventsController.OnPlayerTowerFallEvent -= PlayerTowerFall;
+        EventsController.OnPlayerReviveEvent -= PlayerReviveEvent;
     }
 
     public void ShowWeapon(bool enable)
@@ -203,7 +208,7 @@ public partial class PlayerController : MonoBehaviour
         if (baseCount < GlobalGameConfig.instance.GetPlayerLevelCapacity() + 1)
         {
             PPController.BulkDepositRock(GlobalGameConfig.instance.GetPlayerHealCost());
-            BaseController.instance.GetCurrentBase().Heal();
+            BaseController.instance.GetCurrentBase().Heal(GlobalGameConfig.instance.GetPlayerHealAmount());
         }
         else
         {
@@ -223,7 +228,7 @@ public partial class PlayerController : MonoBehaviour
     private void OnHealthChange()
     {
         playerHealthParticle.Play();
-        if (life.CurrentHealth > 0)
+        if (life.Health > 0)
         {
             animator.SetTrigger("OnHit");
         }
@@ -232,9 +237,9 @@ public partial class PlayerController : MonoBehaviour
             LockPlayerHealth();
             PPController.RemoveEnemy();
 
-            // Random.Range(6, 8) is re-evaluated on each loop check and its integer upper bound is
-            // exclusive. Rocks spawn at the player and fly out within a radius of 4.
-            for (int i = 0; i < Random.Range(6, 8); i++)
+            // Random.Range(6, 8) is rolled once and its integer upper bound is exclusive. Rocks
+            // spawn at the player and fly out within a radius of 4.
+            for (int i = 0, count = Random.Range(6, 8); i < count; i++)
             {
                 Vector2 rnd = UnityEngine.Random.insideUnitCircle * 4;
                 RockController rock = Instantiate(PoolController.instance.rockPref);
@@ -254,5 +259,30 @@ public partial class PlayerController : MonoBehaviour
     public void DoTeleport(Vector3 position)
     {
         StartCoroutine(DoDelayedTeleport(position));
+    }
+
+    /// <summary>
+    /// The revive portal shows for a second, then the player stands at the position alive again.
+    /// </summary>
+    private IEnumerator DoDelayedTeleport(Vector3 position)
+    {
+        revivePortal.SetActive(true);
+        yield return new WaitForSeconds(1f);
+        transform.position = position;
+        revivePortal.SetActive(false);
+        life.ResetHealth();
+        UnlockPlayerHealth();
+    }
+
+    public void GotHit(int damage)
+    {
+        life.TakeDamage(damage);
+    }
+
+    /// <summary>
+    /// The player keeps no list of lives of its own, so a rebuilt base needs nothing here.
+    /// </summary>
+    public void UpdateAlifesList()
+    {
     }
 }

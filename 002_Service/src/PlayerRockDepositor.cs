@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -37,16 +38,28 @@ public class PlayerRockDepositor : MonoBehaviour
 
 	private void OnEnable()
 	{
-		PlayerRock.BulkDepositRockEvent += this.BulkDepositRockCallback;
-		PlayerController.OnBeingCasted += this.BulkUseRockEvent;
-		PlayerController.OnPlayerRevive += this.UseRockCallback;
+		EventsController.OnBulkDepositRockEvent += this.BulkDepositRockCallback;
+		EventsController.OnBulkUseRockEvent += this.BulkUseRockEvent;
+		EventsController.OnPlayerReviveEvent += this.UseRockCallback;
 	}
 
 	private void OnDisable()
 	{
-		PlayerRock.BulkDepositRockEvent -= this.BulkDepositRockCallback;
-		PlayerController.OnBeingCasted -= this.BulkUseRockEvent;
-		PlayerController.OnPlayerRevive -= this.UseRockCallback;
+		EventsController.OnBulkDepositRockEvent -= this.BulkDepositRockCallback;
+		EventsController.OnBulkUseRockEvent -= this.BulkUseRockEvent;
+		EventsController.OnPlayerReviveEvent -= this.UseRockCallback;
+	}
+
+	/// <summary>
+	/// A trigger the weapon enters that belongs to a rock breaks it, with the player as the hitter.
+	/// </summary>
+	public void OnRockHit(Collider other)
+	{
+		RockController rock = other.GetComponentInParent<RockController>();
+		if (rock != null)
+		{
+			rock.HitByAxe(base.GetComponent<Collider>());
+		}
 	}
 
 	public void SetDepositor(bool enable)
@@ -91,6 +104,34 @@ public class PlayerRockDepositor : MonoBehaviour
 		this.delay = 0.3f / (float)this._counter;
 		base.StopCoroutine("Depositing");
 		base.StartCoroutine("Using");
+	}
+
+	/// <summary>
+	/// Shows _counter bricks from index on, one every delay, stacked by brick height above offset.
+	/// </summary>
+	private IEnumerator Depositing()
+	{
+		for (; this._counter > 0 && this.index < this.brickList.Count; this._counter--, this.index++)
+		{
+			Transform brick = this.brickList[this.index].transform;
+			brick.SetParent(base.transform);
+			brick.localPosition = this.offset + Vector3.up * this.size.y * (float)this.index;
+			brick.gameObject.SetActive(true);
+			yield return new WaitForSeconds(this.delay);
+		}
+	}
+
+	/// <summary>
+	/// Hides _counter bricks from index on (at least from the first), one every delay.
+	/// </summary>
+	private IEnumerator Using()
+	{
+		this.index = Mathf.Max(this.index, 0);
+		for (; this._counter > 0 && this.index < this.brickList.Count; this._counter--, this.index++)
+		{
+			this.brickList[this.index].SetActive(false);
+			yield return new WaitForSeconds(this.delay);
+		}
 	}
 
 	public void Take()

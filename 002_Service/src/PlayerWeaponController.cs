@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 
@@ -43,6 +44,16 @@ public partial class PlayerWeaponController : MonoBehaviour
         StartCoroutine(DelayedInput(0.1f));
     }
 
+    private IEnumerator DelayedInput(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        frontCollider.OnTriggerEnterCallBack = OnTriggerEnterFromChild;
+        frontCollider.OnTriggerExitCallBack = OnTriggerExitFromChild;
+        EventsController.OnArmorLevelUpEvent += ArmorLevelUp;
+        EventsController.OnDamageLevelUpEvent += DamageLevelUp;
+        EventsController.OnEndMountEvent += OnEndMountEvent;
+    }
+
     /// <summary>
     /// Running axe tweens are killed and the pose snapped back to idle, so a re-enable starts
     /// clean. The trigger callbacks are cleared so the collider keeps no handlers into this object
@@ -59,6 +70,10 @@ public partial class PlayerWeaponController : MonoBehaviour
 
         frontCollider.OnTriggerEnterCallBack = null;
         frontCollider.OnTriggerExitCallBack = null;
+
+        EventsController.OnArmorLevelUpEvent -= ArmorLevelUp;
+        EventsController.OnDamageLevelUpEvent -= DamageLevelUp;
+        EventsController.OnEndMountEvent -= OnEndMountEvent;
     }
 
     void OnEndMountEvent(MountAI value)
@@ -69,6 +84,11 @@ public partial class PlayerWeaponController : MonoBehaviour
     public void HideShield()
     {
         shieldPoint.localScale = new Vector3(0, 0, 0);
+    }
+
+    public void ShowShield()
+    {
+        shieldPoint.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -107,7 +127,7 @@ public partial class PlayerWeaponController : MonoBehaviour
     /// </summary>
     private void DamageLevelUp()
     {
-        int index = PlayerPrefs.GetInt(PPKeys.PlayerDamageLevel.ToString(), 0);
+        int index = PlayerPrefs.GetInt(PPKeys.DamageLevel.ToString(), 0);
         animator.SetInteger("AttackIndex", index);
     }
 

@@ -47,9 +47,8 @@ public class RockController : MonoBehaviour
 
 		foreach (Transform child in brokenParts)
 		{
-			// Adds a MeshRenderer to each piece on every hit. AddComponent returns null if the
-			// piece already has one, and the next line would then throw.
-			var cmr = child.gameObject.AddComponent<MeshRenderer>();
+			// Adds a MeshRenderer to each piece on its first hit; a later hit reuses it.
+			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);
@@ -153,7 +152,7 @@ public class RockController : MonoBehaviour
 
 		foreach (Transform child in brokenParts)
 		{
-			var cmr = child.gameObject.AddComponent<MeshRenderer>();
+			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);

@@ -18,7 +18,7 @@ public class SkinChanger : MonoBehaviour
 		}
 		InitSetting.Clr = Color.white;
 		InitSetting.Instance.SetColorRecursive(base.gameObject);
-		this.playerController.AnimatorVariableInit(this.animator);
+		this.playerController.UpdateAnimator(this.animator);
 		// These are static, so they point at whichever skin was set most recently.
 		CatController.axePoint = this.axePoint;
 		CatController.swordPoint = this.swordPoint;

@@ -30,4 +30,6 @@ public class SkinInfo
 	[Token(Token = "0x4000347")]
 	[FieldOffset(Offset = "0x14")]
 	public Transform shieldPoint;
+
+	public bool green;
 }

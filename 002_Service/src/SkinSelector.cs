@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using DataManager;
+using static DataManager;
 using UnityEngine;
 
 /// <summary>
@@ -15,12 +15,12 @@ public class SkinSelector : MonoBehaviour
 
 	private void OnEnable()
 	{
-		EventManager<int>.Listen(EventName.ChangingSkinEvent, new Action<int>(this.ChangeSkin));
+		EventsController.OnSkinChangeEvent += this.ChangeSkin;
 	}
 
 	private void OnDisable()
 	{
-		EventManager<int>.Unsubscribe(EventName.ChangingSkinEvent, new Action<int>(this.ChangeSkin));
+		EventsController.OnSkinChangeEvent -= this.ChangeSkin;
 	}
 
 	public void ChangeSkin(int id)
@@ -35,22 +35,22 @@ public class SkinSelector : MonoBehaviour
 		{
 			return;
 		}
-		this.playerController.SkinAnimators(skinInfo.mainAnimator, skinInfo.attackAnimator);
-		this.playerWeaponController.AttackAnimator = skinInfo.attackAnimator;
-		this.animatorMovement.AnimatorMovementDefinition(skinInfo.mainAnimator);
+		this.playerController.UpdateAnimator(skinInfo.animator);
+		this.playerWeaponController.animator = skinInfo.animator;
+		this.animatorMovement.AnimatorMovementDefinition(skinInfo.animator);
 		// The "Equit" mask mounts the axe and shield on the opposite left-hand tags, and the sword
 		// on RightHand3d instead of RightHand3d2. Each tag must exist in the scene, or FindWithTag
 		// returns null and .transform throws.
 		if (catSkinTemplate.maskName == "Equit")
 		{
-			this.axePointMirror._worldTransform.SetParent(GameObject.FindWithTag("LeftHand3d").transform);
-			this.swordPointMirror._worldTransform.SetParent(GameObject.FindWithTag("RightHand3d").transform);
-			this.shieldPointMirror._worldTransform.SetParent(GameObject.FindWithTag("LeftHand3d2").transform);
+			this.axePointMirror.copyFrom.SetParent(GameObject.FindWithTag("LeftHand3d").transform);
+			this.swordPointMirror.copyFrom.SetParent(GameObject.FindWithTag("RightHand3d").transform);
+			this.shieldPointMirror.copyFrom.SetParent(GameObject.FindWithTag("LeftHand3d2").transform);
 			return;
 		}
-		this.axePointMirror._worldTransform.SetParent(GameObject.FindWithTag("LeftHand3d2").transform);
-		this.swordPointMirror._worldTransform.SetParent(GameObject.FindWithTag("RightHand3d2").transform);
-		this.shieldPointMirror._worldTransform.SetParent(GameObject.FindWithTag("LeftHand3d").transform);
+		this.axePointMirror.copyFrom.SetParent(GameObject.FindWithTag("LeftHand3d2").transform);
+		this.swordPointMirror.copyFrom.SetParent(GameObject.FindWithTag("RightHand3d2").transform);
+		this.shieldPointMirror.copyFrom.SetParent(GameObject.FindWithTag("LeftHand3d").transform);
 	}
 
 	[SerializeField]

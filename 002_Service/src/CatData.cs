@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class CatData
+{
+	public int SelectedSkin;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class CatSkinTemplate
+{
+	public int id;
+	public string maskName;
+}

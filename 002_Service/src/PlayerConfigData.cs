@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class PlayerConfigData
+{
+	public int health;
+	public int damage;
+}

@@ -237,9 +237,9 @@ public partial class PlayerController : MonoBehaviour
             LockPlayerHealth();
             PPController.RemoveEnemy();
 
-            // Random.Range(6, 8) is rolled once and its integer upper bound is exclusive. Rocks
-            // spawn at the player and fly out within a radius of 4.
-            for (int i = 0, count = Random.Range(6, 8); i < count; i++)
+            // Random.Range(6, 8) is re-evaluated on each loop check and its integer upper bound is
+            // exclusive. Rocks spawn at the player and fly out within a radius of 4.
+            for (int i = 0; i < Random.Range(6, 8); i++)
             {
                 Vector2 rnd = UnityEngine.Random.insideUnitCircle * 4;
                 RockController rock = Instantiate(PoolController.instance.rockPref);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using MoreMountains.NiceVibrations;
@@ -39,6 +40,16 @@ public class RockController : MonoBehaviour
 	private void OnDestroy()
 	{
 		RockList.Remove(transform);
+	}
+
+	/// <summary>
+	/// The rock jumps out by direction, force high (to the target instead when one is given), then
+	/// onDone runs.
+	/// </summary>
+	public void Initialize(Vector3 direction, float force, Transform target, Action onDone)
+	{
+		Vector3 end = target != null ? target.position : transform.position + direction;
+		transform.DOJump(end, force, 1, .5f).OnComplete(() => onDone?.Invoke());
 	}
 
 	public void HitByAxe(Collider other)

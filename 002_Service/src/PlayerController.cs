@@ -50,7 +50,7 @@ public partial class PlayerController : MonoBehaviour
 
     private void Awake()
     {
-        instance = this;
+        instance = Globals.playerController = this;
         agent = GetComponent<NavMeshAgent>();
         charController = GetComponent<CharacterController>();
         life = GetComponent<ALife>();

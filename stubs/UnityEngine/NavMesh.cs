@@ -84,7 +84,8 @@ namespace UnityEngine.AI
 
 		internal void Tick(float dt)
 		{
-			if (!isActiveAndEnabled || !hasPath || isStopped || dt <= 0) { if (isStopped || !hasPath) velocity = Vector3.zero; return; }
+			if (!isActiveAndEnabled || isStopped || dt <= 0) { if (isStopped) velocity = Vector3.zero; return; }
+			if (!hasPath) { if (updatePosition) transform.position += velocity * dt; return; }
 			var pos = transform.position;
 			var to = m_Destination - pos;
 			float dist = to.magnitude;

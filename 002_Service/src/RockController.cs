@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using MoreMountains.NiceVibrations;
@@ -41,15 +42,24 @@ public class RockController : MonoBehaviour
 		RockList.Remove(transform);
 	}
 
+	/// <summary>
+	/// The rock jumps out by direction, force high (to the target instead when one is given), then
+	/// onDone runs.
+	/// </summary>
+	public void Initialize(Vector3 direction, float force, Transform target, Action onDone)
+	{
+		Vector3 end = target != null ? target.position : transform.position + direction;
+		transform.DOJump(end, force, 1, .5f).OnComplete(() => onDone?.Invoke());
+	}
+
 	public void HitByAxe(Collider other)
 	{
 		List<MeshRenderer> setBrokenList = new List<MeshRenderer>();
 
 		foreach (Transform child in brokenParts)
 		{
-			// Adds a MeshRenderer to each piece on every hit. AddComponent returns null if the
-			// piece already has one, and the next line would then throw.
-			var cmr = child.gameObject.AddComponent<MeshRenderer>();
+			// Adds a MeshRenderer to each piece on its first hit; a later hit reuses it.
+			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);
@@ -153,7 +163,7 @@ public class RockController : MonoBehaviour
 
 		foreach (Transform child in brokenParts)
 		{
-			var cmr = child.gameObject.AddComponent<MeshRenderer>();
+			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);

@@ -46,8 +46,9 @@ namespace UnityEngine.AI
 		internal void Tick(float dt)
 		{
 			if (!isActiveAndEnabled || dt <= 0) return;
+			if (!hasPath) { if (!isStopped) transform.position += velocity * dt; velocity = Vector3.zero; return; }
 			velocity = Vector3.zero;
-			if (!hasPath || isStopped) return;
+			if (isStopped) return;
 			var to = m_Destination - transform.position;
 			float dist = to.magnitude;
 			if (dist <= Mathf.Max(stoppingDistance, 1e-4f)) { if (stoppingDistance <= 0) hasPath = false; return; }

@@ -32,9 +32,9 @@ public class ServicesTests : EngineTest
     static void Set(object o, string field, object value) =>
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
 
-    static T Make<T>(GameObject parent = null, string name = null) where T : Component
+    static T Make<T>(GameObject parent = null) where T : Component
     {
-        var go = new GameObject(name ?? typeof(T).Name);
+        var go = new GameObject(typeof(T).Name);
         if (parent != null) go.transform.SetParent(parent.transform);
         return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
@@ -84,6 +84,10 @@ public class ServicesTests : EngineTest
             Assert.Same(gs.GetComponent<Store>(), gs.Store);
             Assert.Equal(webViewRemoved, webView == null);
 
+            UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+            Engine.Step();
+            Assert.True(noAdsPopup == null);
+            Assert.True(gs != null);
             var copy = Make<GameService>();
             Engine.Step();
             Assert.True(copy == null);

@@ -100,6 +100,19 @@ public class AudioManager : Singleton<AudioManager>
         }
     }
 
+    /// <summary>
+    /// Plays a sound effect from a copy of its prefab placed at position, at the volume of the
+    /// given effects source.
+    /// </summary>
+    public Transform PlayWithData(SoundData soundData, GameObject prefab, Vector3 position, AudioSource audioSource)
+    {
+        var sound = Instantiate(prefab, position, Quaternion.identity);
+        var source = sound.GetComponent<AudioSource>();
+        source.volume = audioSource.volume;
+        PlayAudio(source);
+        return sound.transform;
+    }
+
     public void PlayArrowShot()
     {
     }

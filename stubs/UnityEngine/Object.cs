@@ -201,6 +201,11 @@ namespace UnityEngine
 				if (componentType == typeof(RectTransform) && !(transform is RectTransform)) SetTransform(new RectTransform());
 				return transform;
 			}
+			if (typeof(Renderer).IsAssignableFrom(componentType) && GetComponent<Renderer>() != null)
+			{
+				Debug.LogError("Can't add component '" + componentType.Name + "' to " + name + " because it already has a Renderer.");
+				return null;
+			}
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
 					if (t != null && GetComponent(t) == null) AddComponent(t);

@@ -188,6 +188,11 @@ namespace UnityEngine
 				if (componentType == typeof(RectTransform) && !(transform is RectTransform)) SetTransform(new RectTransform());
 				return transform;
 			}
+			if (typeof(Renderer).IsAssignableFrom(componentType) && GetComponent<Renderer>() != null)
+			{
+				Debug.LogError("Can't add component '" + componentType.Name + "' to " + name + " because it already has a Renderer.");
+				return null;
+			}
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in r.types)
 					if (GetComponent(t) == null) AddComponent(t);

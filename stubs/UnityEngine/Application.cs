@@ -7,6 +7,7 @@ namespace UnityEngine
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Application
 	{
@@ -22,6 +23,8 @@ namespace UnityEngine
 		public static bool quitRequested { get; private set; }
 		public static void OpenURL(string url) => openedURLs.Add(url);
 		public static void Quit() => quitRequested = true;
+		public static event Action<string, string, LogType> logMessageReceived;
+		internal static void Log(LogType type, string message, string stackTrace = "") => logMessageReceived?.Invoke(message, stackTrace, type);
 	}
 
 	public static class Screen
@@ -36,14 +39,19 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static bool isDebugBuild { get; set; } = true;
-		public static void Log(object message) => Console.Out.WriteLine(message?.ToString() ?? "Null");
+		static void Write(LogType type, string message, string stackTrace = "")
+		{
+			(type == LogType.Log || type == LogType.Warning ? Console.Out : Console.Error).WriteLine(type == LogType.Log ? message : type + ": " + message);
+			Application.Log(type, message, stackTrace);
+		}
+		public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
+		public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString());
 		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+		public static void LogError(object message) => Write(LogType.Error, message?.ToString());
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
+		public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 		public static void LogException(Exception exception, Object context) => LogException(exception);
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }

@@ -192,8 +192,8 @@ namespace UnityEngine
 		public Mesh mesh { get => sharedMesh ?? (sharedMesh = new Mesh()); set => sharedMesh = value; }
 	}
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Sprite : Object { }
+	public class Texture2D : Texture { public Texture2D(int width, int height) { } }
+	public class Sprite : Object { public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite(); }
 
 	public partial class Camera : Behaviour
 	{

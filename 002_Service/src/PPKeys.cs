@@ -1,7 +1,7 @@
 using Il2CppDummyDll;
 
 /// <summary>
-/// Saved-progress keys, numbered 0 to 32 by position. SwordmenCount to HorsemenCount (6 to 8) and
+/// Saved-progress keys, numbered from 0 by position. SwordmenCount to HorsemenCount (6 to 8) and
 /// SpearmanCount to BalistaCount (23 to 28) line up with the numbers BarrackType uses, so a key
 /// inserted before them shifts those counters off their troops; add keys only after ExtraHPLevel.
 /// Renaming a member changes its name text wherever that name serves as a key.

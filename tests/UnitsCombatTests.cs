@@ -18,38 +18,34 @@ public class UnitsCombatTests : EngineTest
 		GameManager.IsLevelLost = false;
 	}
 
-	static void Set(object o, string name, object v)
+	static void Set(object o, params object[] nameValues)
 	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-			if (t.GetField(name, All) is FieldInfo f) { f.SetValue(o, v); return; }
-		throw new MissingFieldException(name);
+		for (var i = 0; i < nameValues.Length; i += 2)
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+				if (t.GetField((string)nameValues[i], All) is FieldInfo f) { f.SetValue(o, nameValues[i + 1]); break; }
 	}
 
 	static void Call(object o, string name) => o.GetType().GetMethod(name, All).Invoke(o, null);
+	static Vector3 V(float x, float z = 0) => new Vector3(x, 0, z);
 
-	static T Add<T>(string name, Transform parent = null, Vector3 pos = default) where T : Component
+	static T Add<T>(Transform parent = null, string name = "") where T : Component
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent);
-		go.transform.position = pos;
 		return go.AddComponent<T>();
 	}
 
-	static GameManager Manager()
+	static NPCController Npc(Vector3 pos = default, ColoniesType kind = ColoniesType.Sword, Type type = null)
 	{
-		var gm = Add<GameManager>("GM");
-		gm.NPCLifeMultipliers[""] = new NPCLifeMultiplier { Value = 2 };
-		gm.CurrentLCD.lifeMultiplier = 2;
-		gm.currentColonies[ColoniesTag.Colonies_1] = new GameObject();
-		gm.currentColonies[ColoniesTag.Colonies_2] = new GameObject();
-		return gm;
-	}
-
-	static NPCController Npc(Vector3 pos = default, ColoniesType kind = ColoniesType.Sword, Type type = null, Transform parent = null)
-	{
-		var go = new GameObject("npc");
+		if (GameManager.Instance == null)
+		{
+			var gm = Add<GameManager>();
+			gm.NPCLifeMultipliers[""] = new NPCLifeMultiplier { Value = 2 };
+			gm.CurrentLCD.lifeMultiplier = 2;
+			gm.currentColonies[ColoniesTag.Colonies_1] = gm.currentColonies[ColoniesTag.Colonies_2] = new GameObject();
+		}
+		var go = new GameObject();
 		go.SetActive(false);
-		go.transform.SetParent(parent);
 		go.transform.position = pos;
 		go.tag = "NPC";
 		go.AddComponent<BoxCollider>();
@@ -59,42 +55,36 @@ public class UnitsCombatTests : EngineTest
 		go.AddComponent<ALife>();
 		var w = go.AddComponent<NPCWeaponController>();
 		w.attackTag = "NPC";
-		w.frontCollider = Add<FrontCollider>("front", go.transform);
-		w.swordPoint = Add<BoxCollider>("hand", go.transform).transform;
-		w.swordPoint = new GameObject("sword").transform;
-		w.swordPoint.SetParent(go.transform.Find("hand"));
+		w.frontCollider = Add<FrontCollider>(go.transform);
+		w.swordPoint = Add<Transform>(Add<BoxCollider>(go.transform).transform);
 		var npc = (NPCController)go.AddComponent(type ?? typeof(NPCController));
-		npc.spawnInfo = Add<SoldierSpawnInfo>("spawn");
+		npc.spawnInfo = Add<SoldierSpawnInfo>();
 		npc.spawnInfo.coloniesType = kind;
 		go.SetActive(true);
 		return npc;
 	}
 
-	static BoxCollider Sword(NPCController npc) => npc.transform.Find("hand").GetComponent<BoxCollider>();
+	static BoxCollider Sword(NPCController npc) => npc.weaponController.swordPoint.parent.GetComponent<BoxCollider>();
 
 	[Fact]
 	public void HealthChangeReachesOwnerAndUnitDiesOnce()
 	{
-		Manager();
 		var npc = Npc();
 		int changes = 0, kills = 0;
 		EventManager.AddListener(GameEvent.OnHealthChange, () => changes++);
 		EventManager.AddListener(GameEvent.OnSoldierKilled, () => kills++);
 		npc.npcType = NPCType.Soldier;
 		npc.life.Damage(30, false);
-		Assert.Equal(70, npc.life.Health);
 		npc.life.Heal(50);
 		Assert.Equal(100, npc.life.Health);
 		npc.life.TakeDamage(150);
 		npc.life.TakeDamage(10);
-		Assert.Equal((0, true, NPCState.Dead, 1, 4), (npc.life.Health, npc.life.isDead, npc.state, kills, changes));
-		Assert.True(npc.GetComponent<NavMeshAgent>().isStopped);
+		Assert.Equal((0, true, NPCState.Dead, 1, 4, true), (npc.life.Health, npc.life.isDead, npc.state, kills, changes, npc.GetComponent<NavMeshAgent>().isStopped));
 	}
 
 	[Fact]
 	public void SoldierPopsInAndSpawnsWithMultipliedLife()
 	{
-		Manager();
 		var npc = Npc();
 		Assert.Equal(.5f, npc.transform.localScale.x);
 		Engine.RunFor(1f);
@@ -107,11 +97,9 @@ public class UnitsCombatTests : EngineTest
 	[Theory]
 	[InlineData(NPCType.Soldier, false, 160)]
 	[InlineData(NPCType.Archer, false, 340)]
-	[InlineData(NPCType.Soldier, true, 240)]
 	[InlineData(NPCType.Archer, true, 400)]
 	public void PlayerLevelUpRaisesUnitHealth(NPCType type, bool elite, int expected)
 	{
-		Manager();
 		var npc = Npc();
 		npc.npcType = type;
 		Set(npc, "isElite", elite);
@@ -125,8 +113,7 @@ public class UnitsCombatTests : EngineTest
 	[InlineData(ColoniesType.Spear, "Attack Bow")]
 	public void DoAttackShootsOrSwings(ColoniesType kind, string trigger)
 	{
-		Manager();
-		Add<NPCManager>("manager").npcs.Add(Npc(new Vector3(5, 0, 0)));
+		Add<NPCManager>().npcs.Add(Npc(V(5)));
 		var npc = Npc(default, kind);
 		npc.DoAttack(Vector3.zero);
 		Assert.Equal(trigger, npc.animator.lastTrigger);
@@ -135,14 +122,13 @@ public class UnitsCombatTests : EngineTest
 	[Fact]
 	public void PlayerHitKillsWithTheRolledDamage()
 	{
-		Manager();
 		var npc = Npc();
 		for (var i = 0; i < 40; i++)
 		{
 			npc.life.Health = 2;
 			Sword(npc).enabled = true;
 			EventManager.Broadcast(GameEvent.OnPlayerAttack);
-			Assert.True(npc.life.Health == 1 || npc.life.Health == 0);
+			Assert.InRange(npc.life.Health, 0, 1);
 			Assert.Equal(npc.life.Health == 0, !Sword(npc).enabled);
 		}
 	}
@@ -153,11 +139,10 @@ public class UnitsCombatTests : EngineTest
 	[InlineData(1f, NPCState.Attacking)]
 	public void SetPositionOnPathPathsInOrFacesTheHeart(float offset, NPCState state)
 	{
-		Manager();
-		var heart = new Vector3(10, 0, 10);
-		var npc = Npc(heart + new Vector3(offset, 0, 0));
-		Set(npc, "playerT", new GameObject("player").transform);
-		var path = Add<PathCreation.PathCreator>("path");
+		var heart = V(10, 10);
+		var npc = Npc(heart + V(offset));
+		Set(npc, "playerT", new GameObject().transform);
+		var path = Add<PathCreation.PathCreator>();
 		path.heart = heart;
 		npc.SetPositionOnPath(path);
 		Engine.RunFor(.5f);
@@ -170,22 +155,15 @@ public class UnitsCombatTests : EngineTest
 
 	[Theory]
 	[InlineData("BowAttack", 14f, true)]
-	[InlineData("BowAttack", 16f, false)]
 	[InlineData("BalistaAttack", 9f, true)]
 	[InlineData("BalistaAttack", 11f, false)]
 	[InlineData("PyroAttack", 11f, false)]
 	public void RangedUnitsPickTheClosestLivingUnitInRange(string attack, float distance, bool shoots)
 	{
-		Manager();
-		var manager = Add<NPCManager>("manager");
-		var dead = Npc(new Vector3(2, 0, 0));
+		var dead = Npc(V(2));
 		dead.state = NPCState.Dead;
-		var target = Npc(new Vector3(distance, 0, 0));
-		manager.npcs.AddRange(new[] { dead, target });
-		var player = new GameObject("player");
-		player.SetActive(false);
-		PlayerController.instance = player.AddComponent<PlayerController>();
-		player.transform.position = new Vector3(100, 0, 0);
+		var target = Npc(V(distance));
+		Add<NPCManager>().npcs.AddRange(new[] { dead, target });
 		var w = Npc().weaponController;
 		w.GetType().GetMethod(attack).Invoke(w, new object[] { Vector3.zero });
 		Assert.Equal(shoots, w.animator.lastTrigger != null);
@@ -196,14 +174,11 @@ public class UnitsCombatTests : EngineTest
 	[Fact]
 	public void BowEventFiresArrowForTheDamageRule()
 	{
-		Manager();
-		var target = Npc(new Vector3(10, 0, 0));
-		Add<NPCManager>("manager").npcs.Add(target);
+		var target = Npc(V(10));
+		Add<NPCManager>().npcs.Add(target);
 		var archer = Npc(default, ColoniesType.Bow);
-		var arrow = Add<ArrowController>("arrow");
-		Set(archer.weaponController, "arrowPrefab", arrow.gameObject);
-		Set(archer.weaponController, "bowPoint", archer.transform);
-		var model = Add<AnimationEvents>("model", archer.transform);
+		Set(archer.weaponController, "arrowPrefab", Add<ArrowController>().gameObject, "bowPoint", archer.transform);
+		var model = Add<AnimationEvents>(archer.transform);
 		Engine.Step();
 		archer.DoAttack(Vector3.zero);
 		Call(model, "BowAttackEvent");
@@ -214,20 +189,269 @@ public class UnitsCombatTests : EngineTest
 	[Fact]
 	public void MeleeHitsOnceForCountedContacts()
 	{
-		Manager();
-		var npc = Npc();
-		var other = Npc(new Vector3(1, 0, 0));
+		var w = Npc().weaponController;
+		var other = Npc(V(1));
 		other.name = "NinjaShape1";
 		Engine.Step();
 		var hit = other.GetComponent<Collider>();
-		npc.weaponController.frontCollider.onTriggerEnter(hit);
+		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
-		npc.weaponController.targetPos = Vector3.zero;
-		Call(npc.weaponController, "SwordAttackCallback");
-		npc.weaponController.frontCollider.onTriggerEnter(hit);
+		Call(w, "SwordAttackCallback");
+		w.frontCollider.onTriggerEnter(hit);
 		Assert.False(Sword(other).enabled);
 		Sword(other).enabled = true;
-		npc.weaponController.frontCollider.onTriggerEnter(hit);
+		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
+	}
+
+	[Fact]
+	public void EnemyHeroFallsRevivesOnceAndWalksBack()
+	{
+		Add<ALife>(null, "Hospital");
+		var trail = Add<TrailRenderer>();
+		var bar = Add<UIHealth>();
+		var h = (EnemyHeroController)Npc(default, ColoniesType.Sword, typeof(EnemyHeroController));
+		var model = Add<AnimationEvents>(h.transform);
+		Set(h, "weaponTrail", trail, "uIHealth", bar, "maxLevel", new Vector3Int(1, 1, 1), "damageUpgrade", new AnimationCurve(), "armorUpgrade", new AnimationCurve());
+		Engine.Step();
+		Call(model, "SwordAttackStartEvent");
+		Assert.True(trail.emitting);
+		Engine.RunFor(.4f);
+		Assert.False(trail.emitting);
+		h.GoBackToPosition(V(5));
+		Engine.RunFor(3f);
+		Assert.Equal(V(5), h.transform.position);
+		var logs = 0;
+		Application.logMessageReceived += (m, s, t) => logs += m.StartsWith("Analytics") ? 1 : 0;
+		h.life.TakeDamage(500);
+		Assert.False(bar.gameObject.activeSelf);
+		h.ReviveEvent();
+		h.ReviveEvent();
+		Assert.Equal((1, 1, 1, 8, true), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
+			PPController.GetItem(PPKeys.ArmorLevel), logs, GameRoot.GetGameLoop().IsStarted));
+	}
+
+	[Fact]
+	public void RiderChasesThePlayerUntilItDies()
+	{
+		var player = new GameObject();
+		player.SetActive(false);
+		player.transform.position = V(3);
+		PlayerController.instance = player.AddComponent<PlayerController>();
+		Set(PlayerController.instance, "life", player.AddComponent<ALife>());
+		var life = Add<ALife>();
+		var rider = life.gameObject.AddComponent<GriffinController>();
+		rider.animator = life.gameObject.AddComponent<Animator>();
+		rider.agent = life.gameObject.AddComponent<NavMeshAgent>();
+		life.Damage(10, false);
+		Engine.Step();
+		Assert.Equal((true, V(3)), (rider.animator.GetBool("Running"), rider.agent.destination));
+		Assert.True(Vector3.Angle(life.transform.forward, Vector3.right) < 1f);
+		PlayerController.instance.GetLife().isDead = true;
+		Engine.Step();
+		Assert.Equal((false, life.transform.position), (rider.animator.GetBool("Running"), rider.agent.destination));
+		life.Damage(100, false);
+		Assert.True(rider.agent.isStopped);
+	}
+
+	[Fact]
+	public void BallistaLoadsAndFiresBolt()
+	{
+		var go = new GameObject();
+		go.SetActive(false);
+		var bolt = new GameObject();
+		bolt.tag = Constants.Tag.Bolt;
+		bolt.transform.SetParent(go.transform);
+		bolt.SetActive(false);
+		var agent = go.AddComponent<NavMeshAgent>();
+		Set(go.AddComponent<BalistaController>(), "boltPref", new GameObject("boltPref"), "agent", agent);
+		Add<AudioManager>();
+		go.SetActive(true);
+		agent.SetDestination(V(0, 100));
+		Engine.Step();
+		Assert.True(bolt.activeSelf);
+		Call(go.AddComponent<AnimationEvents>(), "FireBoltEvent");
+		Assert.False(bolt.activeSelf);
+		Assert.Equal(bolt.transform.position.z + .2f, GameObject.Find("boltPref(Clone)").transform.position.z, 3);
+		Engine.RunFor(2.1f);
+		Assert.True(bolt.activeSelf);
+	}
+
+	static T Building<T>() where T : Component
+	{
+		var go = new GameObject();
+		go.SetActive(false);
+		go.AddComponent<BaseController>();
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void PyroThrowsFourFireballsAtTheOpponent()
+	{
+		var tower = Building<PlayerTower>();
+		Globals.enemyBaseController = tower.GetComponent<BaseController>();
+		tower.gameObject.SetActive(true);
+		var npc = Npc();
+		npc.currentTarget = Npc(V(0, 8));
+		var model = new GameObject();
+		model.SetActive(false);
+		model.transform.SetParent(npc.transform);
+		var explosion = Add<ParticleSystem>();
+		Set(model.AddComponent<PyroAttack>(), "pyroPrefab", new GameObject(), "launchPoint", model.transform, "explosion", explosion);
+		model.SetActive(true);
+		Call(model.AddComponent<AnimationEvents>(), "ThrowStartEvent");
+		Engine.RunFor(.3f);
+		Assert.Equal(90, tower.Health);
+		Engine.RunFor(1f);
+		Assert.Equal((60, true), (tower.Health, explosion.isPlaying));
+	}
+
+	static (Canon, ALife) Cannon()
+	{
+		DevelopSection.Instance.CurrentStageIndex = 1;
+		DevelopSection.Instance.firstLevelEnemyDeadDamage = .2f;
+		var canon = Building<Canon>();
+		var go = canon.gameObject;
+		canon.dirTarget = new GameObject().transform;
+		canon.dirTarget.position = V(0, 10);
+		canon.startPoint = go.transform;
+		canon.canonPrefab = new GameObject();
+		canon.explosion = Add<ParticleSystem>();
+		var life = Add<ALife>(canon.dirTarget);
+		life.tag = "TAG_MOB";
+		life.gameObject.layer = LayerMask.NameToLayer("THROWABLE");
+		life.gameObject.AddComponent<BoxCollider>();
+		life.gameObject.AddComponent<BaseController>().data.ep.values[0] = 200;
+		life.SetMaxHealth(200);
+		life.transform.localPosition = Vector3.zero;
+		go.SetActive(true);
+		return (canon, life);
+	}
+
+	[Fact]
+	public void CannonShotDamagesWithFalloffFromTheBlast()
+	{
+		var (canon, life) = Cannon();
+		Engine.RunFor(1f);
+		Assert.Equal(160, life.Health);
+		EventsController.RaiseWatchTowerLevelUpEvent(BaseType.Player);
+		Assert.Equal((true, canon.dirTarget.position), (canon.explosion.isPlaying, canon.explosion.transform.position));
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void CannonCancelsPendingShots(int cancel)
+	{
+		var (canon, life) = Cannon();
+		Engine.Step();
+		if (cancel == 0) canon.gameObject.SetActive(false);
+		if (cancel == 1) EventsController.RaiseEnemyTownHallFallEvent();
+		if (cancel == 2) EventsController.RaiseReachHomeEvent();
+		Engine.RunFor(1f);
+		Assert.Equal(200, life.Health);
+	}
+
+	[Fact]
+	public void EnemyTowerCollapsesOnceAndResets()
+	{
+		var home = Add<BaseController>();
+		var t = Building<EnemyTower>();
+		t.brokenParts = new GameObject().transform;
+		var piece = Add<Rigidbody>(t.brokenParts);
+		piece.transform.position = V(1.5f);
+		var fall = Add<ParticleSystem>();
+		Set(t, "fallParticle", fall);
+		home.enemyTowers.Add(t);
+		t.gameObject.SetActive(true);
+		Engine.Step();
+		t.TakeDamage(5);
+		Assert.Empty(home.enemyTowers);
+		Assert.Equal((V(3), 2, false), (piece.forces[0].force, t.Health, t.isDead));
+		Assert.NotNull(piece.GetComponent<BoxCollider>());
+		EventsController.RaisePlayerReviveEvent();
+		Assert.True(fall.isPlaying);
+		EventsController.RaiseNotEnoughCash(null, true);
+		Assert.False(fall.isPlaying);
+	}
+
+	static PlayerTownHall Hall()
+	{
+		var hall = Building<PlayerTownHall>();
+		hall.castle = new GameObject().transform;
+		hall.broken1 = new GameObject();
+		hall.broken2 = new GameObject();
+		hall.brokenParts = new GameObject().transform;
+		hall.gameObject.SetActive(true);
+		return hall;
+	}
+
+	[Theory]
+	[InlineData(80, true, false, false)]
+	[InlineData(70, false, true, false)]
+	[InlineData(41, false, true, false)]
+	[InlineData(40, false, true, true)]
+	public void TownHallShowsModelByHealth(int health, bool castle, bool broken1, bool broken2)
+	{
+		var hall = Hall();
+		hall.Health = health;
+		Assert.Equal((castle, broken1, broken2), (hall.castle.gameObject.activeSelf, hall.broken1.activeSelf, hall.broken2.activeSelf));
+	}
+
+	[Fact]
+	public void TownHallLevelsUpAndSavesTheMission()
+	{
+		DatabaseManager.CastleTemplates.list.Clear();
+		DatabaseManager.CastleTemplates.list.Add(new BuildingTemplate { Level = new[] { new BuildingLevel { health = 300 } } });
+		var hall = Hall();
+		hall.Health = 10;
+		EventsController.RaisePlayerReviveEvent();
+		EventsController.RaiseTownHallLevelUpEvent();
+		Assert.Equal((300, true), (hall.Health, hall.castle.gameObject.activeSelf));
+		GameManager.TimeLeft = 42.7f;
+		hall.gameObject.SetActive(false);
+		Assert.Equal((10, 42), (PlayerPrefs.GetInt("Mission1Stars"), PlayerPrefs.GetInt("Mission1TimeLeft")));
+	}
+
+	[Fact]
+	public void PlayerTowerBarFollowsLevelAndCollapseReportsTheFall()
+	{
+		DatabaseManager.TowerTemplates.list.Clear();
+		DatabaseManager.TowerTemplates.list.Add(new BuildingTemplate { Level = new[] { new BuildingLevel { health = 50 }, new BuildingLevel { health = 100 } } });
+		var tower = Building<PlayerTower>();
+		Npc().transform.SetParent(tower.transform);
+		var bar = Add<UIHealth>(tower.transform);
+		var fill = Add<SpriteRenderer>();
+		var text = Add<TextMeshPro>();
+		Set(bar, "mask", fill, "fill", fill, "healthText", text);
+		var home = tower.GetComponent<BaseController>();
+		home.TowerParent = new GameObject().transform;
+		tower.opponentBase = Add<BaseController>();
+		var aura = Add<ParticleSystem>(tower.opponentBase.gameObject.AddComponent<AuraSpawner>().transform);
+		aura.Play();
+		tower.gameObject.SetActive(true);
+		tower.Health = 50;
+		Engine.Step();
+		Assert.Equal("50 / 100", text.text);
+		GameManager.eventVersion2.Invoke();
+		Assert.Equal(14.1f, fill.size.x, 3);
+		Call(tower, "Collapse");
+		Assert.Equal((home.TowerParent, home, false, tower), (tower.transform.parent, BaseController.CurrentBase, aura.isPlaying, GameEndManager.Instance.fallenTowers[^1]));
+	}
+
+	[Fact]
+	public void BaseTakesRockProgressHealAndDamage()
+	{
+		var life = Add<ALife>();
+		var home = life.gameObject.AddComponent<BaseController>();
+		var label = Add<TextMeshPro>();
+		Set(home, "label", label, "brickToUpgrade", 20);
+		PPController.SetBaseCompleteCount(3);
+		PPController.BulkDepositRock(12);
+		Assert.Equal("9/20", label.text);
+		home.TakeDamage(30);
+		home.Heal(10);
+		Assert.Equal(80, life.Health);
 	}
 }

@@ -1,7 +1,7 @@
 using Il2CppDummyDll;
 
 /// <summary>
-/// Values run 0 to 16 by position, so inserting or reordering renumbers every later member. They do
+/// Values run 0 to 18 by position, so inserting or reordering renumbers every later member. They do
 /// not line up with BarrackType: BarrackSwordsman is 5 here but Swordmen is 6 there, so a plain int
 /// cast between them gives the wrong kind.
 /// </summary>

@@ -1,7 +1,7 @@
 using Il2CppDummyDll;
 
 /// <summary>
-/// Values run 0 to 8 and differ from BarrackType (Swordsman is 0 here, Swordmen 6 there), so
+/// Values run 0 to 12 and differ from BarrackType (Swordsman is 0 here, Swordmen 6 there), so
 /// casting between the two mismatches every kind.
 /// </summary>
 [Token(Token = "0x200007A")]

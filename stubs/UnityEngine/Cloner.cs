@@ -107,6 +107,7 @@ namespace UnityEngine
 				case null: return null;
 				case Object o: return o is null ? null : map.TryGetValue(o, out var n) ? n : o;
 				case string _: return v;
+				case Events.UnityEventBase _: return New(v.GetType());
 				case Array a:
 					var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 					for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map, depth + 1), i);
@@ -121,7 +122,7 @@ namespace UnityEngine
 					return nd;
 			}
 			var t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || depth > 7 || (IsEngine(t) && !t.IsDefined(typeof(SerializableAttribute), false))) return v;
+			if (t.IsPrimitive || t.IsEnum || depth > 7 || IsEngine(t) && (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false))) return v;
 			var copy = t.IsValueType ? v : New(t);
 			CopyFields(v, copy, map, depth + 1);
 			return copy;

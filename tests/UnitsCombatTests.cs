@@ -221,14 +221,16 @@ public class UnitsCombatTests : EngineTest
 		h.GoBackToPosition(V(5));
 		Engine.RunFor(3f);
 		Assert.Equal(V(5), h.transform.position);
-		var logs = 0;
-		Application.logMessageReceived += (m, s, t) => logs += m.StartsWith("Analytics") ? 1 : 0;
+		var log = new System.IO.StringWriter();
+		var output = Console.Out;
+		Console.SetOut(log);
 		h.life.TakeDamage(500);
 		Assert.False(bar.gameObject.activeSelf);
 		h.ReviveEvent();
 		h.ReviveEvent();
+		Console.SetOut(output);
 		Assert.Equal((1, 1, 1, 8, true), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
-			PPController.GetItem(PPKeys.ArmorLevel), logs, GameRoot.GetGameLoop().IsStarted));
+			PPController.GetItem(PPKeys.ArmorLevel), log.ToString().Split("Analytics").Length - 1, GameRoot.GetGameLoop().IsStarted));
 	}
 
 	[Fact]

@@ -27,6 +27,7 @@ public abstract class PopupTest : EngineTest
         go.SetActive(false);
         ads = go.AddComponent<Ads>();
         ads.enable = true;
+        ads.noAdsPopup = new GameObject("NoAds");
         go.AddComponent<GameService>();
         go.SetActive(true);
         var audio = new GameObject("Audio").AddComponent<AudioManager>();
@@ -66,7 +67,7 @@ public abstract class PopupTest : EngineTest
     {
         var go = new GameObject(typeof(T).Name);
         go.SetActive(false);
-        go.AddComponent<CanvasGroup>();
+        go.AddComponent<CanvasGroup>().alpha = 0;
         var p = go.AddComponent<T>();
         set(p);
         go.SetActive(true);
@@ -129,14 +130,16 @@ public abstract class PopupTest : EngineTest
     protected Button[] skinButtons;
     protected GameObject[] bought;
 
-    protected ShopUI Shop(params string[] products)
+    protected static void Shelf(params string[] products)
     {
         var store = new GameObject("Store");
         store.SetActive(false);
         Set(store.AddComponent<Store>(), "InappProducts", products.ToList());
         store.SetActive(true);
         Engine.Step();
-        return Popup<ShopUI>(s =>
+    }
+
+    protected ShopUI Shop() => Popup<ShopUI>(s =>
         {
             skinButtons = Enumerable.Range(0, 10).Select(i => { var b = Make<Button>(s.transform); Make<TextMeshPro>(b.transform); return b; }).ToArray();
             bought = Enumerable.Range(0, 10).Select(i => new GameObject("Bought" + i)).ToArray();
@@ -146,7 +149,6 @@ public abstract class PopupTest : EngineTest
             Set(s, "shopButton", Make<Image>().gameObject);
             Set(s, "removeAdButton", Make<CanvasGroup>());
         });
-    }
 
     protected static string Label(Button b) => b.GetComponentInChildren<TMP_Text>(true).text;
 }
@@ -304,19 +306,11 @@ public class UpgradeTests : PopupTest
         Assert.Equal((50, "2"), (Coins, level.text));
         Assert.Equal((0f, false), (holder.alpha, holder.blocksRaycasts));
         Assert.False(adUpgrade.GetComponent<Button>().interactable);
-    }
-
-    [Fact]
-    public void WithoutEnoughGoldTheFailureSoundPlays()
-    {
-        Assets(100, 200);
-        PPController.SetItem(PPKeys.Coin, 99);
-        var hall = TownHall();
-        hall.OpenPopup();
+        upgradeSound.Stop();
+        PPController.SetItem(PPKeys.Coin, 0);
         hall.OnButtonPressed();
         Assert.True(failSound.isPlaying);
-        Assert.False(upgradeSound.isPlaying);
-        Assert.Equal((99, "0"), (Coins, level.text));
+        Assert.Equal((0, "2", false), (Coins, level.text, upgradeSound.isPlaying));
     }
 
     [Theory]
@@ -329,5 +323,211 @@ public class UpgradeTests : PopupTest
         Sprite plain = Sprite(), adSprite = Sprite();
         TownHall(plain, adSprite);
         Assert.Equal(ad, adUpgrade.CheckForAd());
+    }
+}
+
+public class RewardAndRebuildTests : PopupTest
+{
+    UpgradeAd ad;
+
+    RewardCoinPopup Reward()
+    {
+        RewardCoinPopup.HasShownReward = RewardCoinPopup.ShowRate = false;
+        return Popup<RewardCoinPopup>(p => Set(p, "upgradeAd", ad = AdButton(p)));
+    }
+
+    [Fact]
+    public void RewardShowsAtFrameEndOnceUntilHomeNeverOverTheShop()
+    {
+        PlayerPrefs.SetInt(Constants.MoneyEarned, 400);
+        PPController.SetItem(PPKeys.Coin, 0);
+        var shop = Shop();
+        Assert.Same(shop, Singleton<ShopUI>.Instance);
+        var reward = Reward();
+        Call(reward, "ShowRewardCoinPopup");
+        Engine.Step();
+        Assert.Equal(0f, Group(reward).alpha);
+        shop.gameObject.SetActive(false);
+        Call(reward, "ShowRewardCoinPopup");
+        Assert.Equal(0f, Group(reward).alpha);
+        Engine.Step();
+        Assert.Equal((1f, 400, "1200"), (Group(reward).alpha, Coins, ad.descText.text));
+        reward.OnNoThanksPressed();
+        Call(reward, "ShowRewardCoinPopup");
+        Engine.Step();
+        Assert.Equal(0f, Group(reward).alpha);
+        EventsController.RaiseReachHomeEvent();
+        Call(reward, "ShowRewardCoinPopup");
+        Engine.Step();
+        Assert.Equal((1f, 800), (Group(reward).alpha, Coins));
+        reward.OnTakeRewardPressed();
+        Assert.Equal((1f, 800), (Group(reward).alpha, Coins));
+        Engine.Step();
+        Assert.Equal((0f, 800), (Group(reward).alpha, Coins));
+    }
+
+    [Theory]
+    [InlineData(400, 400)]
+    [InlineData(20000, 15000)]
+    public void OpeningCreditsTheEarnedCoinsUpTo15000(int earned, int credit)
+    {
+        PlayerPrefs.SetInt(Constants.MoneyEarned, earned);
+        PPController.SetItem(PPKeys.Coin, 0);
+        Reward().OpenPopup();
+        Assert.Equal(credit, Coins);
+    }
+
+    [Theory]
+    [InlineData(1, 0, 8f)]
+    [InlineData(1, 30, 6f)]
+    [InlineData(2, 19, 9f)]
+    [InlineData(0, 99, 5f)]
+    public void RebuildNoThanksShowsAfterTheDelayForFallsAndLevel(int falls, int cleared, float delay)
+    {
+        PlayerPrefs.SetInt(Constants.LevelCleared, cleared);
+        var noThanks = Make<TextMeshPro>();
+        noThanks.gameObject.SetActive(false);
+        var popup = Popup<RebuildBasePopup>(p => { Set(p, "upgradeAd", ad = AdButton(p)); Set(p, "noThanks", noThanks); });
+        for (var i = 0; i < falls; i++)
+            EventsController.RaisePlayerBaseFallEvent();
+        popup.ShowRebuildPopup();
+        Assert.Equal((1f, 3), (Group(popup).alpha, ad.AdCount));
+        Engine.RunFor(delay - 0.1f);
+        Assert.False(noThanks.gameObject.activeSelf);
+        Engine.RunFor(0.2f);
+        Assert.True(noThanks.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RebuildRunsAfterTheAdAndNoThanksCloses()
+    {
+        new GameObject("Stack").AddComponent<StackManager>();
+        var popup = Popup<RebuildBasePopup>(p => Set(p, "upgradeAd", ad = AdButton(p)));
+        var rebuilt = 0;
+        Action onRebuild = () => rebuilt++;
+        EventsController.OnRebuildAllBaseEvent += onRebuild;
+        try
+        {
+            popup.ShowRebuildPopup();
+            popup.OnRebuildPressed();
+            Assert.Equal(0, rebuilt);
+            Engine.Step();
+            Assert.Equal(1, rebuilt);
+            popup.OnNoThanksPressed();
+            Assert.Equal(0f, Group(popup).alpha);
+        }
+        finally { EventsController.OnRebuildAllBaseEvent -= onRebuild; }
+    }
+}
+
+public class ShopTests : PopupTest
+{
+    readonly List<(string, bool)> purchases = new List<(string, bool)>();
+    void OnPurchase(string id, bool ok) => purchases.Add((id, ok));
+    public ShopTests() { Store.OnPurchaseComplete += OnPurchase; GameConfigs.configs.PopUpAdAfterDedicatedWaves = 2; }
+    public override void Dispose() { Store.OnPurchaseComplete -= OnPurchase; GameConfigs.configs.PopUpAdAfterDedicatedWaves = 0; base.Dispose(); }
+
+    [Fact]
+    public void RemoveAdPopupShowsOnRequestBuysAndClosesOnPurchase()
+    {
+        Shelf(Store.DEFAULT_REMOVE_AD);
+        var popup = Popup<RemoveAdPopupUI>(p => { });
+        popup.ClosePopup();
+        popup.OpenPopup();
+        Assert.False(popup.gameObject.activeSelf);
+        popup.ShowPopup();
+        popup.OpenPopup();
+        Engine.RunFor(1.5f);
+        Assert.True(popup.gameObject.activeSelf);
+        popup.BuyRemoveAd();
+        Assert.Equal((Store.DEFAULT_REMOVE_AD, false), purchases.Last());
+        Assert.True(popup.gameObject.activeSelf);
+        UnityPurchasing.MarkBought(Store.DEFAULT_REMOVE_AD);
+        popup.BuyRemoveAd();
+        Assert.False(popup.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RemoveAdPopupClosesItselfWhenTheConfigIsZero()
+    {
+        GameConfigs.configs.PopUpAdAfterDedicatedWaves = 0;
+        var popup = Popup<RemoveAdPopupUI>(p => { });
+        Engine.RunFor(0.9f);
+        Assert.True(popup.gameObject.activeSelf);
+        Engine.RunFor(0.2f);
+        Assert.False(popup.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SkinButtonsFollowTheSavedSkinsAndBoughtProducts()
+    {
+        GameData.CurrentSkin = 2;
+        GameData.PlayerSkin = 1;
+        Shelf(Store.DEFAULT_REMOVE_AD, Store.REMOVE_ADS_1);
+        UnityPurchasing.MarkBought(Store.REMOVE_ADS_1);
+        var shop = Shop();
+        Engine.Step();
+        Assert.Equal((Constants.Select, Constants.Used), (Label(skinButtons[1]), Label(skinButtons[2])));
+        Assert.Equal((true, false, false, true), (skinButtons[5].gameObject.activeSelf, bought[5].activeSelf, skinButtons[6].gameObject.activeSelf, bought[6].activeSelf));
+
+        shop.SelectSkin(4);
+        Assert.Equal((Constants.Select, Constants.Used, 4, 4), (Label(skinButtons[2]), Label(skinButtons[4]), GameData.CurrentSkin, PlayerPrefs.GetInt(ShopUI.LastSelectSkin)));
+
+        PlayerPrefs.SetInt("TryUseSkin", 3);
+        shop.UnlockAd(3);
+        Assert.Equal(4, GameData.CurrentSkin);
+        Engine.Step();
+        Assert.Equal((3, false), (GameData.CurrentSkin, PlayerPrefs.HasKey("TryUseSkin")));
+
+        UnityPurchasing.MarkBought(Store.DEFAULT_REMOVE_AD);
+        Store.Buy(Store.DEFAULT_REMOVE_AD);
+        Store.Buy(Store.REMOVE_ADS_1);
+        Assert.Equal((false, true, 1, 1), (skinButtons[5].gameObject.activeSelf, bought[5].activeSelf, PlayerPrefs.GetInt(Constants.RemoveAds), PlayerPrefs.GetInt(Constants.NoShopAdsRemove)));
+    }
+
+    [Fact]
+    public void ChoosingASkinSavesItClosesAndReportsAChange()
+    {
+        Assets(100);
+        var log = new List<string>();
+        Action<string, string, LogType> onLog = (m, st, t) => log.Add(m);
+        Application.logMessageReceived += onLog;
+        try
+        {
+            new GameObject("Net").AddComponent<Net>();
+            var shop = Shop();
+            Button[] buttons = null;
+            var popup = Popup<SkinSelectPopup>(p =>
+            {
+                Set(p, "buttons", buttons = new[] { Make<Button>(p.transform), Make<Button>(p.transform), Make<Button>(p.transform) });
+                Set(p, "shop", shop);
+            });
+            popup.OpenPopup();
+            Assert.Equal(new[] { true, false, true }, buttons.Select(b => b.gameObject.activeSelf));
+            popup.SelectSkin(2);
+            Assert.Equal((2, 0f), (GameManager.User.GetUserProgress.skinId, Group(popup).alpha));
+            Assert.Single(log, m => m.Contains("af_skin_change"));
+            popup.OpenPopup();
+            popup.SelectSkin(2);
+            Assert.Single(log, m => m.Contains("af_skin_change"));
+        }
+        finally { Application.logMessageReceived -= onLog; }
+    }
+
+    [Fact]
+    public void MountUpgradeRefillsTheTimerThatRunsOut()
+    {
+        var timer = Make<Image>();
+        var mount = Popup<MountDinoUI>(p => Set(p, "dinoTimer", timer));
+        mount.DoUpgrade(0);
+        Engine.RunFor(60f, 0.5f);
+        Assert.InRange(timer.fillAmount, 0.45f, 0.55f);
+        mount.DoUpgrade(0);
+        Assert.Equal(1f, timer.fillAmount);
+        Engine.RunFor(121f, 0.5f);
+        Assert.False(timer.gameObject.activeSelf);
+        mount.DoUpgrade(0);
+        mount.DisableTimer();
+        Assert.False(timer.gameObject.activeSelf);
     }
 }

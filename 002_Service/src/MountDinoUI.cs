@@ -62,7 +62,7 @@ public class MountDinoUI : IPopup
         timerTween?.Kill();
         dinoTimer.gameObject.SetActive(true);
         dinoTimer.fillAmount = 1f;
-        timerTween = DOTween.To(() => dinoTimer.fillAmount, x => dinoTimer.fillAmount = x, 0f, Duration).OnComplete(DisableTimer);
+        timerTween = DOTween.To(() => dinoTimer.fillAmount, x => dinoTimer.fillAmount = x, 0f, Duration).SetEase(Ease.Linear).OnComplete(DisableTimer);
     }
 
     /// <summary>

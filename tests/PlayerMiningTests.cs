@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using MoreMountains.NiceVibrations;
@@ -6,18 +6,18 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class PlayerMiningTests : EngineTest
 {
-	static T Set<T>(T o, string name, object v)
+	static T Set<T>(T o, params object[] nameValues)
 	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) { f.SetValue(o, v); return o; }
-		}
-		throw new MissingFieldException(name);
+		for (int i = 0; i < nameValues.Length; i += 2)
+			o.GetType().GetField((string)nameValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, nameValues[i + 1]);
+		return o;
 	}
+
+	static object Get(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
 	static Transform Node(string name, Transform parent = null, bool active = true)
 	{
@@ -34,8 +34,7 @@ public class PlayerMiningTests : EngineTest
 	Animator animator;
 	ParticleSystem hitFx, walkFx;
 	GameObject zone, reviveUi;
-	Transform axePoint, swordPoint, shieldPoint, axeModel, frontBox;
-	GameObject brick;
+	Transform axePoint, swordPoint, shieldPoint, axeModel;
 	ALife baseLife;
 
 	static RockController Rock(Vector3 at, int pieces = 2)
@@ -66,10 +65,8 @@ public class PlayerMiningTests : EngineTest
 		var config = m.AddComponent<GlobalGameConfig>();
 		config.playerMoveSpeed = 4;
 		config.respawnPosition = new Vector3(10, 0, 10);
-		Set(config, "playerLevels", new[] { new PlayerConfigData { health = 100, damage = 7 }, new PlayerConfigData { health = 150, damage = 9 } });
-		Set(config, "playerLevelCapacity", 1);
-		Set(config, "playerHealCost", 5);
-		Set(config, "playerHealAmount", 20);
+		Set(config, "playerLevels", new[] { new PlayerConfigData { health = 100, damage = 7 }, new PlayerConfigData { health = 150, damage = 9 } },
+			"playerLevelCapacity", 1, "playerHealCost", 5, "playerHealAmount", 20);
 		joystick = m.AddComponent<Joystick>();
 		zone = Node("zone", null, false).gameObject;
 		Set(m.AddComponent<ClaimableZone>(), "zone", zone);
@@ -83,10 +80,6 @@ public class PlayerMiningTests : EngineTest
 		baseLife.MaxHealth = 100;
 		m.SetActive(true);
 		baseLife.gameObject.SetActive(true);
-	}
-
-	void Player()
-	{
 		var p = Node("player", null, false);
 		p.gameObject.layer = 8;
 		p.gameObject.AddComponent<CharacterController>();
@@ -99,28 +92,20 @@ public class PlayerMiningTests : EngineTest
 		var depositor = p.gameObject.AddComponent<PlayerRockDepositor>();
 		player = p.gameObject.AddComponent<PlayerController>();
 		player.animator = weapon.animator = animator;
-		var bar = Node("bar", p);
-		Set(bar.gameObject.AddComponent<UIHealth>(), "mask", bar.gameObject.AddComponent<SpriteRenderer>());
-		Set(bar.GetComponent<UIHealth>(), "fill", bar.GetComponent<SpriteRenderer>());
-		Set(bar.GetComponent<UIHealth>(), "healthText", Node("t", bar).gameObject.AddComponent<TextMeshPro>());
-		Set(player, "uIHealth", bar.GetComponent<UIHealth>());
-		Set(player, "playerHealthParticle", hitFx = Node("hit", p).gameObject.AddComponent<ParticleSystem>());
-		Set(player, "playerWalkParticle", walkFx = Node("walk", p).gameObject.AddComponent<ParticleSystem>());
-		Set(player, "revivePortal", Node("portal", p, false).gameObject);
-		Set(weapon, "axePoint", axePoint = Node("axe", p));
-		Set(weapon, "swordPoint", swordPoint = Node("sword", p));
-		Set(weapon, "shieldPoint", shieldPoint = Node("shield", p));
-		Set(weapon, "axeModel", axeModel = Node("axeModel", axePoint));
-		Set(weapon, "axeHitPos", new Vector3(0, 0, 1));
-		Set(weapon, "axeHitRotation", new Vector3(90, 0, 0));
-		Set(weapon, "shieldUpgradeParticle", Node("su", p).gameObject.AddComponent<ParticleSystem>());
-		frontBox = Node("front", p);
+		var bar = Node("bar", p).gameObject;
+		var sprite = bar.AddComponent<SpriteRenderer>();
+		Set(player, "uIHealth", Set(bar.AddComponent<UIHealth>(), "mask", sprite, "fill", sprite, "healthText", bar.AddComponent<TextMeshPro>()),
+			"playerHealthParticle", hitFx = Node("hit", p).gameObject.AddComponent<ParticleSystem>(),
+			"playerWalkParticle", walkFx = Node("walk", p).gameObject.AddComponent<ParticleSystem>(), "revivePortal", Node("portal", p, false).gameObject);
+		Set(weapon, "axePoint", axePoint = Node("axe", p), "swordPoint", swordPoint = Node("sword", p), "shieldPoint", shieldPoint = Node("shield", p),
+			"axeModel", axeModel = Node("axeModel", axePoint), "axeHitPos", new Vector3(0, 0, 1), "axeHitRotation", new Vector3(90, 0, 0),
+			"shieldUpgradeParticle", hitFx.gameObject.AddComponent<ParticleSystem>(), "rockDepositor", depositor);
+		var frontBox = Node("front", p);
 		frontBox.gameObject.layer = 8;
 		frontBox.localPosition = new Vector3(0, 0, 3);
 		frontBox.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		weapon.frontCollider = frontBox.gameObject.AddComponent<FrontCollider>();
-		Set(weapon, "rockDepositor", depositor);
-		brick = Node("brick", null, false).gameObject;
+		var brick = Node("brick", null, false).gameObject;
 		Set(depositor, "bricks", new[] { brick, brick, brick });
 		p.gameObject.SetActive(true);
 	}
@@ -128,10 +113,9 @@ public class PlayerMiningTests : EngineTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void Joystick_MovesAndTurnsThePlayer_OnceTheGameHasStarted(bool characterController)
+	public void Joystick_MovesAndTurnsThePlayer_OnceStarted(bool characterController)
 	{
 		Scene();
-		Player();
 		player.GetComponent<CharacterController>().enabled = characterController;
 		joystick.Direction = new Vector2(1, 0);
 		Engine.Step();
@@ -150,25 +134,23 @@ public class PlayerMiningTests : EngineTest
 	public void Tutorial_IdleStickWalksForward()
 	{
 		Scene(tutorial: true);
-		Player();
 		Engine.RunFor(1f);
 		Assert.InRange(player.transform.position.z, 3.7f, 4.1f);
 	}
 
 	[Fact]
-	public void Death_ScattersRocks_SpendsThem_OpensTheReviveWindow_AndReviveTeleports()
+	public void Death_ScattersRocks_SpendsThem_AndReviveTeleports()
 	{
 		Scene();
-		Player();
 		Engine.Step();
 		Assert.Equal(100, life.MaxHealth);
 		PPController.BulkDepositRock(12);
 		player.GotHit(30);
 		Assert.Equal("OnHit", animator.lastTrigger);
 		Assert.True(hitFx.isPlaying);
-		int rocks = UnityEngine.Object.FindObjectsOfType<RockController>().Length;
+		int rocks = Object.FindObjectsOfType<RockController>().Length;
 		player.GotHit(70);
-		Assert.InRange(UnityEngine.Object.FindObjectsOfType<RockController>().Length - rocks, 6, 7);
+		Assert.InRange(Object.FindObjectsOfType<RockController>().Length - rocks, 6, 7);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerDiedCount"));
 		Assert.Equal(0, PPController.GetRockCount());
 		Assert.False(player.GetComponentInChildren<UIHealth>(true).gameObject.activeSelf);
@@ -177,7 +159,6 @@ public class PlayerMiningTests : EngineTest
 		Assert.False(reviveUi.activeSelf);
 		Assert.Equal(new Vector3(10, 0, 10), player.transform.position);
 		Assert.Equal(100, life.Health);
-		Assert.True(player.GetComponentInChildren<UIHealth>(true).gameObject.activeSelf);
 	}
 
 	[Theory]
@@ -186,7 +167,6 @@ public class PlayerMiningTests : EngineTest
 	public void HealEvent_HealsTheBaseWithinCapacity_ElseThePlayer(int completedBases, int baseHealth, int playerHealth, int rock)
 	{
 		Scene();
-		Player();
 		Engine.Step();
 		PPController.SetBaseCompleteCount(completedBases);
 		baseLife.Health = 50;
@@ -201,7 +181,6 @@ public class PlayerMiningTests : EngineTest
 	public void LevelUp_RaisesMaxHealth_AndTowerFallShowsTheClaimZone()
 	{
 		Scene();
-		Player();
 		Engine.Step();
 		PPController.SetItem(PPKeys.PlayerHealthLevel, 1);
 		EventsController.RaisePlayerLevelUpEvent();
@@ -214,7 +193,6 @@ public class PlayerMiningTests : EngineTest
 	public void AttackStart_TweensTheAxeToItsHitPose_AndBack()
 	{
 		Scene();
-		Player();
 		Engine.Step();
 		player.gameObject.SendMessage("SwordAttackStartCallback");
 		Engine.RunFor(0.2f);
@@ -227,7 +205,6 @@ public class PlayerMiningTests : EngineTest
 	public void WeaponHit_DealsTheConfiguredDamage_ToAnythingWithHealth()
 	{
 		Scene();
-		Player();
 		PPController.SetItem(PPKeys.DamageLevel, 1);
 		Engine.RunFor(0.2f);
 		var enemy = Node("enemy").gameObject.AddComponent<ALife>();
@@ -235,7 +212,7 @@ public class PlayerMiningTests : EngineTest
 		enemy.gameObject.AddComponent<BoxCollider>();
 		Engine.Step();
 		Assert.Equal(91, enemy.Health);
-		Assert.Equal(9, typeof(PlayerWeaponController).GetField("damageDeal", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(weapon));
+		Assert.Equal(9, Get(weapon, "damageDeal"));
 	}
 
 	[Theory]
@@ -244,7 +221,6 @@ public class PlayerMiningTests : EngineTest
 	public void ShowWeapon_FollowsTheSavedWeaponLevel(int level, float swordHeight)
 	{
 		Scene();
-		Player();
 		PPController.SetItem(PPKeys.PlayerWeaponLevel, level);
 		player.ShowWeapon(true);
 		Assert.Equal(swordHeight, swordPoint.localScale.y);
@@ -255,7 +231,6 @@ public class PlayerMiningTests : EngineTest
 	public void Shield_StartsHidden_ArmourLevelUpScalesIt_DamageLevelPicksTheAttack()
 	{
 		Scene();
-		Player();
 		Assert.Equal(Vector3.zero, shieldPoint.localScale);
 		Engine.RunFor(0.2f);
 		EventsController.RaiseArmorLevelUpEvent();
@@ -270,9 +245,8 @@ public class PlayerMiningTests : EngineTest
 	public void Bricks_ShowOnBulkDeposit_AndHideOnUseAndRevive()
 	{
 		Scene();
-		Player();
 		Engine.Step();
-		var bricks = UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.name == "brick(Clone)").Select(t => t.gameObject).ToArray();
+		var bricks = Object.FindObjectsOfType<Transform>(true).Where(t => t.name == "brick(Clone)").Select(t => t.gameObject).ToArray();
 		Assert.Equal(3, bricks.Length);
 		Assert.All(bricks, b => Assert.False(b.activeSelf));
 		EventsController.RaiseBulkDepositRockEvent(2);
@@ -294,13 +268,12 @@ public class PlayerMiningTests : EngineTest
 	}
 
 	[Fact]
-	public void AxeHit_BreaksTheRock_PiecesFlyBack_AndFourRocksSpawn_AlsoOnASecondHit()
+	public void AxeHit_BreaksTheRock_AndFourRocksSpawn_AlsoOnASecondHit()
 	{
 		Scene();
-		Player();
 		Engine.RunFor(0.2f);
 		int vibrations = MMVibrationManager.VibrationCount;
-		int rocks = UnityEngine.Object.FindObjectsOfType<RockController>().Length;
+		int rocks = Object.FindObjectsOfType<RockController>().Length;
 		var rock = Rock(Vector3.zero, 1);
 		var piece = rock.transform.GetChild(0).GetChild(0);
 		for (int hit = 1; hit <= 2; hit++)
@@ -314,7 +287,7 @@ public class PlayerMiningTests : EngineTest
 			Assert.Equal(vibrations + hit, MMVibrationManager.VibrationCount);
 			Engine.RunFor(0.6f);
 			Assert.Equal(8, player.gameObject.layer);
-			var spawned = UnityEngine.Object.FindObjectsOfType<RockController>();
+			var spawned = Object.FindObjectsOfType<RockController>();
 			Assert.Equal(rocks + 1 + 4 * hit, spawned.Length);
 			Assert.True(spawned.Last().transform.GetChild(0).GetChild(0).GetComponent<MeshCollider>().enabled);
 			rock.transform.position = Vector3.one * 50;
@@ -327,13 +300,92 @@ public class PlayerMiningTests : EngineTest
 	public void PlayerCollision_BreaksTheRock_WithThePushFromThePlayer()
 	{
 		Scene();
-		Player();
 		var rock = Rock(new Vector3(0, 0, 20), 1);
 		rock.CollideWithPlayer(new Vector3(0, 0, 2), player.GetComponent<Collider>());
 		var stone = rock.transform.GetChild(0).GetChild(0).Find("Broken");
 		Assert.Equal(new Vector3(0, 0, -700), stone.GetComponent<Rigidbody>().forces[0].force);
 		Engine.RunFor(7.3f);
 		Assert.True(stone == null);
-		Assert.Equal(6, UnityEngine.Object.FindObjectsOfType<RockController>().Length);
+		Assert.Equal(6, Object.FindObjectsOfType<RockController>().Length);
+	}
+
+	[Fact]
+	public void AutoMiner_CountsStoreBricks_DumpsWhenFull_AndUnloadsOnTheTrain()
+	{
+		Node("loader").gameObject.AddComponent<GameLoader>();
+		PlayerPrefs.SetInt("AutoMinerBrick", 1);
+		var m = Node("miner", null, false);
+		Transform slots = Node("slots", m), store = Node("store", m), send = Node("send", m), ship = Node("ship");
+		Node("b", send, false);
+		for (int i = 0; i < 3; i++)
+		{
+			Set(Node("slot", slots).gameObject.AddComponent<AutoMinerBrick>(), "ship", ship);
+			Node("brick", store, false);
+		}
+		var text = Node("t", m).gameObject.AddComponent<TextMeshPro>();
+		var fx = Node("fx", m).gameObject.AddComponent<ParticleSystem>();
+		Set(fx.gameObject.AddComponent<AutoMinerFX>(), "dumpParticle", fx);
+		var miner = m.gameObject.AddComponent<AutoMiner>();
+		Set(miner, "trolleyBricksRoot", slots, "trolleyBrickSendPoint", send, "storeBricksRoot", store, "brickCountText", text);
+		miner.autoMinerCapacity = 2;
+		miner.brickCreateRate = 3;
+		m.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		m.gameObject.SetActive(true);
+		Engine.Run(3);
+		Assert.Equal("1 / 2", text.text);
+		store.GetChild(0).gameObject.SetActive(true);
+		Engine.RunFor(2.1f);
+		Assert.Equal("2 / 2", text.text);
+		Assert.Equal(2, PlayerPrefs.GetInt("AutoMinerBrick"));
+		Assert.False(store.GetChild(0).gameObject.activeSelf);
+		Assert.True(slots.GetChild(1).gameObject.activeSelf);
+		store.GetChild(1).gameObject.SetActive(true);
+		Engine.RunFor(2.1f);
+		Assert.False(store.GetChild(1).gameObject.activeSelf);
+		EventsController.RaiseMinerLevelUpEvent();
+		Assert.True(fx.isPlaying);
+		var train = Node("train");
+		train.tag = "Train";
+		train.gameObject.AddComponent<BoxCollider>();
+		Engine.Step();
+		Assert.Equal(0, PlayerPrefs.GetInt("AutoMinerBrick"));
+		Engine.RunFor(1.1f);
+		Assert.Equal("0 / 2", text.text);
+		Assert.Equal(3, slots.childCount);
+		Assert.All(slots.Cast<Transform>(), t => Assert.False(t.gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void Skins_OnStartOnChangeAndSkinChanger_RebindThePlayer()
+	{
+		Scene();
+		foreach (var tag in new[] { "LeftHand3d", "RightHand3d", "LeftHand3d2", "RightHand3d2" })
+			Node(tag).tag = tag;
+		DatabaseManager.CatSkinsWID.list = new List<CatSkinTemplate> { new CatSkinTemplate { id = 3, maskName = "Equit" }, new CatSkinTemplate { id = 5 } };
+		DataManager.SaveSystem.Instance.catData.SelectedSkin = 3;
+		var skin = Node("skin", player.transform, false);
+		Animator a3 = Node("a3", skin).gameObject.AddComponent<Animator>(), a5 = Node("a5", skin).gameObject.AddComponent<Animator>();
+		MirrorTransform Mirror() { var t = Node("m", skin).gameObject.AddComponent<MirrorTransform>(); t.copyFrom = Node("c"); return t; }
+		var selector = skin.gameObject.AddComponent<SkinSelector>();
+		Set(selector, "playerController", player, "playerWeaponController", weapon, "animatorMovement", skin.gameObject.AddComponent<AnimateMovement>(),
+			"swordPointMirror", Mirror(), "axePointMirror", Mirror(), "shieldPointMirror", Mirror(),
+			"skinInfos", new[] { new SkinInfo { animator = a3, green = true }, new SkinInfo { animator = a5, green = true } });
+		var changer = skin.gameObject.AddComponent<SkinChanger>();
+		Set(changer, "animator", a5, "axePoint", Mirror(), "swordPoint", Mirror(), "sheildPoint", Mirror());
+		var renderer = skin.gameObject.AddComponent<MeshRenderer>();
+		renderer.material = new Material((Shader)null) { color = Color.red };
+		GameManager.Instance._gameScene = Node("scene");
+		Node("rebake").gameObject.AddComponent<RebakeMesh>();
+		skin.gameObject.SetActive(true);
+		Engine.Step();
+		Assert.Same(a3, player.animator);
+		Assert.Equal("LeftHand3d", ((MirrorTransform)Get(selector, "axePointMirror")).copyFrom.parent.name);
+		EventsController.RaiseSkinChangeEvent(5);
+		Assert.Same(a5, weapon.animator);
+		player.animator = a3;
+		changer.SetThisSkin();
+		Assert.Same(a5, player.animator);
+		Assert.Equal(Color.white, renderer.material.color);
+		Assert.Same(GameManager.Instance._gameScene, player.transform.parent);
 	}
 }

@@ -194,7 +194,8 @@ public class PlayerMiningTests : EngineTest
 	{
 		Scene();
 		Engine.Step();
-		player.gameObject.SendMessage("SwordAttackStartCallback");
+		var clip = Node("model", player.transform).gameObject.AddComponent<AnimationEvents>();
+		clip.GetType().GetMethod("SwordAttackStartEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(clip, null);
 		Engine.RunFor(0.2f);
 		Assert.True(Vector3.Distance(new Vector3(0, 0, 1), axeModel.localPosition) < 0.05f);
 		Engine.RunFor(0.3f);

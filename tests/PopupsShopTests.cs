@@ -95,7 +95,7 @@ public abstract class PopupTest : EngineTest
 
 	protected static float Alpha(Component c) => c.GetComponent<CanvasGroup>().alpha;
 	protected static int Coins => PPController.GetItem(PPKeys.Coin);
-	protected static int Tower => GameManager.User.GetUserProgress.GetBaseTower;
+	protected static int Tower => GameManager.User.GetUserProgress.GetBaseLevel(BaseType.WatchTower);
 	protected static string Label(Button b) => b.GetComponentInChildren<TMP_Text>(true).text;
 	protected static void Step() => Engine.Step();
 

@@ -10,7 +10,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-public abstract class PopupTest : EngineTest
+public abstract class PopupsTest : EngineTest
 {
 	protected readonly List<string> msgs = new List<string>(), log = new List<string>();
 	protected readonly List<(string, bool)> buys = new List<(string, bool)>();
@@ -23,7 +23,7 @@ public abstract class PopupTest : EngineTest
 	protected Button[] skins;
 	protected GameObject[] bought;
 
-	protected PopupTest()
+	protected PopupsTest()
 	{
 		GameManager.User = new UserAccount();
 		Advertisement.ConsentStatus = 0;
@@ -143,7 +143,7 @@ public abstract class PopupTest : EngineTest
 	});
 }
 
-public class PopupBaseTests : PopupTest
+public class PopupsBaseTests : PopupsTest
 {
 	[Fact]
 	public void OpenClosesTheOtherPopupAndTheVideoUpgradeRunsAfterTheAd()
@@ -183,7 +183,7 @@ public class PopupBaseTests : PopupTest
 	}
 }
 
-public class MarketTests : PopupTest
+public class PopupsMarketTests : PopupsTest
 {
 	TMP_Text rockAd, coinAd, mult, rockFull, coinFull;
 	MyanimalAi[] animals;
@@ -255,7 +255,7 @@ public class MarketTests : PopupTest
 	}
 }
 
-public class UpgradeTests : PopupTest
+public class PopupsUpgradeTests : PopupsTest
 {
 	[Fact]
 	public void TownHallUpgradeChargesGoldButTheAdUpgradeIsFree()
@@ -282,7 +282,7 @@ public class UpgradeTests : PopupTest
 	}
 }
 
-public class RewardAndRebuildTests : PopupTest
+public class PopupsRewardTests : PopupsTest
 {
 	RewardCoinPopup Reward()
 	{
@@ -357,7 +357,7 @@ public class RewardAndRebuildTests : PopupTest
 	}
 }
 
-public class ShopTests : PopupTest
+public class PopupsShopTests : PopupsTest
 {
 	[Fact]
 	public void RemoveAdPopupShowsOnRequestBuysAndClosesOnPurchase()

@@ -46,6 +46,7 @@ namespace UnityEngine.AI
 		internal void Tick(float dt)
 		{
 			if (!isActiveAndEnabled || dt <= 0) return;
+			if (!hasPath && !isStopped) { transform.position += velocity * dt; return; }
 			velocity = Vector3.zero;
 			if (!hasPath || isStopped) return;
 			var to = m_Destination - transform.position;

@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
 	public static Action<ALife> removeFromLife = delegate { };
 	public static float PriestRatio = 1f;
 	public static int EnemyNPCCount = 10;
-	public static UserAccount User;
+	public static UserAccount User = new UserAccount();
 
 	public AudioSource sfxSource;
 	public Transform _gameScene;

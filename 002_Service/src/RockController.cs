@@ -59,7 +59,7 @@ public class RockController : MonoBehaviour
 		foreach (Transform child in brokenParts)
 		{
 			// Adds a MeshRenderer to each piece on its first hit; a later hit reuses it.
-			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
+			var cmr = child.TryGetComponent(out MeshRenderer mr) ? mr : child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);
@@ -163,7 +163,7 @@ public class RockController : MonoBehaviour
 
 		foreach (Transform child in brokenParts)
 		{
-			var cmr = child.GetComponent<MeshRenderer>() ?? child.gameObject.AddComponent<MeshRenderer>();
+			var cmr = child.TryGetComponent(out MeshRenderer mr) ? mr : child.gameObject.AddComponent<MeshRenderer>();
 			cmr.sharedMaterial = broken;
 
 			setBrokenList.Add(cmr);

@@ -2,12 +2,10 @@ using UnityEngine;
 
 public class FactoryProdDesFurn : MonoBehaviour
 {
-	private Transform leftHand;
-	private Transform rightHand;
-
+	/// <summary>
+	/// Nothing here reads the hands of a skin, so there is nothing to keep.
+	/// </summary>
 	public void SetSkinTransforms(Transform leftHand, Transform rightHand)
 	{
-		this.leftHand = leftHand;
-		this.rightHand = rightHand;
 	}
 }

@@ -36,7 +36,7 @@ public class GlobalGameConfig : MonoBehaviour
 
 	private PlayerConfigData LevelData(PPKeys levelKey)
 	{
-		return playerLevels[Mathf.Min(PPController.GetItem(levelKey), playerLevels.Length - 1)];
+		return playerLevels[PPController.GetItem(levelKey)];
 	}
 
 	public int GetPlayerLevelCapacity()

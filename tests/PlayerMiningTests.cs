@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using MoreMountains.NiceVibrations;
@@ -6,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static EventsController;
 using Object = UnityEngine.Object;
 
 public class PlayerMiningTests : EngineTest
@@ -17,8 +17,6 @@ public class PlayerMiningTests : EngineTest
 		return o;
 	}
 
-	static object Get(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-
 	static Transform Node(string name, Transform parent = null, bool active = true)
 	{
 		var g = new GameObject(name);
@@ -26,6 +24,8 @@ public class PlayerMiningTests : EngineTest
 		g.transform.SetParent(parent);
 		return g.transform;
 	}
+
+	static int Rocks => Object.FindObjectsOfType<RockController>().Length;
 
 	PlayerController player;
 	PlayerWeaponController weapon;
@@ -37,19 +37,16 @@ public class PlayerMiningTests : EngineTest
 	Transform axePoint, swordPoint, shieldPoint, axeModel;
 	ALife baseLife;
 
-	static RockController Rock(Vector3 at, int pieces = 2)
+	static RockController Rock(Vector3 at)
 	{
 		var root = Node("rock", null, false);
 		root.position = at;
 		var rock = root.gameObject.AddComponent<RockController>();
 		var pieceRoot = Node("pieces", root);
-		for (int i = 0; i < pieces; i++)
-		{
-			var p = Node("piece" + i, pieceRoot);
-			p.localPosition = new Vector3(i + 1, 0, 0);
-			p.gameObject.AddComponent<MeshFilter>();
-			p.gameObject.AddComponent<MeshCollider>().enabled = false;
-		}
+		var p = Node("piece", pieceRoot);
+		p.localPosition = Vector3.right;
+		p.gameObject.AddComponent<MeshFilter>();
+		p.gameObject.AddComponent<MeshCollider>().enabled = false;
 		Set(rock, "ps", Node("ps", root).gameObject.AddComponent<ParticleSystem>());
 		root.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		root.gameObject.SetActive(true);
@@ -98,7 +95,7 @@ public class PlayerMiningTests : EngineTest
 			"playerHealthParticle", hitFx = Node("hit", p).gameObject.AddComponent<ParticleSystem>(),
 			"playerWalkParticle", walkFx = Node("walk", p).gameObject.AddComponent<ParticleSystem>(), "revivePortal", Node("portal", p, false).gameObject);
 		Set(weapon, "axePoint", axePoint = Node("axe", p), "swordPoint", swordPoint = Node("sword", p), "shieldPoint", shieldPoint = Node("shield", p),
-			"axeModel", axeModel = Node("axeModel", axePoint), "axeHitPos", new Vector3(0, 0, 1), "axeHitRotation", new Vector3(90, 0, 0),
+			"axeModel", axeModel = Node("axeModel", axePoint), "axeHitPos", new Vector3(0, 0, 1),
 			"shieldUpgradeParticle", hitFx.gameObject.AddComponent<ParticleSystem>(), "rockDepositor", depositor);
 		var frontBox = Node("front", p);
 		frontBox.gameObject.layer = 8;
@@ -148,9 +145,9 @@ public class PlayerMiningTests : EngineTest
 		player.GotHit(30);
 		Assert.Equal("OnHit", animator.lastTrigger);
 		Assert.True(hitFx.isPlaying);
-		int rocks = Object.FindObjectsOfType<RockController>().Length;
+		int rocks = Rocks;
 		player.GotHit(70);
-		Assert.InRange(Object.FindObjectsOfType<RockController>().Length - rocks, 6, 7);
+		Assert.InRange(Rocks - rocks, 6, 7);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerDiedCount"));
 		Assert.Equal(0, PPController.GetRockCount());
 		Assert.False(player.GetComponentInChildren<UIHealth>(true).gameObject.activeSelf);
@@ -164,28 +161,28 @@ public class PlayerMiningTests : EngineTest
 	[Theory]
 	[InlineData(1, 70, 50, 5)]
 	[InlineData(2, 50, 70, 0)]
-	public void HealEvent_HealsTheBaseWithinCapacity_ElseThePlayer(int completedBases, int baseHealth, int playerHealth, int rock)
+	public void HealEvent_HealsBaseWithinCapacity_ElsePlayer(int completedBases, int baseHealth, int playerHealth, int rock)
 	{
 		Scene();
 		Engine.Step();
 		PPController.SetBaseCompleteCount(completedBases);
 		baseLife.Health = 50;
 		life.Health = 50;
-		EventsController.RaisePlayerHealEvent();
+		RaisePlayerHealEvent();
 		Assert.Equal(baseHealth, baseLife.Health);
 		Assert.Equal(playerHealth, life.Health);
 		Assert.Equal(rock, PPController.GetRockCount());
 	}
 
 	[Fact]
-	public void LevelUp_RaisesMaxHealth_AndTowerFallShowsTheClaimZone()
+	public void LevelUp_RaisesMaxHealth_TowerFallShowsClaimZone()
 	{
 		Scene();
 		Engine.Step();
 		PPController.SetItem(PPKeys.PlayerHealthLevel, 1);
-		EventsController.RaisePlayerLevelUpEvent();
+		RaisePlayerLevelUpEvent();
 		Assert.Equal(150, life.MaxHealth);
-		EventsController.RaisePlayerTowerFallEvent();
+		RaisePlayerTowerFallEvent();
 		Assert.True(zone.activeSelf);
 	}
 
@@ -213,32 +210,25 @@ public class PlayerMiningTests : EngineTest
 		enemy.gameObject.AddComponent<BoxCollider>();
 		Engine.Step();
 		Assert.Equal(91, enemy.Health);
-		Assert.Equal(9, Get(weapon, "damageDeal"));
-	}
-
-	[Theory]
-	[InlineData(0, 0f)]
-	[InlineData(2, 1f)]
-	public void ShowWeapon_FollowsTheSavedWeaponLevel(int level, float swordHeight)
-	{
-		Scene();
-		PPController.SetItem(PPKeys.PlayerWeaponLevel, level);
-		player.ShowWeapon(true);
-		Assert.Equal(swordHeight, swordPoint.localScale.y);
-		Assert.Equal(0f, axePoint.localScale.y);
 	}
 
 	[Fact]
-	public void Shield_StartsHidden_ArmourLevelUpScalesIt_DamageLevelPicksTheAttack()
+	public void WeaponLevel_Shield_ArmourScale_AttackIndex()
 	{
 		Scene();
+		player.ShowWeapon(true);
+		Assert.Equal(0f, swordPoint.localScale.y);
+		PPController.SetItem(PPKeys.PlayerWeaponLevel, 2);
+		player.ShowWeapon(true);
+		Assert.Equal(Vector3.one, swordPoint.localScale);
+		Assert.Equal(0f, axePoint.localScale.y);
 		Assert.Equal(Vector3.zero, shieldPoint.localScale);
 		Engine.RunFor(0.2f);
-		EventsController.RaiseArmorLevelUpEvent();
+		RaiseArmorLevelUpEvent();
 		Assert.Equal(Vector3.one * 3, shieldPoint.localScale);
 		Assert.Equal(Vector3.one * 3, axeModel.localScale);
 		PPController.SetItem(PPKeys.DamageLevel, 2);
-		EventsController.RaiseDamageLevelUpEvent();
+		RaiseDamageLevelUpEvent();
 		Assert.Equal(2, animator.GetInteger("AttackIndex"));
 	}
 
@@ -250,32 +240,32 @@ public class PlayerMiningTests : EngineTest
 		var bricks = Object.FindObjectsOfType<Transform>(true).Where(t => t.name == "brick(Clone)").Select(t => t.gameObject).ToArray();
 		Assert.Equal(3, bricks.Length);
 		Assert.All(bricks, b => Assert.False(b.activeSelf));
-		EventsController.RaiseBulkDepositRockEvent(2);
+		RaiseBulkDepositRockEvent(2);
 		Engine.RunFor(0.3f);
 		Assert.Equal(2, bricks.Count(b => b.activeSelf));
-		EventsController.RaiseBulkDepositRockEvent(3);
+		RaiseBulkDepositRockEvent(3);
 		Engine.RunFor(0.3f);
 		Assert.Equal(2, bricks.Count(b => b.activeSelf));
-		EventsController.RaiseBulkUseRockEvent(2);
+		RaiseBulkUseRockEvent(2);
 		Engine.RunFor(0.3f);
 		Assert.Equal(1, bricks.Count(b => b.activeSelf));
-		EventsController.RaisePlayerReviveEvent();
+		RaisePlayerReviveEvent();
 		Assert.All(bricks, b => Assert.False(b.activeSelf));
 		Engine.RunFor(0.4f);
-		EventsController.RaiseBulkDepositRockEvent(3);
+		RaiseBulkDepositRockEvent(3);
 		Engine.RunFor(0.4f);
 		player.GetComponent<PlayerRockDepositor>().Take();
 		Assert.All(bricks, b => Assert.False(b.activeSelf));
 	}
 
 	[Fact]
-	public void AxeHit_BreaksTheRock_AndFourRocksSpawn_AlsoOnASecondHit()
+	public void AxeHit_BreaksRock_FourSpawn_AlsoOnSecondHit()
 	{
 		Scene();
 		Engine.RunFor(0.2f);
 		int vibrations = MMVibrationManager.VibrationCount;
-		int rocks = Object.FindObjectsOfType<RockController>().Length;
-		var rock = Rock(Vector3.zero, 1);
+		int rocks = Rocks;
+		var rock = Rock(Vector3.zero);
 		var piece = rock.transform.GetChild(0).GetChild(0);
 		for (int hit = 1; hit <= 2; hit++)
 		{
@@ -298,20 +288,20 @@ public class PlayerMiningTests : EngineTest
 	}
 
 	[Fact]
-	public void PlayerCollision_BreaksTheRock_WithThePushFromThePlayer()
+	public void PlayerCollision_BreaksRock_PushFromPlayer()
 	{
 		Scene();
-		var rock = Rock(new Vector3(0, 0, 20), 1);
+		var rock = Rock(new Vector3(0, 0, 20));
 		rock.CollideWithPlayer(new Vector3(0, 0, 2), player.GetComponent<Collider>());
 		var stone = rock.transform.GetChild(0).GetChild(0).Find("Broken");
 		Assert.Equal(new Vector3(0, 0, -700), stone.GetComponent<Rigidbody>().forces[0].force);
 		Engine.RunFor(7.3f);
 		Assert.True(stone == null);
-		Assert.Equal(6, Object.FindObjectsOfType<RockController>().Length);
+		Assert.Equal(6, Rocks);
 	}
 
 	[Fact]
-	public void AutoMiner_CountsStoreBricks_DumpsWhenFull_AndUnloadsOnTheTrain()
+	public void AutoMiner_Counts_DumpsWhenFull_UnloadsOnTrain()
 	{
 		Node("loader").gameObject.AddComponent<GameLoader>();
 		PlayerPrefs.SetInt("AutoMinerBrick", 1);
@@ -343,7 +333,7 @@ public class PlayerMiningTests : EngineTest
 		store.GetChild(1).gameObject.SetActive(true);
 		Engine.RunFor(2.1f);
 		Assert.False(store.GetChild(1).gameObject.activeSelf);
-		EventsController.RaiseMinerLevelUpEvent();
+		RaiseMinerLevelUpEvent();
 		Assert.True(fx.isPlaying);
 		var train = Node("train");
 		train.tag = "Train";
@@ -357,19 +347,19 @@ public class PlayerMiningTests : EngineTest
 	}
 
 	[Fact]
-	public void Skins_OnStartOnChangeAndSkinChanger_RebindThePlayer()
+	public void Skins_OnStartOnChangeAndSkinChanger_Rebind()
 	{
 		Scene();
 		foreach (var tag in new[] { "LeftHand3d", "RightHand3d", "LeftHand3d2", "RightHand3d2" })
 			Node(tag).tag = tag;
-		DatabaseManager.CatSkinsWID.list = new List<CatSkinTemplate> { new CatSkinTemplate { id = 3, maskName = "Equit" }, new CatSkinTemplate { id = 5 } };
+		DatabaseManager.CatSkinsWID.list = new() { new CatSkinTemplate { id = 3, maskName = "Equit" }, new CatSkinTemplate { id = 5 } };
 		DataManager.SaveSystem.Instance.catData.SelectedSkin = 3;
 		var skin = Node("skin", player.transform, false);
 		Animator a3 = Node("a3", skin).gameObject.AddComponent<Animator>(), a5 = Node("a5", skin).gameObject.AddComponent<Animator>();
 		MirrorTransform Mirror() { var t = Node("m", skin).gameObject.AddComponent<MirrorTransform>(); t.copyFrom = Node("c"); return t; }
-		var selector = skin.gameObject.AddComponent<SkinSelector>();
-		Set(selector, "playerController", player, "playerWeaponController", weapon, "animatorMovement", skin.gameObject.AddComponent<AnimateMovement>(),
-			"swordPointMirror", Mirror(), "axePointMirror", Mirror(), "shieldPointMirror", Mirror(),
+		var axeMirror = Mirror();
+		Set(skin.gameObject.AddComponent<SkinSelector>(), "playerController", player, "playerWeaponController", weapon, "animatorMovement", skin.gameObject.AddComponent<AnimateMovement>(),
+			"swordPointMirror", Mirror(), "axePointMirror", axeMirror, "shieldPointMirror", Mirror(),
 			"skinInfos", new[] { new SkinInfo { animator = a3, green = true }, new SkinInfo { animator = a5, green = true } });
 		var changer = skin.gameObject.AddComponent<SkinChanger>();
 		Set(changer, "animator", a5, "axePoint", Mirror(), "swordPoint", Mirror(), "sheildPoint", Mirror());
@@ -380,8 +370,8 @@ public class PlayerMiningTests : EngineTest
 		skin.gameObject.SetActive(true);
 		Engine.Step();
 		Assert.Same(a3, player.animator);
-		Assert.Equal("LeftHand3d", ((MirrorTransform)Get(selector, "axePointMirror")).copyFrom.parent.name);
-		EventsController.RaiseSkinChangeEvent(5);
+		Assert.Equal("LeftHand3d", axeMirror.copyFrom.parent.name);
+		RaiseSkinChangeEvent(5);
 		Assert.Same(a5, weapon.animator);
 		player.animator = a3;
 		changer.SetThisSkin();

@@ -247,8 +247,7 @@ public partial class PlayerController : MonoBehaviour
                 rock.Initialize(new Vector3(rnd.x, 0, rnd.y), 4, null, null);
             }
 
-            // This spends the whole collected rock count from RockCount. The collected total
-            // itself is only adjusted through the zero-count branch of UseRock.
+            // This spends the whole collected rock count, from Rock and from the collected total.
             PPController.UseRock(PPController.GetRockCount());
             PlayerReviveWindow.window.open();
             PlayerReviveWindow.window.reset();

@@ -309,11 +309,6 @@ public class AIManager : MonoBehaviour {
     }
 
 
-    /// <summary>
-    /// Null lists are ignored and NoUpdate soldiers are skipped. When stateToChange is empty, only
-    /// the path is updated. With movePos set, it becomes both the state target and the direct move
-    /// destination.
-    /// </summary>
     private static void ChangeState(NPCController npc, NPCState state, bool overrideAttack) {
         // Without overrideAttack a unit that is already attacking keeps attacking.
         if (!overrideAttack && npc.state == NPCState.Attacking)
@@ -322,6 +317,11 @@ public class AIManager : MonoBehaviour {
         npc.state = state;
     }
 
+    /// <summary>
+    /// Null lists are ignored and NoUpdate soldiers are skipped. When stateToChange is empty, only
+    /// the path is updated. With movePos set, it becomes both the state target and the direct move
+    /// destination.
+    /// </summary>
     private void AITickForSoldiers(List<NPCController> soldierList, AINeededInfo aiInfo, Transform movePos = null) {
         if (soldierList != null) {
             foreach (var npc in soldierList) {

@@ -69,8 +69,8 @@ public class WinChest : MonoBehaviour
 			return;
 		}
 		this.chestMarker.ResetCamera();
-		// This flag must be set before CompleteStage. That method raises ReturnHome, which calls
-		// back into OpenChest through ReachHome, and the guard stops a second opening.
+		// This flag must be set before CompleteStage. That method raises the reach-home event,
+		// which calls back into OpenChest through ReachHome, and the guard stops a second opening.
 		this.isOpened = true;
 		this.animator.SetInteger("Type", 0);
 		// Both particles are hidden first, so only the open and sparkle effects that follow are

@@ -1,12 +1,10 @@
 /// <summary>
-/// Decides whether a level value is stored in PlayerPrefs; the flag records that it was.
+/// Every level value is stored in PlayerPrefs; the flag records that it was.
 /// </summary>
 public static class FixedInt
 {
 	public static bool ShouldUsePlayerPrefs(int value, ref byte flag)
 	{
-		if (value < 0)
-			return false;
 		flag = 1;
 		return true;
 	}

@@ -157,9 +157,15 @@ public class UnitsCombatTests : EngineTest
 	[InlineData("BowAttack", 14f, true)]
 	[InlineData("BalistaAttack", 9f, true)]
 	[InlineData("BalistaAttack", 11f, false)]
+	[InlineData("PyroAttack", 9f, true)]
 	[InlineData("PyroAttack", 11f, false)]
+	[InlineData("BowAttack", 16f, true)]
 	public void RangedUnitsPickTheClosestLivingUnitInRange(string attack, float distance, bool shoots)
 	{
+		var player = new GameObject();
+		player.SetActive(false);
+		player.transform.position = V(0, 14);
+		PlayerController.instance = player.AddComponent<PlayerController>();
 		var dead = Npc(V(2));
 		dead.state = NPCState.Dead;
 		var target = Npc(V(distance));
@@ -168,7 +174,7 @@ public class UnitsCombatTests : EngineTest
 		w.GetType().GetMethod(attack).Invoke(w, new object[] { Vector3.zero });
 		Assert.Equal(shoots, w.animator.lastTrigger != null);
 		if (shoots)
-			Assert.Equal(target.transform.position, w.targetPos);
+			Assert.Equal(distance > 15 ? V(0, 14) : target.transform.position, w.targetPos);
 	}
 
 	[Fact]
@@ -202,6 +208,23 @@ public class UnitsCombatTests : EngineTest
 		Sword(other).enabled = true;
 		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
+	}
+
+	[Fact]
+	public void BronzeDropIsPunchedAndFalls()
+	{
+		var w = Npc().weaponController;
+		GameManager.Instance.sfxSource = Add<AudioSource>();
+		Add<AudioManager>();
+		Engine.Step();
+		var drop = Add<DropItem>();
+		drop.dropType = Drop.Type.Bronze;
+		drop.gameObject.AddComponent<DropVFX>().dropSound = new SoundData { prefab = Add<AudioSource>().gameObject };
+		var hit = Add<BoxCollider>(drop.transform);
+		var gem = Add<Transform>(drop.transform);
+		w.frontCollider.onTriggerEnter(hit);
+		Engine.RunFor(.5f);
+		Assert.Equal((false, false, true), (hit.enabled, gem.gameObject.activeSelf, drop.GetComponent<Rigidbody>().useGravity));
 	}
 
 	[Fact]
@@ -409,8 +432,9 @@ public class UnitsCombatTests : EngineTest
 		var hall = Hall();
 		hall.Health = 10;
 		EventsController.RaisePlayerReviveEvent();
+		Assert.True(hall.castle.gameObject.activeSelf);
 		EventsController.RaiseTownHallLevelUpEvent();
-		Assert.Equal((300, true), (hall.Health, hall.castle.gameObject.activeSelf));
+		Assert.Equal(300, hall.Health);
 		GameManager.TimeLeft = 42.7f;
 		hall.gameObject.SetActive(false);
 		Assert.Equal((10, 42), (PlayerPrefs.GetInt("Mission1Stars"), PlayerPrefs.GetInt("Mission1TimeLeft")));
@@ -432,6 +456,8 @@ public class UnitsCombatTests : EngineTest
 		tower.opponentBase = Add<BaseController>();
 		var aura = Add<ParticleSystem>(tower.opponentBase.gameObject.AddComponent<AuraSpawner>().transform);
 		aura.Play();
+		var falls = 0;
+		EventsController.OnPlayerTowerFallEvent += () => falls++;
 		tower.gameObject.SetActive(true);
 		tower.Health = 50;
 		Engine.Step();
@@ -439,7 +465,7 @@ public class UnitsCombatTests : EngineTest
 		GameManager.eventVersion2.Invoke();
 		Assert.Equal(14.1f, fill.size.x, 3);
 		Call(tower, "Collapse");
-		Assert.Equal((home.TowerParent, home, false, tower), (tower.transform.parent, BaseController.CurrentBase, aura.isPlaying, GameEndManager.Instance.fallenTowers[^1]));
+		Assert.Equal((home.TowerParent, home, false, 1), (tower.transform.parent, BaseController.CurrentBase, aura.isPlaying, falls));
 	}
 
 	[Fact]

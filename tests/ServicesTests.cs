@@ -311,35 +311,26 @@ public class ServicesTests : EngineTest
     class KeyboardResult : ISoftKeyboardOpenResult
     {
         public string Error { get; set; }
-        public string RawResult => "";
-        public bool State => false;
-        public float HeightRatio => 0;
-        public string CallbackID => "";
-    }
-
-    [Fact]
-    public void SoftKeyboardButtonOpensItAndLogsTheResult()
-    {
-        var manager = Make<FBWindowsSoftKeyboardManager>();
-        var logger = manager.Logger = Make<FBWindowsLogsManager>();
-        manager.SetSoftKeyboardOpenButton();
-        Assert.True(FB.SoftKeyboardOpen);
-        Assert.Equal(5, logger.Lines.Count);
-        Assert.Equal("Result: Open value: True", logger.Lines[0]);
-        Assert.Equal("CALLBACK_VALUE", logger.Lines[4]);
+        public string RawResult => "{}";
+        public bool State => true;
+        public float HeightRatio => 0.5f;
+        public string CallbackID => "CALLBACK_VALUE";
     }
 
     [Theory]
-    [InlineData(null, "Error: Null Response")]
-    [InlineData("denied", "Error: denied")]
-    public void SoftKeyboardCallbackLogsErrorOrNullResponse(string error, string line)
+    [InlineData(false, null, 1, "Error: Null Response")]
+    [InlineData(true, "denied", 1, "Error: denied")]
+    [InlineData(true, null, 5, "CALLBACK_VALUE")]
+    public void SoftKeyboardButtonAsksTheSdkAndTheCallbackLogsTheResult(bool answered, string error, int lines, string last)
     {
         var manager = Make<FBWindowsSoftKeyboardManager>();
-        var logger = manager.Logger = Make<FBWindowsLogsManager>();
-        var result = error == null ? null : new KeyboardResult { Error = error };
+        manager.Logger = Make<FBWindowsLogsManager>();
+        manager.SetSoftKeyboardOpenButton();
+        Assert.Equal("FB.SetSoftKeyboardOpen True CALLBACK_VALUE", log.Last());
+        var count = log.Count;
         typeof(FBWindowsSoftKeyboardManager).GetMethod("CallbackSetSoftKeyboardOpen", BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(manager, new object[] { result });
-        Assert.Equal(new[] { line }, logger.Lines);
+            .Invoke(manager, new object[] { answered ? new KeyboardResult { Error = error } : null });
+        Assert.Equal((lines, last), (log.Count - count, log.Last()));
     }
 
     [Theory]

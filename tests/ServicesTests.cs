@@ -344,21 +344,18 @@ public class ServicesTests : EngineTest
         var ui = go.AddComponent<PrivacyPolicyUI>();
         var canvas = new GameObject("Canvas");
         canvas.SetActive(false);
-        var popup = Make<RectTransform>(canvas);
         GameObject test = new GameObject("Test"), rel = new GameObject("Release");
         Set(gdpr, "privacyPolicyUI", ui);
         Set(ui, "canvas", canvas);
-        Set(ui, "privacyPolicyPopup", popup);
         Set(ui, "isRelease", release);
         Set(ui, "testPopup", test);
         Set(ui, "releasePopup", rel);
         go.SetActive(true);
         Assert.False(gdpr.IsShown());
 
-        Engine.RunFor(0.6f);
+        Engine.Step();
         Assert.True(gdpr.IsShown());
         Assert.True(canvas.activeSelf);
-        Assert.Equal(Vector3.one, popup.localScale);
         Assert.Equal(release, rel.activeSelf);
         Assert.Equal(!release, test.activeSelf);
         ui.GOTOPrivacyPolicyLink();

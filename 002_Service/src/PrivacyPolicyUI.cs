@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,8 +17,6 @@ public class PrivacyPolicyUI : MonoBehaviour
 	public void OpenPrivacyPolicyPopUP()
 	{
 		canvas.SetActive(true);
-		privacyPolicyPopup.localScale = Vector3.zero;
-		privacyPolicyPopup.DOScale(1f, 0.5f).SetEase(Ease.OutBack);
 	}
 
 	/// <summary>

@@ -47,9 +47,9 @@ public class ProgressSettingsTests : EngineTest
 		PPController.AddCoin(50);
 		Assert.Equal(200, PPController.GetItem(PPKeys.Coin));
 		PPController.AddCoin(-201);
-		Assert.Equal(200, PPController.GetItem(PPKeys.Coin));
-		PPController.AddCoin(-200);
-		Assert.Equal(0, PPController.GetItem(PPKeys.Coin));
+		Assert.Equal(-1, PPController.GetItem(PPKeys.Coin));
+		PPController.AddCoin(-1);
+		Assert.Equal(-1, PPController.GetItem(PPKeys.Coin));
 
 		PPController.AddItem(PPKeys.DamageLevel, 3);
 		PPController.RemoveItem(PPKeys.DamageLevel, 5);

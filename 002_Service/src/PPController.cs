@@ -22,14 +22,15 @@ public partial class PPController : MonoBehaviour
     }
 
     /// <summary>
-    /// Coins start at 150 when the key was never written. A negative amount is refused when the
-    /// balance cannot pay it.
+    /// Coins start at 150 when the key was never written. A negative amount is refused only once
+    /// the balance is already zero or below, so a large spend can still take a positive balance
+    /// below zero.
     /// </summary>
     public static void AddCoin(int amount = 1)
     {
         var coinAmount = PlayerPrefs.GetInt(PPKeys.Coin.ToString(), 150);
 
-        if (amount < 0 && coinAmount + amount < 0)
+        if (amount < 0 && coinAmount <= 0)
             return;
 
         PlayerPrefs.SetInt(PPKeys.Coin.ToString(), coinAmount + amount);

@@ -187,7 +187,7 @@ public class ProgressSettingsTests : EngineTest
 		Assert.Equal(1, PlayerPrefs.GetInt("ishaptic"));
 		var device = TapticPlugin.Haptics.Instance;
 		HapticManager.Medium();
-		Assert.Equal(TapticPlugin.ImpactFeedback.Medium, device.LastImpact);
+		Assert.Equal(TapticPlugin.ImpactFeedback.SoftCompat, device.LastImpact);
 		HapticManager.Heavy();
 		PlayerPrefs.SetInt("ishaptic", 0);
 		HapticManager.Light();

@@ -31,7 +31,7 @@ public class HapticManager : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt(IsHaptic) == 0)
 			return;
-		TapticPlugin.Haptics.Instance.ImpactOccurred(TapticPlugin.ImpactFeedback.Medium);
+		TapticPlugin.Haptics.Instance.ImpactOccurred(TapticPlugin.ImpactFeedback.SoftCompat);
 	}
 
 	public static void Heavy()

@@ -4,7 +4,7 @@ namespace TapticPlugin
 	public enum ImpactFeedback
 	{
 		Light,
-		Medium,
+		SoftCompat,
 		Heavy
 	}
 

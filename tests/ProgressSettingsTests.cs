@@ -140,8 +140,8 @@ public class ProgressSettingsTests : EngineTest
 		Set(am, "axeHitClip", clips);
 		am.bgMusic = Source(go.transform);
 		am.buttonAS = Source(go.transform);
-		go.SetActive(true);
 		Assert.Same(am, AudioManager.Instance);
+		go.SetActive(true);
 
 		am.PlayDeadAudio();
 		var player = Get<AudioSource>(am, "playerAS");

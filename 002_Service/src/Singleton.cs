@@ -10,7 +10,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	/// </summary>
 	protected static T instance;
 
-	public static T Instance => instance != null ? instance : (instance = FindObjectOfType<T>());
+	public static T Instance => instance != null ? instance : (instance = FindObjectOfType<T>(true));
 
 	protected bool CanPlay(AudioSource audioSource)
 	{

@@ -102,16 +102,15 @@ public class EventsFeedbackTests : EngineTest
 	}
 
 	[Fact]
-	public void MessageLineIsTintedByTypeThenWhiteAndStopsWhenDisabled()
+	public void MessageLineIsTintedThenWhiteAndStopsWhenDisabled()
 	{
 		var go = Inactive();
 		var msg = go.AddComponent<MsgUI>();
 		msg.msgText = go.AddComponent<TextMeshPro>();
-		msg.textColor = new[] { Color.red, Color.green };
 		go.SetActive(true);
 		EventsController.RaiseSendMsgEvent("attack!", 1);
 		Assert.Equal("attack!", msg.msgText.text);
-		Assert.Equal(Color.green, msg.msgText.color);
+		Assert.Equal(new Color(247 / 255f, 169 / 255f, 78 / 255f), msg.msgText.color);
 		Engine.RunFor(0.2f);
 		Assert.Equal(Color.white, msg.msgText.color);
 		go.SetActive(false);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 
 /// <summary>
-/// Shows one message line, briefly tinted with the colour for its type and then faded to white.
+/// Shows one message line, briefly tinted orange and then faded to white.
 /// </summary>
 public class MsgUI : MonoBehaviour
 {
@@ -30,8 +30,9 @@ public class MsgUI : MonoBehaviour
     {
         msgText.text = msg;
 
-        msgText.color = textColor[positive];
-        // Over 0.1 s.
+        // RGB 247, 169, 78 divided by 255 to get Unity's 0-1 channel range.
+        msgText.color = new Color(247 / 255f, 169 / 255f, 78 / 255f);
+        // Over 0.1 s, whatever the value of positive.
         msgText.DOColor(Color.white, 0.1f);
 
     }

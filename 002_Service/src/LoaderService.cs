@@ -10,14 +10,11 @@ public class LoaderService : MonoBehaviour
 
 	public void Show()
 	{
-		isOpen = true;
-		lastTimeOpened = DateTime.Now;
 		loader.SetActive(true);
 	}
 
 	public void Hide()
 	{
-		isOpen = false;
 		loader.SetActive(false);
 	}
 

@@ -21,7 +21,7 @@ public class PoolManager : MonoBehaviour
 
         foreach (var obj in pool)
         {
-            if (obj != null && !obj.activeSelf)
+            if (!obj.activeSelf)
                 return obj;
         }
 

@@ -212,7 +212,7 @@ public class ReturnHomeMarker : MonoBehaviour
                     home.enabled = true;
                     homeIcon.anchoredPosition = position;
                     // Vector2.Angle is unsigned, so the cross product's z supplies the sign: e.g.
-                    // offset (-25, 0) gives 90 and positive z, so a rotation of -90.
+                    // offset (-25, 0) gives 90 and negative z, so a rotation of 90.
                     float angle = Vector2.Angle(arrow.anchoredPosition, Vector2.up);
 
                     Vector3 cross = Vector3.Cross(arrow.anchoredPosition, Vector2.up);

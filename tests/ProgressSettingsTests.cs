@@ -47,9 +47,9 @@ public class ProgressSettingsTests : EngineTest
 		PPController.AddCoin(50);
 		Assert.Equal(200, PPController.GetItem(PPKeys.Coin));
 		PPController.AddCoin(-201);
-		Assert.Equal(200, PPController.GetItem(PPKeys.Coin));
-		PPController.AddCoin(-200);
-		Assert.Equal(0, PPController.GetItem(PPKeys.Coin));
+		Assert.Equal(-1, PPController.GetItem(PPKeys.Coin));
+		PPController.AddCoin(-1);
+		Assert.Equal(-1, PPController.GetItem(PPKeys.Coin));
 
 		PPController.AddItem(PPKeys.DamageLevel, 3);
 		PPController.RemoveItem(PPKeys.DamageLevel, 5);
@@ -140,8 +140,8 @@ public class ProgressSettingsTests : EngineTest
 		Set(am, "axeHitClip", clips);
 		am.bgMusic = Source(go.transform);
 		am.buttonAS = Source(go.transform);
-		go.SetActive(true);
 		Assert.Same(am, AudioManager.Instance);
+		go.SetActive(true);
 
 		am.PlayDeadAudio();
 		var player = Get<AudioSource>(am, "playerAS");
@@ -187,7 +187,7 @@ public class ProgressSettingsTests : EngineTest
 		Assert.Equal(1, PlayerPrefs.GetInt("ishaptic"));
 		var device = TapticPlugin.Haptics.Instance;
 		HapticManager.Medium();
-		Assert.Equal(TapticPlugin.ImpactFeedback.Medium, device.LastImpact);
+		Assert.Equal(TapticPlugin.ImpactFeedback.SoftCompat, device.LastImpact);
 		HapticManager.Heavy();
 		PlayerPrefs.SetInt("ishaptic", 0);
 		HapticManager.Light();

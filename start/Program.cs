@@ -81,7 +81,7 @@ static class Program
 
 	static void MainScene()
 	{
-		// The services object, kept across scenes, and the notification line it shows.
+		// The canvas, and the services object kept across scenes.
 		var ui = Root("UI");
 		var notification = Node("Notification", ui.transform);
 		Set(ui.AddComponent<UI>(), "notification", notification, "notificationLabel", notification.AddComponent<TextMeshPro>());
@@ -108,7 +108,9 @@ static class Program
 
 		// The managers that the scripts look up.
 		var managers = Root("Managers");
-		managers.AddComponent<GameManager>().NPCLifeMultipliers[""] = new NPCLifeMultiplier();
+		var game = managers.AddComponent<GameManager>();
+		game.CurrentLCDReference.ReferenceName = "Level1";
+		game.NPCLifeMultipliers["Level1"] = new NPCLifeMultiplier();
 		managers.AddComponent<GameLoader>();
 		var config = managers.AddComponent<GlobalGameConfig>();
 		config.playerMoveSpeed = 4;

@@ -112,8 +112,12 @@ public class UIHealth : MonoBehaviour
     /// </summary>
     public void SetBarFillEffect(float health)
     {
-        var width = Mathf.Clamp(health / MaxHealth, 0, 1) * (24.0f - 4.2f) + 4.2f;
-        fill.size = new Vector2(width, fill.size.y);
+        fill.size = new Vector2(BarWidth(health, MaxHealth), fill.size.y);
+    }
+
+    private static float BarWidth(float health, float maxHealth)
+    {
+        return Mathf.Clamp(health / maxHealth, 0, 1) * (24.0f - 4.2f) + 4.2f;
     }
 
     private void LateUpdate()
@@ -122,8 +126,7 @@ public class UIHealth : MonoBehaviour
         var remaindHealth = Health;
         // Maps the health fraction onto a width from 4.2 to 24; for example 50 of 100 gives 0.5 *
         // 19.8 + 4.2 = 14.1.
-        var width = Mathf.Clamp((float)remaindHealth / maxHealth, 0, 1) * (24.0f - 4.2f) +
-                    4.2f;
+        var width = BarWidth(remaindHealth, maxHealth);
         mask.size = new Vector2((float)System.Math.Round(width, 3), mask.size.y);
         healthText.text = $"{remaindHealth} / {maxHealth}";
         // The left margin grows as the bar shrinks; at width 14.1 it is 4 + 24 * (1 - 14.1 / 24) =

@@ -12,32 +12,27 @@ public static class EventManager
 
 	public static void StartListening(string eventName, Action listener)
 	{
-		named.TryGetValue(eventName, out var current);
-		named[eventName] = current + listener;
+		Add(named, eventName, listener);
 	}
 
 	public static void StopListening(string eventName, Action listener)
 	{
-		if (named.TryGetValue(eventName, out var current))
-			named[eventName] = current - listener;
+		Remove(named, eventName, listener);
 	}
 
 	public static void TriggerEvent(string eventName)
 	{
-		if (named.TryGetValue(eventName, out var current))
-			current?.Invoke();
+		Invoke(named, eventName);
 	}
 
 	public static void AddListener(GameEvent gameEvent, Action listener)
 	{
-		events.TryGetValue(gameEvent, out var current);
-		events[gameEvent] = current + listener;
+		Add(events, gameEvent, listener);
 	}
 
 	public static void RemoveListener(GameEvent gameEvent, Action listener)
 	{
-		if (events.TryGetValue(gameEvent, out var current))
-			events[gameEvent] = current - listener;
+		Remove(events, gameEvent, listener);
 	}
 
 	/// <summary>
@@ -51,7 +46,24 @@ public static class EventManager
 
 	public static void Broadcast(GameEvent gameEvent, GameObject sender = null)
 	{
-		if (events.TryGetValue(gameEvent, out var current))
+		Invoke(events, gameEvent);
+	}
+
+	private static void Add<TKey>(Dictionary<TKey, Action> bus, TKey key, Action listener)
+	{
+		bus.TryGetValue(key, out var current);
+		bus[key] = current + listener;
+	}
+
+	private static void Remove<TKey>(Dictionary<TKey, Action> bus, TKey key, Action listener)
+	{
+		if (bus.TryGetValue(key, out var current))
+			bus[key] = current - listener;
+	}
+
+	private static void Invoke<TKey>(Dictionary<TKey, Action> bus, TKey key)
+	{
+		if (bus.TryGetValue(key, out var current))
 			current?.Invoke();
 	}
 }

@@ -57,16 +57,5 @@ namespace DG.Tweening
 				t.Goto(t.FullDuration);
 			t.active = false;
 		}
-
-		public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
-		{
-			if (!t.active)
-				return;
-			if (changeDelayTo >= 0)
-				t.delay = changeDelayTo;
-			t.Rewind();
-			if (!includeDelay)
-				t.elapsed = t.delay;
-		}
 	}
 }

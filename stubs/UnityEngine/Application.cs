@@ -5,24 +5,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
-		public static int targetFrameRate { get; set; } = -1;
-		public static string version { get; set; } = "1.0";
-		public static string identifier { get; set; } = "com.company.game";
-		public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "persistentData");
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static readonly List<string> openedURLs = new List<string>();
-		public static bool quitRequested { get; private set; }
 		public static void OpenURL(string url) => openedURLs.Add(url);
-		public static void Quit() => quitRequested = true;
 		public static event Action<string, string, LogType> logMessageReceived;
 		internal static void Log(LogType type, string message, string stackTrace = "") => logMessageReceived?.Invoke(message, stackTrace, type);
 	}
@@ -32,13 +21,11 @@ namespace UnityEngine
 		static Rect? m_SafeArea;
 		public static int width { get; set; } = 1080;
 		public static int height { get; set; } = 1920;
-		public static float dpi { get; set; } = 420;
 		public static Rect safeArea { get => m_SafeArea ?? new Rect(0, 0, width, height); set => m_SafeArea = value; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get; set; } = true;
 		static void Write(LogType type, string message, string stackTrace = "")
 		{
 			(type == LogType.Log || type == LogType.Warning ? Console.Out : Console.Error).WriteLine(type == LogType.Log ? message : type + ": " + message);
@@ -53,10 +40,6 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 		public static void LogException(Exception exception, Object context) => LogException(exception);
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
 	}
 
 	public static class Resources

@@ -7,16 +7,12 @@ namespace UnityEngine
 {
 	public partial class Component { internal virtual void Activated() { } }
 
-	public class RuntimeAnimatorController : Object { }
 
 	public partial class Animator : Behaviour
 	{
 		static readonly Dictionary<int, string> hashes = new Dictionary<int, string>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public float speed { get; set; } = 1;
 		public string lastTrigger { get; private set; }
-		public string currentState { get; private set; }
 		public static int StringToHash(string name)
 		{
 			uint crc = 0xFFFFFFFF;
@@ -33,8 +29,6 @@ namespace UnityEngine
 		T Get<T>(string name) => parameters.TryGetValue(name, out var v) && v is T t ? t : default;
 		public void SetTrigger(string name) { parameters[name] = true; lastTrigger = name; }
 		public void SetTrigger(int id) => SetTrigger(N(id));
-		public void ResetTrigger(string name) { parameters[name] = false; if (lastTrigger == name) lastTrigger = null; }
-		public void ResetTrigger(int id) => ResetTrigger(N(id));
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public void SetBool(int id, bool value) => SetBool(N(id), value);
 		public bool GetBool(string name) => Get<bool>(name);
@@ -47,11 +41,6 @@ namespace UnityEngine
 		public void SetInteger(int id, int value) => SetInteger(N(id), value);
 		public int GetInteger(string name) => Get<int>(name);
 		public int GetInteger(int id) => GetInteger(N(id));
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0) => currentState = stateName;
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0) => Play(N(stateNameHash));
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0) => Play(stateName);
-		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0) => Play(stateHashName);
-		public void Rebind() { parameters.Clear(); lastTrigger = null; currentState = null; }
 	}
 
 	public class AudioClip : Object
@@ -68,7 +57,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
-		public bool mute { get; set; }
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -79,7 +67,6 @@ namespace UnityEngine
 		public void PlayDelayed(float delay) { playing = true; paused = false; startAt = Time.time + delay; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) => oneShots.Add(clip);
 		public void Stop() { playing = paused = false; pausedAt = 0; }
-		public void Pause() { if (playing && !paused) { pausedAt = time; paused = true; } }
 	}
 
 	public partial class ParticleSystem : Component
@@ -88,39 +75,17 @@ namespace UnityEngine
 		public struct MinMaxCurve
 		{
 			[SerializeField] float m_ConstantMax;
-			public MinMaxCurve(float constant) { m_ConstantMax = constant; }
-			public float constant { get => m_ConstantMax; set => m_ConstantMax = value; }
-			public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
-		}
-		public struct MainModule
-		{
-			readonly ParticleSystem ps;
-			internal MainModule(ParticleSystem ps) { this.ps = ps; }
-			public float duration { get => ps.duration; set => ps.duration = value; }
-			public bool loop { get => ps.loop; set => ps.loop = value; }
-			public bool playOnAwake { get => ps.playOnAwake; set => ps.playOnAwake = value; }
-		}
-		public struct EmissionModule
-		{
-			readonly ParticleSystem ps;
-			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-			public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
 		}
 		float duration = 5;
-		bool loop = true, playOnAwake = true, emissionEnabled = true;
+		bool loop = true, playOnAwake = true;
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float playStart;
-		public MainModule main => new MainModule(this);
-		public EmissionModule emission => new EmissionModule(this);
 		public int particleCount { get; private set; }
 		public bool isPlaying => playing && !paused && (loop || Time.time - playStart < duration);
-		public bool isPaused => paused;
-		public bool isStopped => !isPlaying && !paused;
 		internal override void Activated() { if (playOnAwake) Play(false); }
 		IEnumerable<ParticleSystem> All(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 		public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) { if (!p.paused) p.playStart = Time.time; p.playing = true; p.paused = false; } }
 		public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.playing = p.paused = false; }
-		public void Pause(bool withChildren = true) { foreach (var p in All(withChildren)) if (p.playing) p.paused = true; }
 		public void Clear(bool withChildren = true) { foreach (var p in All(withChildren)) p.particleCount = 0; }
 		public void Emit(int count) => particleCount += count;
 		public void Simulate(float t, bool withChildren = true, bool restart = true) { foreach (var p in All(withChildren)) { if (restart) p.particleCount = 0; p.playStart = Time.time - t; p.playing = p.paused = true; } }
@@ -133,9 +98,7 @@ namespace UnityEngine
 		[NonSerialized] bool instanced;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { m_Materials = m_Materials.Length > 1 ? m_Materials.ToArray() : new Material[1]; m_Materials[0] = value; instanced = false; } }
-		public Material[] sharedMaterials { get => m_Materials.ToArray(); set { m_Materials = value?.ToArray() ?? new Material[0]; instanced = false; } }
 		public Material material { get { Instance(); return sharedMaterial; } set => sharedMaterial = value; }
-		public Material[] materials { get { Instance(); return sharedMaterials; } set => sharedMaterials = value; }
 		void Instance()
 		{
 			if (instanced) return;
@@ -146,14 +109,12 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 		public Vector2 size { get; set; } = Vector2.one;
 	}
 	public class TrailRenderer : Renderer
 	{
 		public bool emitting { get; set; } = true;
-		public void Clear() { }
 	}
 
 	public class Shader : Object
@@ -173,7 +134,6 @@ namespace UnityEngine
 		public Material(Material source) { shader = source.shader; name = source.name; foreach (var kv in source.values) values[kv.Key] = kv.Value; }
 		T Get<T>(int id) => values.TryGetValue(id, out var v) && v is T t ? t : default;
 		public Color color { get => HasProperty("_Color") ? GetColor("_Color") : Color.white; set => SetColor("_Color", value); }
-		public Texture mainTexture { get => Get<Texture>(Shader.PropertyToID("_MainTex")); set => values[Shader.PropertyToID("_MainTex")] = value; }
 		public bool HasProperty(string name) => values.ContainsKey(Shader.PropertyToID(name));
 		public void SetColor(string name, Color value) => values[Shader.PropertyToID(name)] = value;
 		public void SetColor(int id, Color value) => values[id] = value;
@@ -210,13 +170,7 @@ namespace UnityEngine
 			if (halfH == 0) return new Vector3(.5f, .5f, l.z);
 			return new Vector3(l.x / (halfH * aspect) * .5f + .5f, l.y / halfH * .5f + .5f, l.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 p)
-		{
-			float halfH = orthographic ? orthographicSize : p.z * Mathf.Tan(fieldOfView * .5f * Mathf.Deg2Rad);
-			return transform.position + transform.rotation * new Vector3((p.x - .5f) * 2 * halfH * aspect, (p.y - .5f) * 2 * halfH, p.z);
-		}
 		public Vector3 WorldToScreenPoint(Vector3 position) { var v = WorldToViewportPoint(position); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
 	}
 
 	public partial class Canvas : Behaviour { }

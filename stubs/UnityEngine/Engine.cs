@@ -63,7 +63,6 @@ namespace UnityEngine
 			Resources.registry.Clear();
 			Physics.ResetState();
 			Time.ResetState();
-			SceneManagement.SceneManager.ResetState();
 			Application.openedURLs.Clear();
 			Resetting?.Invoke();
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine.AI
 
 	public static class NavMesh
 	{
-		public const int AllAreas = -1;
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
 			hit = new NavMeshHit { position = sourcePosition, hit = true };
@@ -22,16 +21,13 @@ namespace UnityEngine.AI
 		Vector3 m_Destination;
 		public float speed { get; set; } = 3.5f;
 		public float angularSpeed { get; set; } = 120;
-		public float acceleration { get; set; } = 8;
 		public float stoppingDistance { get; set; }
 		public bool updateRotation { get; set; } = true;
 		public bool isStopped { get; set; }
 		public Vector3 velocity { get; set; }
 		public bool hasPath { get; private set; }
-		public bool pathPending => false;
 		public bool isOnNavMesh => isActiveAndEnabled;
 		public Vector3 destination { get => hasPath ? m_Destination : transform.position; set => SetDestination(value); }
-		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, m_Destination) : 0;
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -41,7 +37,6 @@ namespace UnityEngine.AI
 			return true;
 		}
 		public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
-		public bool Warp(Vector3 newPosition) { transform.position = newPosition; ResetPath(); return true; }
 
 		internal void Tick(float dt)
 		{
@@ -65,6 +60,5 @@ namespace UnityEngine.AI
 
 	public class NavMeshSurface : Behaviour
 	{
-		public void BuildNavMesh() { }
 	}
 }

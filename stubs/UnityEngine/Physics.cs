@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public partial class Collider : Component
@@ -60,7 +59,6 @@ namespace UnityEngine
 		public float radius { get; set; } = .5f;
 		public float height { get; set; } = 2f;
 		public Vector3 velocity { get; private set; }
-		public bool isGrounded => true;
 		internal override Bounds LocalBounds => new Bounds(center, new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2));
 		public CollisionFlags Move(Vector3 motion)
 		{
@@ -84,9 +82,7 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public float mass { get; set; } = 1;
-		public RigidbodyConstraints constraints { get; set; }
 		public readonly List<(Vector3 force, ForceMode mode)> forces = new List<(Vector3, ForceMode)>();
-		public readonly List<(Vector3 torque, ForceMode mode)> torques = new List<(Vector3, ForceMode)>();
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			forces.Add((force, mode));
@@ -95,20 +91,11 @@ namespace UnityEngine
 			else if (mode == ForceMode.VelocityChange) velocity += force;
 		}
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
-		{
-			var d = transform.position - explosionPosition;
-			float falloff = explosionRadius > 0 ? Mathf.Clamp01(1 - d.magnitude / explosionRadius) : 1;
-			AddForce((d.normalized + Vector3.up * upwardsModifier).normalized * explosionForce * falloff, mode);
-		}
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => torques.Add((torque, mode));
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	public static class Physics
@@ -184,21 +171,12 @@ namespace UnityEngine
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
 		[SerializeField] int m_Mask;
 		public int value { get => m_Mask; set => m_Mask = value; }
-		public static implicit operator int(LayerMask mask) => mask.m_Mask;
-		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 		public static int NameToLayer(string layerName)
 		{
 			int i = Array.IndexOf(names, layerName);
 			if (i >= 0 || string.IsNullOrEmpty(layerName)) return i;
 			for (i = 8; i < 32; i++) if (names[i] == null) { names[i] = layerName; return i; }
 			return -1;
-		}
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
 		}
 	}
 }

@@ -3,17 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		public static readonly List<string> buildScenes = new List<string> { "Main" };
-		static Scene active = new Scene { name = "Main" };
-		public static Scene GetActiveScene() => active;
 		public static void LoadScene(string sceneName)
 		{
 			if (!buildScenes.Contains(sceneName)) buildScenes.Add(sceneName);
@@ -25,10 +17,7 @@ namespace UnityEngine.SceneManagement
 			{
 				foreach (var go in Engine.objects.ToArray())
 					if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) Engine.DestroyNow(go);
-				active = new Scene { name = buildScenes[sceneBuildIndex], buildIndex = sceneBuildIndex };
-				Time.LevelLoaded();
 			};
 		}
-		internal static void ResetState() => active = new Scene { name = buildScenes[0] };
 	}
 }

@@ -3,13 +3,11 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float levelLoadTime;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
@@ -23,10 +21,9 @@ namespace UnityEngine
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
-		internal static void LevelLoaded() => levelLoadTime = time;
 		internal static void ResetState()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0;
 			frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
 		}
 	}

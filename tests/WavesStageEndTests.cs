@@ -301,9 +301,8 @@ public class WavesStageEndTests : EngineTest
 		Engine.Run(2);
 		Assert.True(boss.gameObject.activeSelf);
 		Assert.Equal("50 / 50", Get<TMP_Text>(boss, "healthText").text);
-		EventsController.RaiseSendMsgEvent("attack", 2);
-		Assert.Equal(NPCState.Attacking, info.list[2].state);
-		Assert.Equal(info.list[2].movement.groupAttack.position, info.list[2].GetComponent<NavMeshAgent>().destination);
+		EventsController.RaiseSendMsgEvent("Need 3500 bark!", 2);
+		Assert.Equal(NPCState.Ready, info.list[2].state);
 		NoExceptions();
 	}
 

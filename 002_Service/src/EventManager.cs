@@ -49,16 +49,16 @@ public static class EventManager
 		Invoke(events, gameEvent);
 	}
 
-	private static void Add<TKey>(Dictionary<TKey, Action> bus, TKey key, Action listener)
+	internal static void Add<TKey, TAction>(Dictionary<TKey, TAction> bus, TKey key, TAction listener) where TAction : Delegate
 	{
 		bus.TryGetValue(key, out var current);
-		bus[key] = current + listener;
+		bus[key] = (TAction)Delegate.Combine(current, listener);
 	}
 
-	private static void Remove<TKey>(Dictionary<TKey, Action> bus, TKey key, Action listener)
+	internal static void Remove<TKey, TAction>(Dictionary<TKey, TAction> bus, TKey key, TAction listener) where TAction : Delegate
 	{
 		if (bus.TryGetValue(key, out var current))
-			bus[key] = current - listener;
+			bus[key] = (TAction)Delegate.Remove(current, listener);
 	}
 
 	private static void Invoke<TKey>(Dictionary<TKey, Action> bus, TKey key)

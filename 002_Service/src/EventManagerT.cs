@@ -10,19 +10,35 @@ public static class EventManager<T>
 
 	public static void Listen(EventName eventName, Action<T> action)
 	{
-		events.TryGetValue(eventName, out var current);
-		events[eventName] = current + action;
+		EventManager.Add(events, eventName, action);
 	}
 
 	public static void Unsubscribe(EventName eventName, Action<T> action)
 	{
-		if (events.TryGetValue(eventName, out var current))
-			events[eventName] = current - action;
+		EventManager.Remove(events, eventName, action);
 	}
 
 	public static void Trigger(EventName eventName, T value)
 	{
 		if (events.TryGetValue(eventName, out var current))
 			current?.Invoke(value);
+	}
+}
+
+/// <summary>
+/// Event bus keyed by EventName whose events carry two values.
+/// </summary>
+public static class EventManager<T1, T2>
+{
+	private static readonly Dictionary<EventName, Action<T1, T2>> events = new Dictionary<EventName, Action<T1, T2>>();
+
+	public static void Listen(EventName eventName, Action<T1, T2> action)
+	{
+		EventManager.Add(events, eventName, action);
+	}
+
+	public static void Unsubscribe(EventName eventName, Action<T1, T2> action)
+	{
+		EventManager.Remove(events, eventName, action);
 	}
 }

@@ -20,7 +20,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 
 	private void OnEnable()
 	{
-		EventsController.OnSendMsgEvent += this.AttackStartCallback;
+		EventManager<string, int>.Listen(EventName.AttackFromGroupEvent, new Action<string, int>(this.AttackStartCallback));
 	}
 
 	private void AttackStartCallback(string msg, int index)
@@ -37,7 +37,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 
 	private void OnDisable()
 	{
-		EventsController.OnSendMsgEvent -= this.AttackStartCallback;
+		EventManager<string, int>.Unsubscribe(EventName.AttackFromGroupEvent, new Action<string, int>(this.AttackStartCallback));
 	}
 
 	public void ReturnIndex(int index)

@@ -247,8 +247,6 @@ public class EventsFeedbackTests : EngineTest
 		Assert.Equal("25 / 100", bar.GetComponent<TMP_Text>().text);
 	}
 
-	static void EntityDamaged() => ((Action)typeof(Entity).GetField("OnEntityDamaged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.Invoke();
-
 	[Theory]
 	[InlineData(0, false)]
 	[InlineData(5, true)]
@@ -259,15 +257,15 @@ public class EventsFeedbackTests : EngineTest
 		var bar = Bar(true);
 		var life = new GameObject("unit").AddComponent<ALife>();
 		life.SetMaxHealth(100);
-		life.Health = health;
 		bar.SetHealth(life);
 		Engine.Step();
 		Assert.False(bar.GetComponent<TMP_Text>().enabled);
-		EntityDamaged();
+		life.Health = health;
 		Assert.Equal(shown, bar.GetComponent<TMP_Text>().enabled);
 		Assert.Equal(shown ? 1f : 0f, Renderer(bar, "mask").sharedMaterial.GetFloat("_Visible"));
 		bar.gameObject.SetActive(false);
-		Assert.Null(typeof(Entity).GetField("OnEntityDamaged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		life.Health = 0;
+		Assert.Equal(shown, bar.GetComponent<TMP_Text>().enabled);
 	}
 
 	static ReturnHomeMarker Marker(out Transform target)

@@ -33,7 +33,7 @@ public class UIHealth : MonoBehaviour
     {
         if (autoFade)
         {
-            Entity.OnEntityDamaged += OnHealthChange;
+            EventManager.AddListener(GameEvent.OnHealthChange, OnHealthChange);
             Player.OnSwitchLane += OnHealthChange;
         }
     }
@@ -42,7 +42,7 @@ public class UIHealth : MonoBehaviour
     {
         if (autoFade)
         {
-            Entity.OnEntityDamaged -= OnHealthChange;
+            EventManager.RemoveListener(GameEvent.OnHealthChange, OnHealthChange);
             Player.OnSwitchLane -= OnHealthChange;
         }
     }

@@ -297,18 +297,22 @@ public class PopupsRewardTests : PopupsTest
 	{
 		PlayerPrefs.SetInt(Constants.MoneyEarned, 400);
 		PPController.SetItem(PPKeys.Coin, 0);
+		Make<UIManager>();
 		var shop = Shop();
 		Assert.Same(shop, Singleton<ShopUI>.Instance);
 		var reward = Reward();
 		Show(reward);
 		Step();
 		Assert.Equal(0f, Alpha(reward));
-		shop.gameObject.SetActive(false);
+		shop.OpenPopup();
+		shop.Close();
 		Show(reward);
 		Assert.Equal(0f, Alpha(reward));
 		Step();
 		Assert.Equal((1f, 400, "1200"), (Alpha(reward), Coins, ad.descText.text));
 		reward.OnNoThanksPressed();
+		Assert.False(reward.gameObject.activeSelf);
+		reward.gameObject.SetActive(true);
 		Show(reward);
 		Step();
 		Assert.Equal(0f, Alpha(reward));

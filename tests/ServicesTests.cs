@@ -271,7 +271,7 @@ public class ServicesTests : EngineTest
             Assert.Contains(log, l => l.Contains("rate_us_popup_closed") && l.Contains("5th_level_finished"));
             Assert.False(rate.CheckForRating());
             Engine.RunFor(0.6f);
-            Assert.True(rate == null);
+            Assert.False(rate == null || rateCanvas.gameObject.activeSelf);
         }
         finally { Rate.OnRatePopupCloseEvent -= onClose; }
     }

@@ -108,7 +108,7 @@ namespace Service
             );
             yield return j.ToActionFinished().CarryMe(this);
 
-            Destroy(this.gameObject);
+            m_Canvas.gameObject.SetActive(false);
         }
 
         private void FadePanel(float alpha)

@@ -265,5 +265,6 @@ public class ShopUI : IPopup
 
     public void UnequipAllHats()
     {
+        // Nothing in the game holds hats, so there is none to take off.
     }
 }

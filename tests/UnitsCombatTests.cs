@@ -208,6 +208,15 @@ public class UnitsCombatTests : EngineTest
 		Sword(other).enabled = true;
 		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
+		var player = new GameObject("NinjaShape1");
+		player.SetActive(false);
+		var life = player.AddComponent<ALife>();
+		Set(player.AddComponent<PlayerController>(), "life", life);
+		w.attackTag = "Player";
+		w.GetComponent<NPCController>().EquippedWeapon = new Weapon { Tier = new[] { new WeaponProperty { baseDamage = 25 } } };
+		Call(w, "SwordAttackCallback");
+		w.frontCollider.onTriggerEnter(player.AddComponent<BoxCollider>());
+		Assert.Equal(75, life.Health);
 	}
 
 	[Fact]

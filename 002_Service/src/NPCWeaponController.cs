@@ -150,14 +150,14 @@ public class NPCWeaponController : MonoBehaviour
 				return;
 			case 1:
 				if (attackTag == "Player")
-					other.GetComponent<PlayerController>().GotHit(0);
+					other.GetComponent<PlayerController>().GotHit(nPC.EquippedWeapon.Tier[nPC.UpgradeLevel].baseDamage);
 				else
 					other.GetComponent<NPCController>().DisableAllAttack();
 				colFound = 0;
 				break;
 			default:
 				if (attackTag == "Player")
-					other.GetComponent<PlayerController>().GotHit(0);
+					other.GetComponent<PlayerController>().GotHit(nPC.EquippedWeapon.Tier[nPC.UpgradeLevel].baseDamage);
 				else
 					other.GetComponent<NPCController>().DisableAllAttack();
 				colFound = 0;

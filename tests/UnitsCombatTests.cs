@@ -207,6 +207,8 @@ public class UnitsCombatTests : EngineTest
 		Assert.False(Sword(other).enabled);
 		Sword(other).enabled = true;
 		w.frontCollider.onTriggerEnter(hit);
+		w.frontCollider.onTriggerExit(hit);
+		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
 		var player = new GameObject("NinjaShape1");
 		player.SetActive(false);

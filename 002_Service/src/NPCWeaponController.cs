@@ -282,7 +282,7 @@ public class NPCWeaponController : MonoBehaviour
 	private void OnTriggerExitFromChild(Collider other)
 	{
 		if (other.name != "NinjaShape1") return;
-		// Leaving contact takes back one counted hit, so the count can go negative.
-		colFound--;
+		// Leaving contact takes back one counted hit, if there is one.
+		colFound = Mathf.Max(colFound - 1, 0);
 	}
 }

@@ -123,6 +123,8 @@ public class UnitsCombatTests : EngineTest
 	public void PlayerHitKillsWithTheRolledDamage()
 	{
 		var npc = Npc();
+		npc.AttackedByPlayer(null);
+		var left = 0;
 		for (var i = 0; i < 40; i++)
 		{
 			npc.life.Health = 2;
@@ -130,7 +132,9 @@ public class UnitsCombatTests : EngineTest
 			EventManager.Broadcast(GameEvent.OnPlayerAttack);
 			Assert.InRange(npc.life.Health, 0, 1);
 			Assert.Equal(npc.life.Health == 0, !Sword(npc).enabled);
+			left += npc.life.Health;
 		}
+		Assert.NotEqual(0, left);
 	}
 
 	[Theory]

@@ -140,7 +140,7 @@ public class NPCController : MonoBehaviour
 		this.ClearPlayerAttack();
 
 		this.isAttackedByPlayer = true;
-		EventManager.AddListener(GameEvent.OnPlayerAttack, PlayerAttacked);
+		EventManager.UpdateListener(GameEvent.OnPlayerAttack, PlayerAttacked);
 
 		playerT = player;
 		this.chosen = 0;

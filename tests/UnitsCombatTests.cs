@@ -329,7 +329,7 @@ public class UnitsCombatTests : EngineTest
 	public void PyroThrowsFourFireballsAtTheOpponent()
 	{
 		var tower = Building<PlayerTower>();
-		Globals.enemyBaseController = tower.GetComponent<BaseController>();
+		Set(tower.GetComponent<BaseController>(), "isEnemy", true);
 		tower.gameObject.SetActive(true);
 		var npc = Npc();
 		npc.currentTarget = Npc(V(0, 8));

@@ -45,6 +45,7 @@ public class BaseController : MonoBehaviour, ITakeDamage, IDoHeal {
 
     private void Awake() {
         instance = this;
+        if (isEnemy) Globals.enemyBaseController = this;
     }
 
     public BaseController GetCurrentBase() {

@@ -267,6 +267,9 @@ public class UnitsCombatTests : EngineTest
 		h.ReviveEvent();
 		h.ReviveEvent();
 		Console.SetOut(output);
+		h.GoBackToPosition(V(8));
+		Engine.RunFor(3f);
+		Assert.Equal(V(8), h.transform.position);
 		Assert.Equal((1, 1, 1, 8, true), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
 			PPController.GetItem(PPKeys.ArmorLevel), log.ToString().Split("Analytics").Length - 1, GameRoot.GetGameLoop().IsStarted));
 	}

@@ -104,7 +104,7 @@ public class EnemyHeroController : NPCController
 			// A factor of deltaTime * 5 turns the hero about a twelfth of the way toward the
 			// target each frame at 60 fps.
 			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(lookRotation - base.transform.position), Time.deltaTime * 5f);
-			agent.SetDestination(returnPos);
+			base.SetDestination(returnPos);
 			yield return null;
 		}
 		goingToHeal = false;

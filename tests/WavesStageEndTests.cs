@@ -149,6 +149,7 @@ public class WavesStageEndTests : EngineTest
 		Scene(1, false);
 		var player = PlayerUnit();
 		Engine.Run(7);
+		Assert.DoesNotContain("SetDestination", log.ToString());
 		Assert.Equal(new[] { 5, 5, 5, 5, 5 }, enemyData.Select(d => d.list.Count));
 		Assert.Equal(new[] { 0, 3, 4, 5, 5 }, enemyData.Select(d => d.list.Count(u => u.state == NPCState.Rest)));
 		Assert.All(enemyData[0].list, u => Assert.True(u.state == NPCState.Defend && u.path == npcData.defendLine));

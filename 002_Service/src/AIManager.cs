@@ -211,7 +211,7 @@ public class AIManager : MonoBehaviour {
                 controller.path = pathPoint;
                 ChangeState(controller, NPCState.Defend, true);
                 // Toggling the component off and on re-runs its OnDisable/OnEnable after the state
-                // is set. The agent is disabled after that so it stays off once spawning returns.
+                // is set. The agent is disabled after that, until the unit's Start switches it on.
                 controller.enabled = false;
                 controller.enabled = true;
                 controller.SetNavAgent(false);

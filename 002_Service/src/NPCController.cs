@@ -53,6 +53,7 @@ public class NPCController : MonoBehaviour
 
 	public virtual void Start()
 	{
+		SetNavAgent(true);
 	}
 
 	public void SetCurrentTarget(NPCController target)

@@ -123,6 +123,8 @@ public class UnitsCombatTests : EngineTest
 	public void PlayerHitKillsWithTheRolledDamage()
 	{
 		var npc = Npc();
+		npc.AttackedByPlayer(null);
+		var left = 0;
 		for (var i = 0; i < 40; i++)
 		{
 			npc.life.Health = 2;
@@ -130,7 +132,9 @@ public class UnitsCombatTests : EngineTest
 			EventManager.Broadcast(GameEvent.OnPlayerAttack);
 			Assert.InRange(npc.life.Health, 0, 1);
 			Assert.Equal(npc.life.Health == 0, !Sword(npc).enabled);
+			left += npc.life.Health;
 		}
+		Assert.NotEqual(0, left);
 	}
 
 	[Theory]
@@ -207,7 +211,18 @@ public class UnitsCombatTests : EngineTest
 		Assert.False(Sword(other).enabled);
 		Sword(other).enabled = true;
 		w.frontCollider.onTriggerEnter(hit);
+		w.frontCollider.onTriggerExit(hit);
+		w.frontCollider.onTriggerEnter(hit);
 		Assert.True(Sword(other).enabled);
+		var player = new GameObject("NinjaShape1");
+		player.SetActive(false);
+		var life = player.AddComponent<ALife>();
+		Set(player.AddComponent<PlayerController>(), "life", life);
+		w.attackTag = "Player";
+		w.GetComponent<NPCController>().EquippedWeapon = new Weapon { Tier = new[] { new WeaponProperty { baseDamage = 25 } } };
+		Call(w, "SwordAttackCallback");
+		w.frontCollider.onTriggerEnter(player.AddComponent<BoxCollider>());
+		Assert.Equal(75, life.Health);
 	}
 
 	[Fact]
@@ -252,6 +267,9 @@ public class UnitsCombatTests : EngineTest
 		h.ReviveEvent();
 		h.ReviveEvent();
 		Console.SetOut(output);
+		h.GoBackToPosition(V(8));
+		Engine.RunFor(3f);
+		Assert.Equal(V(8), h.transform.position);
 		Assert.Equal((1, 1, 1, 8, true), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
 			PPController.GetItem(PPKeys.ArmorLevel), log.ToString().Split("Analytics").Length - 1, GameRoot.GetGameLoop().IsStarted));
 	}
@@ -314,7 +332,7 @@ public class UnitsCombatTests : EngineTest
 	public void PyroThrowsFourFireballsAtTheOpponent()
 	{
 		var tower = Building<PlayerTower>();
-		Globals.enemyBaseController = tower.GetComponent<BaseController>();
+		Set(tower.GetComponent<BaseController>(), "isEnemy", true);
 		tower.gameObject.SetActive(true);
 		var npc = Npc();
 		npc.currentTarget = Npc(V(0, 8));

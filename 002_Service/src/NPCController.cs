@@ -53,6 +53,7 @@ public class NPCController : MonoBehaviour
 
 	public virtual void Start()
 	{
+		SetNavAgent(true);
 	}
 
 	public void SetCurrentTarget(NPCController target)
@@ -140,7 +141,7 @@ public class NPCController : MonoBehaviour
 		this.ClearPlayerAttack();
 
 		this.isAttackedByPlayer = true;
-		EventManager.AddListener(GameEvent.OnPlayerAttack, PlayerAttacked);
+		EventManager.UpdateListener(GameEvent.OnPlayerAttack, PlayerAttacked);
 
 		playerT = player;
 		this.chosen = 0;

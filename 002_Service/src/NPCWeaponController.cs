@@ -150,14 +150,14 @@ public class NPCWeaponController : MonoBehaviour
 				return;
 			case 1:
 				if (attackTag == "Player")
-					other.GetComponent<PlayerController>().GotHit(0);
+					other.GetComponent<PlayerController>().GotHit(nPC.EquippedWeapon.Tier[nPC.UpgradeLevel].baseDamage);
 				else
 					other.GetComponent<NPCController>().DisableAllAttack();
 				colFound = 0;
 				break;
 			default:
 				if (attackTag == "Player")
-					other.GetComponent<PlayerController>().GotHit(0);
+					other.GetComponent<PlayerController>().GotHit(nPC.EquippedWeapon.Tier[nPC.UpgradeLevel].baseDamage);
 				else
 					other.GetComponent<NPCController>().DisableAllAttack();
 				colFound = 0;
@@ -282,7 +282,7 @@ public class NPCWeaponController : MonoBehaviour
 	private void OnTriggerExitFromChild(Collider other)
 	{
 		if (other.name != "NinjaShape1") return;
-		// Leaving contact takes back one counted hit, so the count can go negative.
-		colFound--;
+		// Leaving contact takes back one counted hit, if there is one.
+		colFound = Mathf.Max(colFound - 1, 0);
 	}
 }

@@ -86,7 +86,7 @@ static class Program
 		var notification = Node("Notification", ui.transform);
 		Set(ui.AddComponent<UI>(), "notification", notification, "notificationLabel", notification.AddComponent<TextMeshPro>());
 		var services = Root("GameService");
-		services.AddComponent<Ads>().noAdsPopup = Hidden("NoAdsPopup", services.transform);
+		Set(services.AddComponent<Ads>(), "enable", true, "noAdsPopup", Hidden("NoAdsPopup", services.transform));
 		services.AddComponent<Analytics>();
 		services.AddComponent<Rate>();
 		Set(services.AddComponent<Store>(), "InappProducts", new List<string> { Store.DEFAULT_VIRTUAL_CURENCY, Store.DEFAULT_REMOVE_AD, Store.REMOVE_ADS_1 });
@@ -126,7 +126,7 @@ static class Program
 		managers.AddComponent<RewardHandler>();
 		managers.AddComponent<FreeUnitManager>();
 		managers.AddComponent<EnemyManager>();
-		managers.AddComponent<PlayerBaseManager>();
+		var baseManager = managers.AddComponent<PlayerBaseManager>();
 		managers.AddComponent<JALVEDORBackendApi>();
 		Set(managers.AddComponent<IndicatorManager>(), "indicatorPrefab", Add<SpriteRenderer>("Indicator", prefabs.transform));
 		var hints = Add<CanvasGroup>("Hints", ui.transform);
@@ -137,6 +137,27 @@ static class Program
 		managers.AddComponent<RockSpawner>().prefab = rock.gameObject;
 		managers.AddComponent<PoolController>().rockPref = rock;
 		Add<ALife>("Hospital", managers);
+		managers.AddComponent<MessageManager>();
+		managers.AddComponent<AnalyticsManager>();
+		Set(managers.AddComponent<AnimalManager>(), "animals", new[] { Add<MyanimalAi>("Animal0", managers), Add<MyanimalAi>("Animal1", managers) });
+		managers.AddComponent<StackManager>();
+		var assets = managers.AddComponent<AssetManager>();
+		List<UpgradeEntry> Prices(params int[] prices) => prices.Select(p => new UpgradeEntry { Price = p }).ToList();
+		assets.townHall = new BuildingUpgradeAsset { baseType = BaseType.PlayerTownHall, upgrades = Prices(100, 250, 500, 1000) };
+		assets.watchTower = new BuildingUpgradeAsset { baseType = BaseType.WatchTower, upgrades = Prices(50, 120, 300, 600) };
+		assets.coinCost = new[] { Color.white, Color.red };
+		assets.heroSpecs = new[] { new HeroSpec { isActive = true }, new HeroSpec { isActive = true }, new HeroSpec() };
+		managers.AddComponent<Advertisement>();
+		managers.AddComponent<Net>();
+		managers.AddComponent<Socket>();
+		managers.AddComponent<NPCManager>();
+		managers.AddComponent<ReferenceManager>();
+		managers.AddComponent<HapticManager>();
+		managers.AddComponent<PoolManager>();
+		ui.AddComponent<Canvas>();
+		ui.AddComponent<PlayerUI>().floatingText = Text("FloatingText", prefabs).transform;
+		var msg = Add<MsgUI>("MsgLine", ui);
+		msg.msgText = msg.gameObject.AddComponent<TextMeshPro>();
 
 		// The rock field.
 		for (int i = 0; i < 6; i++) Rock(Root("Rocks" + i).transform, new Vector3(i * 3 - 8, 0, 8));
@@ -166,12 +187,14 @@ static class Program
 		front.layer = 8;
 		front.AddComponent<BoxCollider>().isTrigger = true;
 		weapon.frontCollider = front.AddComponent<FrontCollider>();
+		Add<Shovel>("Shovel", player).Weapon = new Weapon();
 
 		// The player's town hall and towers, and the enemy's.
 		var townHall = Root("PlayerTownHall", new Vector3(0, 0, -10));
 		townHall.AddComponent<BaseController>();
 		townHall.AddComponent<NavMeshAgent>();
 		townHall.AddComponent<Soldier>();
+		townHall.AddComponent<TowerDestroyController>();
 		var hall = townHall.AddComponent<PlayerTownHall>();
 		hall.MaxHealth = 500;
 		hall.castle = Node("Castle", townHall.transform).transform;
@@ -184,7 +207,7 @@ static class Program
 		for (int i = 0; i < 3; i++)
 		{
 			var tower = Root("PlayerTower" + i, new Vector3(i * 10 - 10, 0, -4));
-			tower.AddComponent<BaseController>();
+			baseManager.PlayerBase.bases.Add(tower.AddComponent<BaseController>());
 			Bar(tower.transform);
 			Body("TowerArcher", tower.transform).AddComponent<NPCController>();
 			var life = tower.AddComponent<PlayerTower>();
@@ -229,9 +252,28 @@ static class Program
 			"selected", Art(), "deselected", Art(), "shopButton", Add<Image>("ShopButton", ui).gameObject, "removeAdButton", Add<CanvasGroup>("RemoveAdButton", shop));
 		Set(uiManager, "shopUI", shop, "baseInfoPopup", Set(Popup<BaseInfoPopup>("BaseInfo", ui), "title", Text("Title", ui), "info", Text("Info", ui)),
 			"respawnUI", Hidden("RespawnUI", ui.transform), "respawnTitle", Text("RespawnTitle", ui));
-		Set(Popup<RewardCoinPopup>("RewardCoinPopup", ui), "upgradeAd", AdButton(ui), "earned", Text("Earned", ui), "toEarn", Text("ToEarn", ui), "noThanks", Text("NoThanks", ui));
-		Set(Popup<RebuildBasePopup>("RebuildBasePopup", ui), "upgradeAd", AdButton(ui), "noThanks", Text("NoThanks", ui));
-		Set(Popup<RemoveAdPopupUI>("RemoveAdPopup", ui), "bg", Node("Bg", ui.transform), "popup", Node("Popup", ui.transform));
+		var reward = Popup<RewardCoinPopup>("RewardCoinPopup", ui);
+		Set(reward, "upgradeAd", AdButton(reward), "earned", Text("Earned", reward), "toEarn", Text("ToEarn", reward), "noThanks", Text("NoThanks", reward));
+		var rebuild = Popup<RebuildBasePopup>("RebuildBasePopup", ui);
+		Set(rebuild, "upgradeAd", AdButton(rebuild), "noThanks", Text("NoThanks", rebuild));
+		// The remove-ads popup shows by its active state alone.
+		var removeAd = Hidden("RemoveAdPopup", ui.transform);
+		removeAd.AddComponent<CanvasGroup>();
+		Set(removeAd.AddComponent<RemoveAdPopupUI>(), "bg", Node("Bg", removeAd.transform), "popup", Node("Popup", removeAd.transform));
+		void Upgrades(IPopup popup, BaseType type, object adUpgrade)
+		{
+			popup.baseType = type;
+			Set(popup, "levelText", Text("Level", popup), "priceText", Text("Price", popup), "levelUpHolder", Add<CanvasGroup>("LevelUp", popup), "adUpgrade", adUpgrade);
+		}
+		var hallPopup = Popup<TownHallPopupUI>("TownHallPopup", ui);
+		Upgrades(hallPopup, BaseType.PlayerTownHall, AdButton(hallPopup));
+		var towerPopup = Popup<WatchTowerPopupUI>("WatchTowerPopup", ui);
+		Upgrades(towerPopup, BaseType.WatchTower, AdButton(towerPopup).gameObject);
+		var skins = Popup<SkinSelectPopup>("SkinSelectPopup", ui);
+		AdButton(skins);
+		Set(skins, "buttons", Enumerable.Range(0, 3).Select(i => Add<Button>("Skin" + i, skins)).ToArray(), "selected", Art(), "deselected", Art(), "shop", shop);
+		var mount = Popup<MountDinoUI>("MountPopup", ui);
+		Set(mount, "upgradeAd", AdButton(mount), "dinoTimer", Hidden("DinoTimer", mount.transform).AddComponent<Image>(), "dinoIcon", Add<Image>("DinoIcon", mount), "dinoSprite", new[] { Art() });
 		var market = Popup<MarketPopupUI>("MarketPopup", ui);
 		market.rockAdText = Text("RockAd", market);
 		market.coinAdText = Text("CoinAd", market);
@@ -241,6 +283,15 @@ static class Program
 		market.adBuyButton = Add<Button>("AdBuy", market);
 		market.fullBuyButton = Add<Button>("FullBuy", market);
 		Set(market, "bg", Add<Image>("Bg", market), "playerTransform", player.transform);
+
+		// The stage-end chest, with its marker on the canvas.
+		var chest = Root("WinChest", new Vector3(0, 0, -14));
+		var marker = Hidden("ChestMarker", ui.transform).AddComponent<ReturnHomeMarker>();
+		marker.homeIcon = (RectTransform)Add<Image>("HomeIcon", marker).transform;
+		marker.arrow = (RectTransform)Add<Image>("Arrow", marker).transform;
+		marker.target = chest.transform;
+		Set(chest.AddComponent<WinChest>(), "animator", chest.AddComponent<Animator>(), "chestOpenParticle", Hidden("ChestOpen", chest.transform).AddComponent<ParticleSystem>(),
+			"chestSparkleParticle", Hidden("ChestSparkle", chest.transform).AddComponent<ParticleSystem>(), "chestMarker", marker);
 
 		foreach (var go in roots) go.SetActive(true);
 	}
@@ -279,9 +330,9 @@ static class Program
 		return go.AddComponent<T>();
 	}
 
-	static UpgradeAd AdButton(GameObject ui)
+	static UpgradeAd AdButton(Component popup)
 	{
-		var button = Popup<UpgradeAd>("UpgradeAd", ui);
+		var button = Add<UpgradeAd>("UpgradeAd", popup);
 		button.gameObject.AddComponent<Button>();
 		button.descText = Text("Desc", button);
 		return Set(button, "switchButton", button.gameObject.AddComponent<Image>(), "defaultButtton", Art(), "adButton", Art());

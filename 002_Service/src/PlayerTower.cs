@@ -64,6 +64,7 @@ public class PlayerTower : ALife
 
 	private void Start()
 	{
+		base.ResetHealth();
 	}
 
 	public override void OnHealthChange()
@@ -71,6 +72,10 @@ public class PlayerTower : ALife
 		if (this.uIHealth != null)
 		{
 			this.uIHealth.SetHealth(base.Health, base.MaxHealth);
+		}
+		if (base.Health <= 0 && !base.isDead)
+		{
+			this.Collapse();
 		}
 	}
 

@@ -15,6 +15,7 @@ public class PlayerTownHall : ALife
 	private void Start()
 	{
 		this.hasFallen = false;
+		base.ResetHealth();
 	}
 
 	private void OnEnable()
@@ -109,6 +110,10 @@ public class PlayerTownHall : ALife
 		if (this.uiHealth != null)
 		{
 			this.uiHealth.SetHealth(base.Health, base.MaxHealth);
+		}
+		if (base.Health <= 0)
+		{
+			base.Collapse();
 		}
 		// Above 70% shows the intact castle, from over 40% to 70% shows broken1, and 40% or less
 		// shows both broken models. A MaxHealth of zero makes the ratio NaN or infinite.

@@ -79,7 +79,8 @@ public class EnemyTower : ALife
     }
 
     /// <summary>
-    /// Removes this tower from whichever base list holds it, then scatters its broken pieces.
+    /// Removes this tower from whichever base list holds it, reports its fall, then scatters its
+    /// broken pieces.
     /// </summary>
     private void Collapse()
     {
@@ -94,6 +95,7 @@ public class EnemyTower : ALife
             baseController.guardians.Remove(this);
             baseController.EndTowerTop();
         }
+        EventsController.RaiseEnemyTownHallFallEvent();
 
         Vector3 total = Vector3.zero;
         int chilcount = brokenParts.childCount;

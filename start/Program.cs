@@ -180,6 +180,7 @@ static class Program
 		hall.brokenParts = Node("BrokenParts", townHall.transform).transform;
 		hall.uiHealth = Bar(townHall.transform);
 		hall.healthBar = hall.uiHealth.gameObject;
+		DatabaseManager.CastleTemplates.list.Add(new BuildingTemplate { Level = new[] { new BuildingLevel { health = 500 } } });
 		var towers = new List<Transform>();
 		for (int i = 0; i < 3; i++)
 		{

@@ -1,7 +1,7 @@
 using Il2CppDummyDll;
 
 /// <summary>
-/// Values run 0 to 18 by position, so inserting or reordering renumbers every later member. They do
+/// Values run 0 to 17 by position, so inserting or reordering renumbers every later member. They do
 /// not line up with BarrackType: BarrackSwordsman is 5 here but Swordmen is 6 there, so a plain int
 /// cast between them gives the wrong kind.
 /// </summary>
@@ -59,6 +59,5 @@ public enum BaseType
 	// Token: 0x0400019B RID: 411
 	[Token(Token = "0x400019B")]
 	BarrackBalista,
-	Player,
 	HERO
 }

@@ -96,7 +96,7 @@ public class Canon : MonoBehaviour
 	}
 	private void TowerLevelUp(BaseType baseType)
 	{
-		if (baseType == BaseType.Player)
+		if (baseType == BaseType.WatchTower || baseType == BaseType.WatchTower2)
 		{
 			// The cap is read again here because the stage values can change after Start.
 			this.maxDamage = ((DevelopSection.Instance.CurrentStageIndex == 1) ? DevelopSection.Instance.firstLevelEnemyDeadDamage : DevelopSection.Instance.secondLevelEnemyDeadDamage);

@@ -65,6 +65,7 @@ public class TownHallPopupUI : IPopup
     public override void DoUpgrade(int index)
     {
         GameManager.User.GetUserProgress.UpgradeBase(BaseType.PlayerTownHall);
+        EventsController.RaiseTownHallLevelUpEvent();
         SoundPlayer.Play(SoundPlayer.sfx.LevelUp);
         // Refreshes the display after the level rises so the next price and max state show.
         SetInfo();

@@ -12,6 +12,14 @@ public class BuildingUpgradeAsset
 
     public int GetNextUpgradeCost()
     {
-        return upgrades[GameManager.User.GetUserProgress.GetBaseLevel(baseType)].Price;
+        return GetNextUpgradeCost(baseType);
+    }
+
+    /// <summary>
+    /// The next price for a building that shares these prices, such as the second watch tower.
+    /// </summary>
+    public int GetNextUpgradeCost(BaseType buildingType)
+    {
+        return upgrades[GameManager.User.GetUserProgress.GetBaseLevel(buildingType)].Price;
     }
 }

@@ -26,9 +26,9 @@ public class WatchTowerPopupUI : IPopup
 
     public void OnButtonPressed()
     {
-        if (PPController.GetItem(PPKeys.Coin) >= AssetManager._Current.watchTower.GetNextUpgradeCost())
+        if (PPController.GetItem(PPKeys.Coin) >= AssetManager._Current.watchTower.GetNextUpgradeCost(baseType))
         {
-            PPController.AddCoin(-AssetManager._Current.watchTower.GetNextUpgradeCost());
+            PPController.AddCoin(-AssetManager._Current.watchTower.GetNextUpgradeCost(baseType));
             DoUpgrade(0);
         }
         else
@@ -71,6 +71,7 @@ public class WatchTowerPopupUI : IPopup
     public override void DoUpgrade(int index)
     {
         GameManager.User.GetUserProgress.UpgradeBase(baseType);
+        EventsController.RaiseWatchTowerLevelUpEvent(baseType);
         SoundPlayer.Play(SoundPlayer.sfx.LevelUp);
         SetInfo();
         // The split uses BaseRewardAB, a different test flag from the town hall popup.

@@ -28,7 +28,7 @@ public partial class PPController : MonoBehaviour
     /// </summary>
     public static void AddCoin(int amount = 1)
     {
-        var coinAmount = PlayerPrefs.GetInt(PPKeys.Coin.ToString(), 150);
+        var coinAmount = GetItem(PPKeys.Coin);
 
         if (amount < 0 && coinAmount <= 0)
             return;
@@ -67,9 +67,12 @@ public partial class PPController : MonoBehaviour
         PlayerPrefs.SetInt(itemKey.ToString(), itemCount - count);
     }
 
+    /// <summary>
+    /// Coins start at 150 when the key was never written; every other item at 0.
+    /// </summary>
     public static int GetItem(PPKeys itemKey)
     {
-        return PlayerPrefs.GetInt(itemKey.ToString(), 0);
+        return PlayerPrefs.GetInt(itemKey.ToString(), itemKey == PPKeys.Coin ? 150 : 0);
     }
 
     /// <summary>

@@ -113,13 +113,22 @@ public class BaseController : MonoBehaviour, ITakeDamage, IDoHeal {
     }
 
     private void OnEnable() {
+        EventsController.OnRebuildAllBaseEvent += this.RebuildAllBaseCallback;
     }
 
+    /// <summary>
+    /// A fallen base's tower or town hall stands again at full health.
+    /// </summary>
     [Button]
     private void RebuildAllBaseCallback() {
+        ALife life = GetComponentInChildren<ALife>();
+        if (life != null && life.isDead) {
+            life.ResetHealth();
+        }
     }
 
     private void OnDisable() {
+        EventsController.OnRebuildAllBaseEvent -= this.RebuildAllBaseCallback;
     }
 
     private void OnTriggerExit(Collider other) {

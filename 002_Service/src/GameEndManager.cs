@@ -8,5 +8,6 @@ public class GameEndManager
 	public void NewHeroTowerFallen(PlayerTower tower)
 	{
 		EventsController.RaisePlayerTowerFallEvent();
+		EventsController.RaisePlayerBaseFallEvent();
 	}
 }

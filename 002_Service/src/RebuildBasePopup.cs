@@ -47,6 +47,7 @@ public class RebuildBasePopup : IPopup
     public override void OnPopupOpen()
     {
         upgradeAd.AdCount = 3;
+        noThanks.gameObject.SetActive(false);
 
         int levelCleared = PlayerPrefs.GetInt(Constants.LevelCleared);
         // One more than the stored cleared count, so a player with nothing cleared is treated as

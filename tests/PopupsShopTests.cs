@@ -165,6 +165,12 @@ public class PopupsBaseTests : PopupsTest
 		tower.UpgradeWithVideo(0, "WatchTower");
 		Step();
 		Assert.Equal(1, Tower);
+		var sent = BaseType.WatchTower;
+		EventsController.OnWatchTowerLevelUpEvent += b => sent = b;
+		tower.baseType = BaseType.WatchTower2;
+		PPController.SetItem(PPKeys.Coin, 150);
+		tower.OnButtonPressed();
+		Assert.Equal((50, 1, BaseType.WatchTower2), (Coins, GameManager.User.GetUserProgress.GetBaseLevel(BaseType.WatchTower2), sent));
 	}
 
 	[Fact]
@@ -261,7 +267,8 @@ public class PopupsUpgradeTests : PopupsTest
 	public void TownHallUpgradeChargesGoldButTheAdUpgradeIsFree()
 	{
 		Assets(100, 200, 300);
-		PPController.SetItem(PPKeys.Coin, 150);
+		var ups = 0;
+		EventsController.OnTownHallLevelUpEvent += () => ups++;
 		var hall = TownHall();
 		hall.OpenPopup();
 		Assert.Equal(("0", "100", ok, "100"), (level.text, price.text, price.color, ad.descText.text));
@@ -273,7 +280,7 @@ public class PopupsUpgradeTests : PopupsTest
 		Assert.Equal((50, "1", true, false), (Coins, level.text, fail.isPlaying, lvlUp.isPlaying));
 		ad.GetComponent<Button>().onClick.Invoke();
 		Step();
-		Assert.Equal((50, "2", 0f, false), (Coins, level.text, holder.alpha, holder.blocksRaycasts));
+		Assert.Equal((50, "2", 0f, false, 2), (Coins, level.text, holder.alpha, holder.blocksRaycasts, ups));
 		Assert.False(ad.GetComponent<Button>().interactable || ad.CheckForAd());
 		Advertisement.ConsentStatus = MaxSdkBase.ConsentFlowUserGeography.NotDetermined;
 		ad.gameObject.SetActive(false);
@@ -354,6 +361,8 @@ public class PopupsRewardTests : PopupsTest
 		Assert.Equal(1, rebuilt);
 		popup.OnNoThanksPressed();
 		Assert.Equal(0f, Alpha(popup));
+		popup.ShowRebuildPopup();
+		Assert.False(noThanks.activeSelf);
 	}
 }
 

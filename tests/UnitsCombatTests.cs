@@ -359,7 +359,7 @@ public class UnitsCombatTests : EngineTest
 		var (canon, life) = Cannon();
 		Engine.RunFor(1f);
 		Assert.Equal(160, life.Health);
-		EventsController.RaiseWatchTowerLevelUpEvent(BaseType.Player);
+		EventsController.RaiseWatchTowerLevelUpEvent(BaseType.WatchTower2);
 		Assert.Equal((true, canon.dirTarget.position), (canon.explosion.isPlaying, canon.explosion.transform.position));
 	}
 
@@ -389,11 +389,13 @@ public class UnitsCombatTests : EngineTest
 		var fall = Add<ParticleSystem>();
 		Set(t, "fallParticle", fall);
 		home.enemyTowers.Add(t);
+		var falls = 0;
+		EventsController.OnEnemyTowerFallEvent += () => falls++;
 		t.gameObject.SetActive(true);
 		Engine.Step();
 		t.TakeDamage(5);
 		Assert.Empty(home.enemyTowers);
-		Assert.Equal((V(3), 2, false), (piece.forces[0].force, t.Health, t.isDead));
+		Assert.Equal((V(3), 2, false, 1), (piece.forces[0].force, t.Health, t.isDead, falls));
 		Assert.NotNull(piece.GetComponent<BoxCollider>());
 		EventsController.RaisePlayerReviveEvent();
 		Assert.True(fall.isPlaying);
@@ -430,6 +432,11 @@ public class UnitsCombatTests : EngineTest
 		DatabaseManager.CastleTemplates.list.Clear();
 		DatabaseManager.CastleTemplates.list.Add(new BuildingTemplate { Level = new[] { new BuildingLevel { health = 300 } } });
 		var hall = Hall();
+		hall.MaxHealth = 500;
+		Engine.Step();
+		Assert.Equal(500, hall.Health);
+		hall.Health = 0;
+		Assert.True(hall.isDead);
 		hall.Health = 10;
 		EventsController.RaisePlayerReviveEvent();
 		Assert.True(hall.castle.gameObject.activeSelf);
@@ -458,14 +465,19 @@ public class UnitsCombatTests : EngineTest
 		aura.Play();
 		var falls = 0;
 		EventsController.OnPlayerTowerFallEvent += () => falls++;
+		EventsController.OnPlayerBaseFallEvent += () => falls += 10;
+		tower.MaxHealth = 200;
 		tower.gameObject.SetActive(true);
-		tower.Health = 50;
 		Engine.Step();
-		Assert.Equal("50 / 100", text.text);
+		Assert.Equal("200 / 200", text.text);
+		tower.Health = 50;
 		GameManager.eventVersion2.Invoke();
-		Assert.Equal(14.1f, fill.size.x, 3);
-		Call(tower, "Collapse");
-		Assert.Equal((home.TowerParent, home, false, 1), (tower.transform.parent, BaseController.CurrentBase, aura.isPlaying, falls));
+		Assert.Equal(9.15f, fill.size.x, 3);
+		tower.TakeDamage(50);
+		tower.TakeDamage(50);
+		Assert.Equal((home.TowerParent, home, false, 11), (tower.transform.parent, BaseController.CurrentBase, aura.isPlaying, falls));
+		EventsController.RaiseRebuildAllBaseEvent();
+		Assert.Equal((200, false), (tower.Health, tower.isDead));
 	}
 
 	[Fact]

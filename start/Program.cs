@@ -190,6 +190,11 @@ static class Program
 		Add<Shovel>("Shovel", player).Weapon = new Weapon();
 
 		// The player's town hall and towers, and the enemy's.
+		// The enemy's base wakes first, so the last base to wake, the one the player builds, is the player's.
+		var enemyTownHall = Root("EnemyTownHall", new Vector3(0, 0, 40));
+		enemyTownHall.AddComponent<NavMeshAgent>();
+		enemyTownHall.AddComponent<AuraSpawner>();
+		var enemyBase = Set(enemyTownHall.AddComponent<BaseController>(), "isEnemy", true);
 		var townHall = Root("PlayerTownHall", new Vector3(0, 0, -10));
 		townHall.AddComponent<BaseController>();
 		townHall.AddComponent<NavMeshAgent>();
@@ -213,11 +218,10 @@ static class Program
 			Body("TowerArcher", tower.transform).AddComponent<NPCController>();
 			var life = tower.AddComponent<PlayerTower>();
 			life.MaxHealth = 200;
+			life.opponentBase = enemyBase;
 			life.healthBar = tower.GetComponentInChildren<UIHealth>(true).gameObject;
 			towers.Add(tower.transform);
 		}
-		var enemyTownHall = Root("EnemyTownHall", new Vector3(0, 0, 40));
-		enemyTownHall.AddComponent<NavMeshAgent>();
 
 		// The AI manager with its spawn data and the enemy hero.
 		var aiObject = Root("AIManager");
@@ -227,6 +231,7 @@ static class Program
 		ai.playerTownHall = townHall.transform;
 		ai.enemyTownHall = enemyTownHall.transform;
 		ai.enemyHero = Body("EnemyHero", aiObject.transform, new Vector3(0, 0, 35)).AddComponent<EnemyHeroController>();
+		Set(ai.enemyHero, "uIHealth", Bar(ai.enemyHero));
 		ai.enemyHeroDefendPoint = Node("HeroDefend", aiObject.transform, new Vector3(0, 0, 30)).transform;
 		ai.enemyHeroAttackPoint = Node("HeroAttack", aiObject.transform, new Vector3(0, 0, 0)).transform;
 		SoldierSpawnInfo Spawn(string name, GameObject prefab, float z, bool enemy)
@@ -251,6 +256,7 @@ static class Program
 		Set(shop, "buttons", Enumerable.Range(0, 10).Select(i => { var b = Add<Button>("Skin" + i, shop); Text("Label", b); return b; }).ToArray(),
 			"buySkins", Enumerable.Range(0, 10).Select(i => Node("Bought" + i, shop.transform)).ToArray(), "icons", Enumerable.Range(0, 10).Select(i => Art()).ToArray(),
 			"selected", Art(), "deselected", Art(), "shopButton", Add<Image>("ShopButton", ui).gameObject, "removeAdButton", Add<CanvasGroup>("RemoveAdButton", shop));
+		shop.gameObject.SetActive(false);
 		Set(uiManager, "shopUI", shop, "baseInfoPopup", Set(Popup<BaseInfoPopup>("BaseInfo", ui), "title", Text("Title", ui), "info", Text("Info", ui)),
 			"respawnUI", Hidden("RespawnUI", ui.transform), "respawnTitle", Text("RespawnTitle", ui));
 		var reward = Popup<RewardCoinPopup>("RewardCoinPopup", ui);

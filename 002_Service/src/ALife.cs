@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Health of a unit, tower or town hall. Every change runs OnHealthChange, which the owner
 /// overrides (towers, town hall) or receives (the unit's NPCController, the player through
-/// GameEvents); at 0 the owner dies once.
+/// GameEvents), then goes out on the GameEvent.OnHealthChange bus, towers' changes too; at 0 the
+/// owner dies once.
 /// </summary>
 public class ALife : MonoBehaviour, ITakeDamage, IDoHeal
 {
@@ -31,6 +32,8 @@ public class ALife : MonoBehaviour, ITakeDamage, IDoHeal
 		{
 			health = value;
 			OnHealthChange();
+			EventManager.Broadcast(GameEvent.OnHealthChange, gameObject);
+			EventManager.TriggerEvent(Constants.RalterelEvent.HealthChange);
 		}
 	}
 
@@ -92,7 +95,5 @@ public class ALife : MonoBehaviour, ITakeDamage, IDoHeal
 			npc.OnHealthChange();
 		if (GetComponent<PlayerController>() != null)
 			GameEvents.OnPlayerHealthChange();
-		EventManager.Broadcast(GameEvent.OnHealthChange, gameObject);
-		EventManager.TriggerEvent(Constants.RalterelEvent.HealthChange);
 	}
 }

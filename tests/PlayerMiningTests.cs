@@ -145,6 +145,8 @@ public class PlayerMiningTests : EngineTest
 		player.GotHit(30);
 		Assert.Equal("OnHit", animator.lastTrigger);
 		Assert.True(hitFx.isPlaying);
+		Engine.Step();
+		Assert.Equal("70 / 100", player.GetComponentInChildren<TMP_Text>().text);
 		int rocks = Rocks;
 		player.GotHit(70);
 		Assert.InRange(Rocks - rocks, 6, 7);

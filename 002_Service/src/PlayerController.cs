@@ -78,6 +78,7 @@ public partial class PlayerController : MonoBehaviour
         PPController.SetItem(PPKeys.ArmorLevel, 0);
 
         uIHealth.Initialize(GlobalGameConfig.instance.playerData.health);
+        uIHealth.SetHealth(life);
         life.SetMaxHealth(GlobalGameConfig.instance.playerData.health);
     }
 

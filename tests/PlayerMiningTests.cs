@@ -149,6 +149,7 @@ public class PlayerMiningTests : EngineTest
 		Assert.Equal("70 / 100", player.GetComponentInChildren<TMP_Text>().text);
 		int rocks = Rocks;
 		player.GotHit(70);
+		player.GotHit(10);
 		Assert.InRange(Rocks - rocks, 6, 7);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerDiedCount"));
 		Assert.Equal(0, PPController.GetRockCount());

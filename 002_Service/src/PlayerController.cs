@@ -233,7 +233,7 @@ public partial class PlayerController : MonoBehaviour
         {
             animator.SetTrigger("OnHit");
         }
-        else
+        else if (!disabled)
         {
             LockPlayerHealth();
             PPController.RemoveEnemy();

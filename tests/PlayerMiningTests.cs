@@ -37,16 +37,19 @@ public class PlayerMiningTests : EngineTest
 	Transform axePoint, swordPoint, shieldPoint, axeModel;
 	ALife baseLife;
 
-	static RockController Rock(Vector3 at)
+	static RockController Rock(Vector3 at, int pieces = 1)
 	{
 		var root = Node("rock", null, false);
 		root.position = at;
 		var rock = root.gameObject.AddComponent<RockController>();
 		var pieceRoot = Node("pieces", root);
-		var p = Node("piece", pieceRoot);
-		p.localPosition = Vector3.right;
-		p.gameObject.AddComponent<MeshFilter>();
-		p.gameObject.AddComponent<MeshCollider>().enabled = false;
+		for (int i = 0; i < pieces; i++)
+		{
+			var p = Node("piece", pieceRoot);
+			p.localPosition = Vector3.right;
+			p.gameObject.AddComponent<MeshFilter>();
+			p.gameObject.AddComponent<MeshCollider>().enabled = false;
+		}
 		Set(rock, "ps", Node("ps", root).gameObject.AddComponent<ParticleSystem>());
 		root.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		root.gameObject.SetActive(true);
@@ -268,7 +271,7 @@ public class PlayerMiningTests : EngineTest
 		Engine.RunFor(0.2f);
 		int vibrations = MMVibrationManager.VibrationCount;
 		int rocks = Rocks;
-		var rock = Rock(Vector3.zero);
+		var rock = Rock(Vector3.zero, 3);
 		var piece = rock.transform.GetChild(0).GetChild(0);
 		for (int hit = 1; hit <= 2; hit++)
 		{
@@ -294,7 +297,7 @@ public class PlayerMiningTests : EngineTest
 	public void PlayerCollision_BreaksRock_PushFromPlayer()
 	{
 		Scene();
-		var rock = Rock(new Vector3(0, 0, 20));
+		var rock = Rock(new Vector3(0, 0, 20), 3);
 		rock.CollideWithPlayer(new Vector3(0, 0, 2), player.GetComponent<Collider>());
 		var stone = rock.transform.GetChild(0).GetChild(0).Find("Broken");
 		Assert.Equal(new Vector3(0, 0, -700), stone.GetComponent<Rigidbody>().forces[0].force);

@@ -112,7 +112,7 @@ public class RockController : MonoBehaviour
 						() =>
 						{
 							// Runs once per flying piece, so with N pieces the particles play N
-							// times and four rocks are spawned N times, 4N in total.
+							// times.
 							ps.Play();
 							Destroy(fakeBrokenStone.gameObject);
 
@@ -129,16 +129,15 @@ public class RockController : MonoBehaviour
 							var rot3 = Quaternion.Euler(0, 180, 0) * curRot;
 							var rot4 = Quaternion.Euler(0, 45, 0) * curRot;
 
-							RockSpawner.Instance.SpawnRock(pos1, rot1);
-							RockSpawner.Instance.SpawnRock(pos2, rot2);
-							RockSpawner.Instance.SpawnRock(pos3, rot3);
-							RockSpawner.Instance.SpawnRock(pos4, rot4);
-
-							// spawnDone makes only the first piece to return vibrate and change
-							// the collider's layer. The other pieces' callbacks skip this block
-							// until the next hit resets the flag.
+							// spawnDone makes only the first piece to return spawn the four rocks,
+							// vibrate and change the collider's layer. The other pieces' callbacks
+							// skip this block until the next hit resets the flag.
 							if (!spawnDone)
 							{
+								RockSpawner.Instance.SpawnRock(pos1, rot1);
+								RockSpawner.Instance.SpawnRock(pos2, rot2);
+								RockSpawner.Instance.SpawnRock(pos3, rot3);
+								RockSpawner.Instance.SpawnRock(pos4, rot4);
 								MMVibrationManager.Vibrate();
 
 								spawnDone = true;
@@ -169,6 +168,8 @@ public class RockController : MonoBehaviour
 			setBrokenList.Add(cmr);
 		}
 
+		spawnDone = false;
+
 		foreach (MeshRenderer renderer in setBrokenList)
 		{
 			var fakeBrokenStone = new GameObject("Broken");
@@ -197,8 +198,7 @@ public class RockController : MonoBehaviour
 
 			ownerRb.AddForce(forcePos, ForceMode.Force);
 
-			// Same return sequence as HitByAxe, but stoneBroken is left unchanged and spawnDone is
-			// never reset here, so this path vibrates only if no earlier break has already set it.
+			// Same return sequence as HitByAxe, but stoneBroken is left unchanged.
 			DOVirtual.DelayedCall(6, () =>
 			{
 				ownerRb.isKinematic = true;
@@ -230,13 +230,12 @@ public class RockController : MonoBehaviour
 							var rot3 = Quaternion.Euler(0, 180, 0) * curRot;
 							var rot4 = Quaternion.Euler(0, 45, 0) * curRot;
 
-							RockSpawner.Instance.SpawnRock(pos1, rot1);
-							RockSpawner.Instance.SpawnRock(pos2, rot2);
-							RockSpawner.Instance.SpawnRock(pos3, rot3);
-							RockSpawner.Instance.SpawnRock(pos4, rot4);
-
 							if (!spawnDone)
 							{
+								RockSpawner.Instance.SpawnRock(pos1, rot1);
+								RockSpawner.Instance.SpawnRock(pos2, rot2);
+								RockSpawner.Instance.SpawnRock(pos3, rot3);
+								RockSpawner.Instance.SpawnRock(pos4, rot4);
 								MMVibrationManager.Vibrate();
 
 								spawnDone = true;

@@ -286,7 +286,9 @@ public class PlayerMiningTests : EngineTest
 			Assert.Equal(8, player.gameObject.layer);
 			var spawned = Object.FindObjectsOfType<RockController>();
 			Assert.Equal(rocks + 1 + 4 * hit, spawned.Length);
-			Assert.True(spawned.Last().transform.GetChild(0).GetChild(0).GetComponent<MeshCollider>().enabled);
+			var newPiece = spawned.Last().transform.GetChild(0).GetChild(0);
+			Assert.True(newPiece.GetComponent<MeshCollider>().enabled);
+			Assert.True(Vector3.Distance(((newPiece.position - spawned.Last().transform.position).normalized + Vector3.up) * 200, newPiece.GetComponent<Rigidbody>().forces[0].force) < 0.01f);
 			rock.transform.position = Vector3.one * 50;
 			Engine.Step();
 			rock.transform.position = Vector3.zero;

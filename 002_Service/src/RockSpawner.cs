@@ -27,9 +27,9 @@ public class RockSpawner : MonoBehaviour
 		foreach (Transform child in go.transform.GetChild(0))
 		{
 			var position = child.transform.position;
-			// Pieces burst outward from this spawner's position with a velocity change of 200
+			// Pieces burst outward from the new rock's position with a velocity change of 200
 			// units per second, plus 200 upward.
-			var force = (position - transform.transform.position).normalized * 200;
+			var force = (position - go.transform.position).normalized * 200;
 			force += new Vector3(0, 200, 0);
 
 			var rb = child.gameObject.AddComponent<Rigidbody>();

@@ -321,6 +321,7 @@ public class PlayerMiningTests : EngineTest
 			Set(Node("slot", slots).gameObject.AddComponent<AutoMinerBrick>(), "ship", ship);
 			Node("brick", store, false);
 		}
+		slots.position = new Vector3(22, 0, 0);
 		var text = Node("t", m).gameObject.AddComponent<TextMeshPro>();
 		var fx = Node("fx", m).gameObject.AddComponent<ParticleSystem>();
 		Set(fx.gameObject.AddComponent<AutoMinerFX>(), "dumpParticle", fx);
@@ -332,20 +333,30 @@ public class PlayerMiningTests : EngineTest
 		m.gameObject.SetActive(true);
 		Engine.Run(3);
 		Assert.Equal("1 / 2", text.text);
-		store.GetChild(0).gameObject.SetActive(true);
-		Engine.RunFor(2.1f);
+		Assert.True(slots.GetChild(0).gameObject.activeSelf);
+		var train = Node("train");
+		train.tag = "Train";
+		train.gameObject.AddComponent<BoxCollider>();
+		Engine.RunFor(1.1f);
+		Assert.Equal("0 / 2", text.text);
+		train.position = Vector3.one * 50;
+		for (int i = 0; i < 2; i++)
+		{
+			store.GetChild(i).gameObject.SetActive(true);
+			Engine.RunFor(2.1f);
+		}
 		Assert.Equal("2 / 2", text.text);
 		Assert.Equal(2, PlayerPrefs.GetInt("AutoMinerBrick"));
 		Assert.False(store.GetChild(0).gameObject.activeSelf);
 		Assert.True(slots.GetChild(1).gameObject.activeSelf);
-		store.GetChild(1).gameObject.SetActive(true);
-		Engine.RunFor(2.1f);
-		Assert.False(store.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(22, slots.GetChild(1).position.x, 3);
+		store.GetChild(2).gameObject.SetActive(true);
+		Engine.Step();
+		Assert.False(store.GetChild(2).gameObject.activeSelf);
+		Engine.RunFor(1.1f);
 		RaiseMinerLevelUpEvent();
 		Assert.True(fx.isPlaying);
-		var train = Node("train");
-		train.tag = "Train";
-		train.gameObject.AddComponent<BoxCollider>();
+		train.position = Vector3.zero;
 		Engine.Step();
 		Assert.Equal(0, PlayerPrefs.GetInt("AutoMinerBrick"));
 		Engine.RunFor(1.1f);

@@ -34,7 +34,7 @@ public class AutoMiner : MonoBehaviour
     bool enableCollision = false;
 
     /// <summary>
-    /// Records each trolley slot's world position while the slot bricks are still in their placed
+    /// Records each trolley slot's local position while the slot bricks are still in their placed
     /// spots, then hides them; the trolley is drawn by showing these slot bricks one by one as the
     /// count rises.
     /// </summary>
@@ -44,7 +44,7 @@ public class AutoMiner : MonoBehaviour
         trolleyBrickPos = new Vector3[childCount];
         for (int i = 0; i < childCount; i++)
         {
-            trolleyBrickPos[i] = (trolleyBricksRoot.GetChild(i).position);
+            trolleyBrickPos[i] = (trolleyBricksRoot.GetChild(i).localPosition);
         }
         foreach (Transform child in trolleyBricksRoot)
         {
@@ -77,10 +77,13 @@ public class AutoMiner : MonoBehaviour
 
         StartCoroutine(MakeTrolleyEmpty());
         // The saved brick count replaces the in-memory count once loading finishes, so the trolley
-        // resumes where it stopped.
+        // resumes where it stopped: its slot bricks show and the train can unload them.
         GameLoader.Instance.OnLoadComplete += (() =>
         {
             currentBrickCount = PlayerPrefs.GetInt(AutoMinerBrickKey, 0);
+            enableCollision = true;
+            for (int i = 0; i < Mathf.Min(currentBrickCount, trolleyBricksRoot.childCount); i++)
+                trolleyBricksRoot.GetChild(i).gameObject.SetActive(true);
         });
     }
 
@@ -151,9 +154,10 @@ public class AutoMiner : MonoBehaviour
                 GameObject brick = storeBricksRoot.GetChild(i).gameObject;
                 if (brick.activeInHierarchy)
                 {
-                    // When full, active store bricks still get consumed: a single send-point brick
-                    // jumps to the first trolley slot and is hidden again, and the store brick is
-                    // switched off.
+                    // When full, active store bricks still get consumed: the store brick is switched
+                    // off at once, and a single send-point brick jumps to the first trolley slot and
+                    // is hidden again.
+                    brick.SetActive(false);
                     trolleyBrickSendPoint.GetChild(0).position = storeBricksRoot.GetChild(i).position;
                     trolleyBrickSendPoint.GetChild(0).gameObject.SetActive(true);
 
@@ -163,13 +167,6 @@ public class AutoMiner : MonoBehaviour
                         trolleyBrickSendPoint.GetChild(0).position = Vector3.zero;
                         trolleyBrickSendPoint.GetChild(0).gameObject.SetActive(false);
                         trolleyBricksRoot.GetChild(0).gameObject.SetActive(true);
-                    });
-
-                    int index = i;
-                    seq.AppendCallback(() =>
-                    {
-                        GameObject brked = storeBricksRoot.GetChild(index).gameObject;
-                        brked.SetActive(false);
                     });
                 }
             }

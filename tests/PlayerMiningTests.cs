@@ -372,7 +372,7 @@ public class PlayerMiningTests : EngineTest
 		foreach (var tag in new[] { "LeftHand3d", "RightHand3d", "LeftHand3d2", "RightHand3d2" })
 			Node(tag).tag = tag;
 		DatabaseManager.CatSkinsWID.list = new() { new CatSkinTemplate { id = 3, maskName = "Equit" }, new CatSkinTemplate { id = 5 } };
-		DataManager.SaveSystem.Instance.catData.SelectedSkin = 3;
+		GameData.CurrentSkin = 3;
 		var skin = Node("skin", player.transform, false);
 		Animator a3 = Node("a3", skin).gameObject.AddComponent<Animator>(), a5 = Node("a5", skin).gameObject.AddComponent<Animator>();
 		MirrorTransform Mirror() { var t = Node("m", skin).gameObject.AddComponent<MirrorTransform>(); t.copyFrom = Node("c"); return t; }

@@ -422,7 +422,7 @@ public class PopupsShopTests : PopupsTest
 		popup.OpenPopup();
 		Assert.Equal(new[] { true, false, true }, buttons.Select(b => b.gameObject.activeSelf));
 		popup.SelectSkin(2);
-		Assert.Equal((2, 0f), (GameManager.User.GetUserProgress.skinId, Alpha(popup)));
+		Assert.Equal((2, 0f), (GameData.CurrentSkin, Alpha(popup)));
 		popup.OpenPopup();
 		popup.SelectSkin(2);
 		Assert.Single(log, m => m.Contains("af_skin_change"));

@@ -3,13 +3,11 @@ using UnityEngine;
 public partial class DataManager
 {
     /// <summary>
-    /// Saved game data: the cat's skin and each mission's result (stars and seconds left).
+    /// Saved game data: each mission's result (stars and seconds left).
     /// </summary>
     public class SaveSystem
     {
         public static SaveSystem Instance = new SaveSystem();
-
-        public CatData catData = new CatData();
 
         public void SaveNewMission(int level, int stars, int timeLeft)
         {

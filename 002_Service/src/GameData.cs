@@ -6,8 +6,8 @@ public static class GameData
 
     public static int CurrentSkin
     {
-        get => PlayerPrefs.GetInt("CurrentSkin");
-        set => PlayerPrefs.SetInt("CurrentSkin", value);
+        get => PlayerPrefs.GetInt(ShopUI.LastSelectSkin);
+        set => PlayerPrefs.SetInt(ShopUI.LastSelectSkin, value);
     }
 
     public static int PlayerSkin

@@ -40,12 +40,12 @@ public class SkinSelectPopup : IPopup
         for (var i = 0; i < buttons.Length; i++)
             buttons[i].gameObject.SetActive(AssetManager._Current.heroSpecs[i].isActive);
         // The skin id is recorded at open so closing can tell whether the choice changed.
-        lastSkin = GameManager.User.GetUserProgress.skinId;
+        lastSkin = GameData.CurrentSkin;
     }
 
     public void SelectSkin(int id)
     {
-        GameManager.User.GetUserProgress.skinId = id;
+        GameData.CurrentSkin = id;
         GameManager.User.SaveDataToServer();
 
         ClosePopup();
@@ -55,7 +55,7 @@ public class SkinSelectPopup : IPopup
     {
         // The change event and hat reset run only when the saved skin differs from the one
         // captured at open.
-        if(GameManager.User.GetUserProgress.skinId != lastSkin)
+        if(GameData.CurrentSkin != lastSkin)
         {
             Net._Current.SendAFEvent("af_skin_change");
             shop.UnequipAllHats();

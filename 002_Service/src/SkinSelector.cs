@@ -10,7 +10,7 @@ public class SkinSelector : MonoBehaviour
 {
 	private void Start()
 	{
-		this.ChangeSkin(SaveSystem.Instance.catData.SelectedSkin);
+		this.ChangeSkin(GameData.CurrentSkin);
 	}
 
 	private void OnEnable()

@@ -1,16 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Skin and building levels, read from and written to PlayerPrefs.
+/// Building levels, read from and written to PlayerPrefs.
 /// </summary>
 public class UserProgress
 {
-    public int skinId
-    {
-        get => PlayerPrefs.GetInt("skinId", 0);
-        set => PlayerPrefs.SetInt("skinId", value);
-    }
-
     public int GetBaseLevel(BaseType baseType)
     {
         return PlayerPrefs.GetInt(LevelKey(baseType), 0);

@@ -1,7 +1,0 @@
-using System;
-
-[Serializable]
-public class CatData
-{
-	public int SelectedSkin;
-}

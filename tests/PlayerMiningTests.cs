@@ -37,16 +37,19 @@ public class PlayerMiningTests : EngineTest
 	Transform axePoint, swordPoint, shieldPoint, axeModel;
 	ALife baseLife;
 
-	static RockController Rock(Vector3 at)
+	static RockController Rock(Vector3 at, int pieces = 1)
 	{
 		var root = Node("rock", null, false);
 		root.position = at;
 		var rock = root.gameObject.AddComponent<RockController>();
 		var pieceRoot = Node("pieces", root);
-		var p = Node("piece", pieceRoot);
-		p.localPosition = Vector3.right;
-		p.gameObject.AddComponent<MeshFilter>();
-		p.gameObject.AddComponent<MeshCollider>().enabled = false;
+		for (int i = 0; i < pieces; i++)
+		{
+			var p = Node("piece", pieceRoot);
+			p.localPosition = Vector3.right;
+			p.gameObject.AddComponent<MeshFilter>();
+			p.gameObject.AddComponent<MeshCollider>().enabled = false;
+		}
 		Set(rock, "ps", Node("ps", root).gameObject.AddComponent<ParticleSystem>());
 		root.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		root.gameObject.SetActive(true);
@@ -145,8 +148,11 @@ public class PlayerMiningTests : EngineTest
 		player.GotHit(30);
 		Assert.Equal("OnHit", animator.lastTrigger);
 		Assert.True(hitFx.isPlaying);
+		Engine.Step();
+		Assert.Equal("70 / 100", player.GetComponentInChildren<TMP_Text>().text);
 		int rocks = Rocks;
 		player.GotHit(70);
+		player.GotHit(10);
 		Assert.InRange(Rocks - rocks, 6, 7);
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerDiedCount"));
 		Assert.Equal(0, PPController.GetRockCount());
@@ -265,7 +271,7 @@ public class PlayerMiningTests : EngineTest
 		Engine.RunFor(0.2f);
 		int vibrations = MMVibrationManager.VibrationCount;
 		int rocks = Rocks;
-		var rock = Rock(Vector3.zero);
+		var rock = Rock(Vector3.zero, 3);
 		var piece = rock.transform.GetChild(0).GetChild(0);
 		for (int hit = 1; hit <= 2; hit++)
 		{
@@ -280,7 +286,9 @@ public class PlayerMiningTests : EngineTest
 			Assert.Equal(8, player.gameObject.layer);
 			var spawned = Object.FindObjectsOfType<RockController>();
 			Assert.Equal(rocks + 1 + 4 * hit, spawned.Length);
-			Assert.True(spawned.Last().transform.GetChild(0).GetChild(0).GetComponent<MeshCollider>().enabled);
+			var newPiece = spawned.Last().transform.GetChild(0).GetChild(0);
+			Assert.True(newPiece.GetComponent<MeshCollider>().enabled);
+			Assert.True(Vector3.Distance(((newPiece.position - spawned.Last().transform.position).normalized + Vector3.up) * 200, newPiece.GetComponent<Rigidbody>().forces[0].force) < 0.01f);
 			rock.transform.position = Vector3.one * 50;
 			Engine.Step();
 			rock.transform.position = Vector3.zero;
@@ -291,7 +299,7 @@ public class PlayerMiningTests : EngineTest
 	public void PlayerCollision_BreaksRock_PushFromPlayer()
 	{
 		Scene();
-		var rock = Rock(new Vector3(0, 0, 20));
+		var rock = Rock(new Vector3(0, 0, 20), 3);
 		rock.CollideWithPlayer(new Vector3(0, 0, 2), player.GetComponent<Collider>());
 		var stone = rock.transform.GetChild(0).GetChild(0).Find("Broken");
 		Assert.Equal(new Vector3(0, 0, -700), stone.GetComponent<Rigidbody>().forces[0].force);
@@ -313,6 +321,7 @@ public class PlayerMiningTests : EngineTest
 			Set(Node("slot", slots).gameObject.AddComponent<AutoMinerBrick>(), "ship", ship);
 			Node("brick", store, false);
 		}
+		slots.position = new Vector3(22, 0, 0);
 		var text = Node("t", m).gameObject.AddComponent<TextMeshPro>();
 		var fx = Node("fx", m).gameObject.AddComponent<ParticleSystem>();
 		Set(fx.gameObject.AddComponent<AutoMinerFX>(), "dumpParticle", fx);
@@ -324,20 +333,30 @@ public class PlayerMiningTests : EngineTest
 		m.gameObject.SetActive(true);
 		Engine.Run(3);
 		Assert.Equal("1 / 2", text.text);
-		store.GetChild(0).gameObject.SetActive(true);
-		Engine.RunFor(2.1f);
+		Assert.True(slots.GetChild(0).gameObject.activeSelf);
+		var train = Node("train");
+		train.tag = "Train";
+		train.gameObject.AddComponent<BoxCollider>();
+		Engine.RunFor(1.1f);
+		Assert.Equal("0 / 2", text.text);
+		train.position = Vector3.one * 50;
+		for (int i = 0; i < 2; i++)
+		{
+			store.GetChild(i).gameObject.SetActive(true);
+			Engine.RunFor(2.1f);
+		}
 		Assert.Equal("2 / 2", text.text);
 		Assert.Equal(2, PlayerPrefs.GetInt("AutoMinerBrick"));
 		Assert.False(store.GetChild(0).gameObject.activeSelf);
 		Assert.True(slots.GetChild(1).gameObject.activeSelf);
-		store.GetChild(1).gameObject.SetActive(true);
-		Engine.RunFor(2.1f);
-		Assert.False(store.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(22, slots.GetChild(1).position.x, 3);
+		store.GetChild(2).gameObject.SetActive(true);
+		Engine.Step();
+		Assert.False(store.GetChild(2).gameObject.activeSelf);
+		Engine.RunFor(1.1f);
 		RaiseMinerLevelUpEvent();
 		Assert.True(fx.isPlaying);
-		var train = Node("train");
-		train.tag = "Train";
-		train.gameObject.AddComponent<BoxCollider>();
+		train.position = Vector3.zero;
 		Engine.Step();
 		Assert.Equal(0, PlayerPrefs.GetInt("AutoMinerBrick"));
 		Engine.RunFor(1.1f);
@@ -353,7 +372,7 @@ public class PlayerMiningTests : EngineTest
 		foreach (var tag in new[] { "LeftHand3d", "RightHand3d", "LeftHand3d2", "RightHand3d2" })
 			Node(tag).tag = tag;
 		DatabaseManager.CatSkinsWID.list = new() { new CatSkinTemplate { id = 3, maskName = "Equit" }, new CatSkinTemplate { id = 5 } };
-		DataManager.SaveSystem.Instance.catData.SelectedSkin = 3;
+		GameData.CurrentSkin = 3;
 		var skin = Node("skin", player.transform, false);
 		Animator a3 = Node("a3", skin).gameObject.AddComponent<Animator>(), a5 = Node("a5", skin).gameObject.AddComponent<Animator>();
 		MirrorTransform Mirror() { var t = Node("m", skin).gameObject.AddComponent<MirrorTransform>(); t.copyFrom = Node("c"); return t; }

@@ -340,12 +340,12 @@ public class PlayerMiningTests : EngineTest
 		Engine.RunFor(1.1f);
 		Assert.Equal("0 / 2", text.text);
 		train.position = Vector3.one * 50;
-		for (int i = 0; i < 2; i++)
-		{
-			store.GetChild(i).gameObject.SetActive(true);
-			Engine.RunFor(2.1f);
-		}
-		Assert.Equal("2 / 2", text.text);
+		miner.autoMinerCapacity = 3;
+		store.GetChild(0).gameObject.SetActive(true);
+		store.GetChild(1).gameObject.SetActive(true);
+		Engine.RunFor(4.2f);
+		Assert.Equal("2 / 3", text.text);
+		miner.autoMinerCapacity = 2;
 		Assert.Equal(2, PlayerPrefs.GetInt("AutoMinerBrick"));
 		Assert.False(store.GetChild(0).gameObject.activeSelf);
 		Assert.True(slots.GetChild(1).gameObject.activeSelf);

@@ -112,6 +112,8 @@ public class AutoMiner : MonoBehaviour
                 seq.AppendCallback(() => brick.SetActive(false));
                 if (brick.activeInHierarchy)
                 {
+                    // Switched off at once, so a brick waiting behind another's move is counted once.
+                    brick.SetActive(false);
                     HapticManager.Medium();
                     // The saved key is read back and increased per brick, so the saved value and
                     // currentBrickCount move in step; brickId also sets the stacked height of the

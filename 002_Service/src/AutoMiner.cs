@@ -109,7 +109,6 @@ public class AutoMiner : MonoBehaviour
             {
                 int index = i;
                 GameObject brick = storeBricksRoot.GetChild(i).gameObject;
-                seq.AppendCallback(() => brick.SetActive(false));
                 if (brick.activeInHierarchy)
                 {
                     // Switched off at once, so a brick waiting behind another's move is counted once.

@@ -156,7 +156,7 @@ public class PopupsBaseTests : PopupsTest
 		var g = hall.GetComponent<CanvasGroup>();
 		Assert.Equal((1f, true, true, "0"), (g.alpha, g.interactable, g.blocksRaycasts, level.text));
 		tower.OpenPopup();
-		Assert.Equal((0f, false, 1f), (g.alpha, g.blocksRaycasts, Alpha(tower)));
+		Assert.Equal((0f, false, 1f, true), (g.alpha, g.blocksRaycasts, Alpha(tower), hall.gameObject.activeSelf));
 		tower.UpgradeWithVideo(0, "WatchTower");
 		Assert.Equal(0, Tower);
 		Step();
@@ -182,7 +182,11 @@ public class PopupsBaseTests : PopupsTest
 		ui.OpenShop();
 		Assert.Equal((true, 1f), (ui.opened, Alpha(shop)));
 		shop.Close();
-		Assert.Equal((false, 0f), (ui.opened, Alpha(shop)));
+		Assert.Equal((false, 0f, false), (ui.opened, Alpha(shop), shop.gameObject.activeSelf));
+		ui.OpenShop();
+		Assets(100);
+		WatchTower().OpenPopup();
+		Assert.Equal((false, 0f, false), (ui.opened, Alpha(shop), shop.gameObject.activeSelf));
 		ui.opened = true;
 		ui.OpenShop();
 		Assert.Equal(0f, Alpha(shop));
@@ -318,8 +322,7 @@ public class PopupsRewardTests : PopupsTest
 		Step();
 		Assert.Equal((1f, 400, "1200"), (Alpha(reward), Coins, ad.descText.text));
 		reward.OnNoThanksPressed();
-		Assert.False(reward.gameObject.activeSelf);
-		reward.gameObject.SetActive(true);
+		Assert.Equal((0f, true), (Alpha(reward), reward.gameObject.activeSelf));
 		Show(reward);
 		Step();
 		Assert.Equal(0f, Alpha(reward));
@@ -350,7 +353,15 @@ public class PopupsRewardTests : PopupsTest
 		noThanks.SetActive(false);
 		var popup = Popup<RebuildBasePopup>(p => { Set(p, "upgradeAd", ad = AdButton(p)); Set(p, "noThanks", text); });
 		for (var i = 0; i < falls; i++)
+		{
 			EventsController.RaisePlayerBaseFallEvent();
+			if (i + 1 < falls)
+			{
+				popup.ShowRebuildPopup();
+				Engine.RunFor(10f);
+				popup.OnNoThanksPressed();
+			}
+		}
 		popup.ShowRebuildPopup();
 		Assert.Equal((1f, 3), (Alpha(popup), ad.AdCount));
 		Engine.RunFor(delay - 0.1f);

@@ -93,7 +93,6 @@ public abstract class IPopup : MonoBehaviour
         canvasGroup.interactable = false;
         canvasGroup.blocksRaycasts = false;
         OnPopupClose();
-        gameObject.SetActive(false);
     }
 
     public virtual void OnSawVideoAd()

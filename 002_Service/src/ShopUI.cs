@@ -173,6 +173,7 @@ public class ShopUI : IPopup
     public override void OnPopupClose()
     {
         uIManager.opened = false;
+        gameObject.SetActive(false);
     }
 
     public void RemoveAds()

@@ -98,9 +98,20 @@ static class Program
 		prefabs.SetActive(false);
 		var rock = Rock(prefabs.transform, Vector3.zero);
 		var brick = Node("Brick", prefabs.transform);
-		GameObject Unit(string name, bool register = true)
+		// A unit: its body collider, its weapon parts (the front collider it hits through, a sword, a bow point for archers)
+		// aimed at the other side, and a one-tier weapon.
+		GameObject Unit(string name, bool register = true, bool enemy = false)
 		{
-			var unit = Body(name, prefabs.transform).AddComponent<NPCController>().gameObject;
+			var unit = Body(name, prefabs.transform);
+			unit.AddComponent<BoxCollider>();
+			var weapon = unit.AddComponent<NPCWeaponController>();
+			weapon.attackTag = weapon.attackLayer = enemy ? "Player" : "NPC";
+			var front = Node("Front", unit.transform, new Vector3(0, 0, 1));
+			front.AddComponent<BoxCollider>().isTrigger = true;
+			weapon.frontCollider = front.AddComponent<FrontCollider>();
+			weapon.swordPoint = Node("SwordPoint", Add<BoxCollider>("Sword", unit).transform).transform;
+			if (name.EndsWith("Archer")) Set(weapon, "bowPoint", Node("BowPoint", unit.transform).transform);
+			unit.AddComponent<NPCController>().EquippedWeapon = new Weapon { Tier = new[] { new WeaponProperty { baseDamage = 25 } } };
 			if (register) Resources.Register(name, unit);
 			return unit;
 		}
@@ -154,6 +165,7 @@ static class Program
 		managers.AddComponent<ReferenceManager>();
 		managers.AddComponent<HapticManager>();
 		managers.AddComponent<PoolManager>();
+		managers.AddComponent<TutorialManager>();
 		ui.AddComponent<Canvas>();
 		ui.AddComponent<PlayerUI>().floatingText = Text("FloatingText", prefabs).transform;
 		var msg = Add<MsgUI>("MsgLine", ui);
@@ -163,7 +175,8 @@ static class Program
 		for (int i = 0; i < 6; i++) Rock(Root("Rocks" + i).transform, new Vector3(i * 3 - 8, 0, 8));
 
 		// The player.
-		var player = Root("Player");
+		// The player's root is its model's body, the collider that enemy swords hit by name.
+		var player = Root("NinjaShape1");
 		player.layer = 8;
 		player.AddComponent<CharacterController>();
 		player.AddComponent<NavMeshAgent>();
@@ -247,7 +260,7 @@ static class Program
 			return info;
 		}
 		ai.npcSpawnDataList = new[] { Spawn("PlayerKnights", Unit("PlayerKnight", false), -8, false) };
-		ai.enemySpawnDataList = new[] { Spawn("EnemyKnights", Unit("EnemyKnight", false), 38, true), Spawn("EnemyArchers", Unit("EnemyArcher", false), 38, true) };
+		ai.enemySpawnDataList = new[] { Spawn("EnemyKnights", Unit("EnemyKnight", false, true), 38, true), Spawn("EnemyArchers", Unit("EnemyArcher", false, true), 38, true) };
 		Set(ai, "playerBasePos", towers, "freeUnitPopup", Popup<FreeUnitPopupUI>("FreeUnitPopup", ui));
 
 		// The popups and their UI manager.

@@ -80,7 +80,7 @@ public class PlayerMiningTests : EngineTest
 		baseLife.MaxHealth = 100;
 		m.SetActive(true);
 		baseLife.gameObject.SetActive(true);
-		var p = Node("player", null, false);
+		var p = Node("NinjaShape1", null, false);
 		p.gameObject.layer = 8;
 		p.gameObject.AddComponent<CharacterController>();
 		p.gameObject.AddComponent<NavMeshAgent>();
@@ -128,6 +128,30 @@ public class PlayerMiningTests : EngineTest
 		joystick.Direction = Vector2.zero;
 		Engine.Step();
 		Assert.False(walkFx.isPlaying);
+	}
+
+	[Fact]
+	public void EnemySword_HitsThePlayerWhoStepsIntoItsFront_ForTheWeaponsDamage()
+	{
+		Scene();
+		GameManager.Instance.NPCLifeMultipliers[""] = new NPCLifeMultiplier { Value = 1 };
+		var unit = Node("enemy", null, false);
+		unit.gameObject.AddComponent<NavMeshAgent>();
+		unit.gameObject.AddComponent<NavmeshMovement>();
+		unit.gameObject.AddComponent<ALife>();
+		unit.gameObject.AddComponent<Animator>();
+		var sword = unit.gameObject.AddComponent<NPCWeaponController>();
+		sword.attackTag = sword.attackLayer = "Player";
+		sword.frontCollider = Node("front", unit).gameObject.AddComponent<FrontCollider>();
+		sword.frontCollider.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		unit.gameObject.AddComponent<NPCController>().EquippedWeapon = new Weapon { Tier = new[] { new WeaponProperty { baseDamage = 25 } } };
+		unit.position = sword.targetPos = new Vector3(20, 0, 0);
+		unit.gameObject.SetActive(true);
+		Engine.Step();
+		sword.GetType().GetMethod("SwordAttackCallback", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sword, null);
+		player.transform.position = unit.position;
+		Engine.Step();
+		Assert.Equal(75, life.Health);
 	}
 
 	[Fact]

@@ -183,7 +183,7 @@ public class ProgressSettingsTests : EngineTest
 	[Fact]
 	public void Haptics()
 	{
-		new GameObject().AddComponent<HapticManager>();
+		var haptic = new GameObject().AddComponent<HapticManager>();
 		Assert.Equal(1, PlayerPrefs.GetInt("ishaptic"));
 		var device = TapticPlugin.Haptics.Instance;
 		HapticManager.Medium();
@@ -192,6 +192,9 @@ public class ProgressSettingsTests : EngineTest
 		PlayerPrefs.SetInt("ishaptic", 0);
 		HapticManager.Light();
 		Assert.Equal(TapticPlugin.ImpactFeedback.Heavy, device.LastImpact);
+		PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+		haptic.gameObject.SetActive(false);
+		Assert.True(PlayerPrefs.HasKey("ishaptic"));
 	}
 
 	[Theory]

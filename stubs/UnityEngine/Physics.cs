@@ -168,7 +168,8 @@ namespace UnityEngine
 	[Serializable]
 	public struct LayerMask
 	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
+		// The built-in layers, then the project's user layers (its tag manager settings): Player on 8, NPC on 9.
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Player", "NPC", null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null };
 		[SerializeField] int m_Mask;
 		public int value { get => m_Mask; set => m_Mask = value; }
 		public static int NameToLayer(string layerName)

@@ -47,12 +47,13 @@ namespace UnityEngine
 
 		public static void Save()
 		{
+			var all = Values;
 			var dir = Path.GetDirectoryName(Path.GetFullPath(filePath));
 			Directory.CreateDirectory(dir);
 			using var stream = File.Create(filePath);
 			using var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = true });
 			w.WriteStartObject();
-			foreach (var kv in Values)
+			foreach (var kv in all)
 			{
 				w.WriteStartObject(kv.Key);
 				switch (kv.Value)

@@ -70,7 +70,7 @@ public class EventsFeedbackTests : EngineTest
 		Assert.Equal(new Vector3(1, 2, 3), damage.transform.position);
 		Engine.RunFor(1.5f);
 		Assert.True(coin == null);
-		Assert.True(damage != null);
+		Assert.True(damage == null);
 
 		EventsController.RaiseBulkDepositRockEvent(9);
 		Engine.RunFor(0.15f);
@@ -255,11 +255,14 @@ public class EventsFeedbackTests : EngineTest
 	public void AutoFadeHidesAtZeroAndShowsAtItsMarks(int health, bool shown)
 	{
 		var bar = Bar(true);
+		var shared = Renderer(bar, "mask").sharedMaterial;
+		shared.SetFloat("_Visible", 1);
 		var life = new GameObject("unit").AddComponent<ALife>();
 		life.SetMaxHealth(100);
 		bar.SetHealth(life);
 		Engine.Step();
 		Assert.False(bar.GetComponent<TMP_Text>().enabled);
+		Assert.Equal(1f, shared.GetFloat("_Visible"));
 		life.Health = health;
 		Assert.Equal(shown, bar.GetComponent<TMP_Text>().enabled);
 		Assert.Equal(shown ? 1f : 0f, Renderer(bar, "mask").sharedMaterial.GetFloat("_Visible"));

@@ -175,9 +175,15 @@ public class ProgressSettingsTests : EngineTest
 		am.buttonAS = Source(am.transform);
 		if (isSound.HasValue) PlayerPrefs.SetInt("IsSound", isSound.Value);
 		var button = new GameObject("button").AddComponent<Button>();
+		int clicks = 0;
+		button.onClick.AddListener(() => clicks++);
 		button.gameObject.AddComponent<PlayButtonClickAudio>();
 		button.onClick.Invoke();
 		Assert.Equal(plays, am.buttonAS.isPlaying);
+		button.gameObject.SetActive(false);
+		button.gameObject.SetActive(true);
+		button.onClick.Invoke();
+		Assert.Equal(2, clicks);
 	}
 
 	[Fact]

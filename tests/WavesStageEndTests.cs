@@ -308,11 +308,16 @@ public class WavesStageEndTests : EngineTest
 	}
 
 	[Fact]
-	public void OneSlotSpawns()
+	public void OneSlotSpawnsAndOneLineIsEnough()
 	{
 		var info = Spawner(1, false);
 		info.SpawnNPC(0, 1);
 		Assert.True(info.list[0].gameObject.activeSelf);
+		var lined = Spawner(2, false);
+		lined.attackLine = new GameObject("line").transform;
+		lined.list[1].movement.groupAttack.position = Vector3.right;
+		lined.SpawnNPC(0, 2);
+		Assert.Equal(Vector3.right, lined.attackLine.position);
 	}
 
 	[Theory]

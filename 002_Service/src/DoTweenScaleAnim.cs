@@ -20,7 +20,9 @@ public class DoTweenScaleAnim : MonoBehaviour
     {
         TweenerCore<Vector3, Vector3, VectorOptions> tweener = null;
         
-        // The scale is reset on each enable so the tween always starts from initScale.
+        // The scale is reset on each enable so the tween always starts from initScale, and a
+        // tween left running from before is killed first.
+        transform.DOKill();
         transform.localScale = new Vector3(initScale, initScale, initScale);
 
         if (!isLoop)
@@ -45,9 +47,6 @@ public class DoTweenScaleAnim : MonoBehaviour
         
     }
 
-    /// <summary>
-    /// With no OnDisable kill, enabling again while a tween runs adds a second tween.
-    /// </summary>
     void OnDestroy()
     {
         transform.DOKill();

@@ -52,8 +52,10 @@ public class FollowTarget : MonoBehaviour
 
     void OnEnable()
     {
-        // Added here and removed in OnDisable, so re-enabling never registers the handler twice.
+        // Added here and removed in OnDisable, so re-enabling never registers a handler twice.
         zoomToggleButton.onClick.AddListener(OnZoomToggleClicked);
+        EventsController.OnMountedEvent += EventsController_OnMountedEvent;
+        EventsController.OnEndMountEvent += EventsController_OnEndMountEvent;
     }
 
     private void EventsController_OnEndMountEvent(MountAI obj)
@@ -69,6 +71,8 @@ public class FollowTarget : MonoBehaviour
     private void OnDisable()
     {
         zoomToggleButton.onClick.RemoveListener(OnZoomToggleClicked);
+        EventsController.OnMountedEvent -= EventsController_OnMountedEvent;
+        EventsController.OnEndMountEvent -= EventsController_OnEndMountEvent;
     }
 
     private void OnZoomToggleClicked()

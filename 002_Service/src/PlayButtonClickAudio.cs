@@ -19,10 +19,10 @@ public class PlayButtonClickAudio : MonoBehaviour
     private void OnEnable()
     {
         // The listener is added each time the object is enabled and removed each time it is
-        // disabled.
+        // disabled; the button's other listeners stay.
         if (GetComponent<Button>())
         {
-            GetComponent<Button>().onClick.AddListener(delegate { PlayAudio(); });
+            GetComponent<Button>().onClick.AddListener(PlayAudio);
         }
     }
 
@@ -30,9 +30,7 @@ public class PlayButtonClickAudio : MonoBehaviour
     {
         if (GetComponent<Button>())
         {
-            // This removes every listener on the button, including ones set in the Inspector or by
-            // other scripts.
-            GetComponent<Button>().onClick.RemoveAllListeners();
+            GetComponent<Button>().onClick.RemoveListener(PlayAudio);
         }
     }
 

@@ -107,9 +107,10 @@ public class PlayerUI : MonoBehaviour
             }
             else
             {
-                // Nothing in this code destroys this object.
+                // Removed after the 1.3 s that the rock text stays (0.8 s hold, 0.5 s fade).
                 GameObject rockText = Instantiate(floatingText.gameObject, pos, Quaternion.identity);
                 rockText.GetComponent<TextMeshPro>().text = msg;
+                Destroy(rockText, 1.3f);
             }
         }
     }

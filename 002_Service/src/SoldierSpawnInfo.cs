@@ -115,16 +115,23 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 		int index = this.indices.Pop();
 		this.list[index].InstantiateNPC(num, index, flag, chosen);
 		// Formation lines are shared transforms, snapped onto the NavMesh near the next unit's
-		// line within 1 unit. This step is skipped for the last slot.
+		// line within 1 unit. This step is skipped for the last slot, and for a line the spawner
+		// does not have.
 		if ((this.defendLine != null || this.attackLine != null) && this.indices.Count > 0)
 		{
 			this.list[index].movement.groupDefend = this.defendLine;
 			this.list[index].movement.groupAttack = this.attackLine;
 			NavMeshHit navMeshHit;
-			NavMesh.SamplePosition(this.list[this.indices.Peek()].movement.groupDefend.position, out navMeshHit, 1f, -1);
-			this.defendLine.position = navMeshHit.position;
-			NavMesh.SamplePosition(this.list[this.indices.Peek()].movement.groupAttack.position, out navMeshHit, 1f, -1);
-			this.attackLine.position = navMeshHit.position;
+			if (this.defendLine != null)
+			{
+				NavMesh.SamplePosition(this.list[this.indices.Peek()].movement.groupDefend.position, out navMeshHit, 1f, -1);
+				this.defendLine.position = navMeshHit.position;
+			}
+			if (this.attackLine != null)
+			{
+				NavMesh.SamplePosition(this.list[this.indices.Peek()].movement.groupAttack.position, out navMeshHit, 1f, -1);
+				this.attackLine.position = navMeshHit.position;
+			}
 		}
 		// The last slot spawned is treated as the boss and gets the boss health bar.
 		if (this.indices.Count == 0)

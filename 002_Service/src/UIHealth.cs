@@ -80,9 +80,9 @@ public class UIHealth : MonoBehaviour
 
     private void SetUI(bool enable)
     {
-        // Writes to the shared materials, so visibility changes every renderer that uses them.
-        var mMask = mask.sharedMaterial;
-        var mFill = fill.sharedMaterial;
+        // Writes to this bar's own copies of the materials, so other bars keep their visibility.
+        var mMask = mask.material;
+        var mFill = fill.material;
         mMask.SetFloat("_Visible", enable ? 1 : 0);
         mFill.SetFloat("_Visible", enable ? 1 : 0);
         healthText.enabled = enable;

@@ -51,7 +51,8 @@ public class ShopUI : IPopup
             buttons[6].gameObject.name = "Purchase 6";
 
 #if SPECIAL_VERSION_DAY
-            if (PlayerPrefs.GetInt(Constants.MoneyEarned, 0) == 0)
+            // Once, on the last pass, so the offset and the delayed open are not repeated.
+            if (i == 8 && PlayerPrefs.GetInt(Constants.MoneyEarned, 0) == 0)
             {
                 buttons[7].gameObject.SetActive(true);
                 buttons[8].gameObject.SetActive(false);
@@ -147,7 +148,7 @@ public class ShopUI : IPopup
             if (!ok) return;
             PlayerPrefs.DeleteKey("TryUseSkin");
             PlayerPrefs.SetInt(Constants.NewIndicatorHidden, 0);
-            buttons[0].gameObject.SetActive(true);
+            buttons[GameData.CurrentSkin].gameObject.SetActive(true);
             buttons[id].gameObject.SetActive(false);
             SelectSkin(id);
         });

@@ -82,6 +82,9 @@ namespace Service {
         {
             AppsFlyerHelper.SendEvent(AFInAppEvents.OPENED_FROM_PUSH_NOTIFICATION, new Dictionary<string, string> { { AFInAppEvents.OPENED_FROM_PUSH_NOTIFICATION, "card-earned" } });
 
+            if (!enable)
+                return;
+
             // The saved counter goes 0, 1, 0, 1 and so on, so only every second call gets as far
             // as showing an ad, across sessions too.
             int showAdCount = PlayerPrefs.GetInt("showAdCount", 0);

@@ -387,8 +387,10 @@ public class EventsFeedbackTests : EngineTest
 		mob.transform.position = Vector3.zero;
 		Engine.Step();
 		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("ball")));
-		mob.transform.position = new Vector3(50, 0, 0);
+		mob.transform.position = new Vector3(3, 0, 0);
+		var life = mob.gameObject.AddComponent<ALife>();
+		mob.gameObject.AddComponent<BaseController>();
 		Engine.RunFor(4f);
-		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("ball")));
+		Assert.Equal((1, 100), (UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("ball")), life.Health));
 	}
 }

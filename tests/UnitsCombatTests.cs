@@ -250,7 +250,7 @@ public class UnitsCombatTests : EngineTest
 		var bar = Add<UIHealth>();
 		var h = (EnemyHeroController)Npc(default, ColoniesType.Sword, typeof(EnemyHeroController));
 		var model = Add<AnimationEvents>(h.transform);
-		Set(h, "weaponTrail", trail, "uIHealth", bar, "maxLevel", new Vector3Int(1, 1, 1), "damageUpgrade", new AnimationCurve(), "armorUpgrade", new AnimationCurve());
+		Set(h, "weaponTrail", trail, "uIHealth", bar, "maxLevel", new Vector3Int(1, 1, 1), "healthUpgrade", new AnimationCurve(new Keyframe(1, 150)), "damageUpgrade", new AnimationCurve(), "armorUpgrade", new AnimationCurve());
 		Engine.Step();
 		Call(model, "SwordAttackStartEvent");
 		Assert.True(trail.emitting);
@@ -270,8 +270,8 @@ public class UnitsCombatTests : EngineTest
 		h.GoBackToPosition(V(8));
 		Engine.RunFor(3f);
 		Assert.Equal(V(8), h.transform.position);
-		Assert.Equal((1, 1, 1, 8, true), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
-			PPController.GetItem(PPKeys.ArmorLevel), log.ToString().Split("Analytics").Length - 1, GameRoot.GetGameLoop().IsStarted));
+		Assert.Equal((1, 1, 1, 8, true, 150), (PPController.GetItem(PPKeys.PlayerHealthLevel), PPController.GetItem(PPKeys.DamageLevel),
+			PPController.GetItem(PPKeys.ArmorLevel), log.ToString().Split("Analytics").Length - 1, GameRoot.GetGameLoop().IsStarted, h.life.MaxHealth));
 	}
 
 	[Fact]
@@ -339,14 +339,25 @@ public class UnitsCombatTests : EngineTest
 		var model = new GameObject();
 		model.SetActive(false);
 		model.transform.SetParent(npc.transform);
-		var explosion = Add<ParticleSystem>();
+		var explosion = Add<ParticleSystem>(null, "Boom");
+		explosion.Stop();
+		explosion.gameObject.SetActive(false);
 		Set(model.AddComponent<PyroAttack>(), "pyroPrefab", new GameObject(), "launchPoint", model.transform, "explosion", explosion);
 		model.SetActive(true);
 		Call(model.AddComponent<AnimationEvents>(), "ThrowStartEvent");
 		Engine.RunFor(.3f);
 		Assert.Equal(90, tower.Health);
 		Engine.RunFor(1f);
-		Assert.Equal((60, true), (tower.Health, explosion.isPlaying));
+		var boom = GameObject.Find("Boom(Clone)").GetComponent<ParticleSystem>();
+		Assert.Equal((60, false, true, 6.9), (tower.Health, explosion.isPlaying, boom.isPlaying, Math.Round(boom.transform.position.z, 1)));
+		var foe = Npc(V(0, 8));
+		Globals.enemyBaseController = foe.gameObject.AddComponent<BaseController>();
+		(npc.life.baseType, npc.life.npcType) = (BaseType.AutoMiner, NPCType.Warrior);
+		DatabaseManager.WeaponsWID = new[,] { { new Weapon { Tier = new[] { new WeaponProperty { baseDamage = 30 } } } } };
+		Call(model.GetComponent<PyroAttack>(), "PyroAttackCallback");
+		UnityEngine.Object.Destroy(npc.gameObject);
+		Engine.RunFor(.5f);
+		Assert.Equal(70, foe.life.Health);
 	}
 
 	static (Canon, ALife) Cannon()
@@ -358,7 +369,7 @@ public class UnitsCombatTests : EngineTest
 		canon.dirTarget = new GameObject().transform;
 		canon.dirTarget.position = V(0, 10);
 		canon.startPoint = go.transform;
-		canon.canonPrefab = new GameObject();
+		canon.canonPrefab = new GameObject("Shot");
 		canon.explosion = Add<ParticleSystem>();
 		var life = Add<ALife>(canon.dirTarget);
 		life.tag = "TAG_MOB";
@@ -392,8 +403,8 @@ public class UnitsCombatTests : EngineTest
 		if (cancel == 0) canon.gameObject.SetActive(false);
 		if (cancel == 1) EventsController.RaiseEnemyTownHallFallEvent();
 		if (cancel == 2) EventsController.RaiseReachHomeEvent();
-		Engine.RunFor(1f);
-		Assert.Equal(200, life.Health);
+		Engine.RunFor(4f);
+		Assert.Equal((200, null, 1), (life.Health, GameObject.Find("Shot(Clone)"), canon.dirTarget.childCount));
 	}
 
 	[Fact]

@@ -134,11 +134,11 @@ public class Canon : MonoBehaviour
 		go.transform.LookAt(this.dirTarget.position);
 		particle.Simulate(0f, true, true);
 		particle.Play();
+		Object.Destroy(particle.gameObject, 1f);
+		Object.Destroy(go, 3.5f);
 		// Damage lands 0.5 s after launch so it lines up with the projectile's flight.
 		yield return new WaitForSeconds(0.5f);
 		this.ApplyExplosionDamage();
-		Object.Destroy(particle.gameObject, 0.5f);
-		Object.Destroy(go, 3f);
 		yield return null;
 	}
 	private void ApplyExplosionDamage()

@@ -125,6 +125,7 @@ public class EnemyHeroController : NPCController
 				AppsFlyerUtils.SendLevelProgress(GameConstants.HERO_UPGRADE, upgradeLevel);
 				PPController.SetItem(PPKeys.PlayerHealthLevel, upgradeLevel);
 			}
+			life.SetMaxHealth((int)healthUpgrade.Evaluate(upgradeLevel));
 			AppsFlyerUtils.SendLevelProgress(GameConstants.PLAYER_UPGRADE_HP, upgradeLevel);
 		}
 	}

@@ -86,6 +86,7 @@ public class NPCController : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
+		EventManager.RemoveListener(GameEvent.OnPlayerAttack, PlayerAttacked);
 		EventsController.OnPlayerLevelUpEvent -= PlayerLevelUpEvent;
 	}
 

@@ -129,8 +129,8 @@ public class NPCWeaponController : MonoBehaviour
 						var rigid = other.transform.GetComponent<Rigidbody>();
 						if (rigid == null)
 						{
-							other.transform.GetChild(0).gameObject.AddComponent<Rigidbody>();
-							rigid = other.transform.GetChild(0).gameObject.GetComponent<Rigidbody>();
+							other.gameObject.AddComponent<Rigidbody>();
+							rigid = other.gameObject.GetComponent<Rigidbody>();
 						}
 
 						rigid.useGravity = true;

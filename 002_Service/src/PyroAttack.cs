@@ -27,6 +27,7 @@ public class PyroAttack : MonoBehaviour
 		{
 			return;
 		}
+		ALife life = this.npcWC.GetComponent<NPCController>().life;
 		Transform transform;
 		// Launches from launchPoint for XyzMove attacks and from the hand ball otherwise.
 		if (this.npcWC.GetComponent<NPCController>().life.AttackType == ALife.TrowAttackType.XyzMove)
@@ -57,8 +58,8 @@ public class PyroAttack : MonoBehaviour
 		}, 0.25f, PathType.CatmullRom, PathMode.Full3D, 10, null).onComplete += delegate()
 		{
 			GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.explosion.gameObject, particle.transform.position, particle.transform.rotation);
-			this.explosion.gameObject.SetActive(true);
-			this.explosion.Play();
+			gameObject.SetActive(true);
+			gameObject.GetComponent<ParticleSystem>().Play();
 			NPCController umWarrior = null;
 			if (this.npcWC != null)
 			{
@@ -74,16 +75,16 @@ public class PyroAttack : MonoBehaviour
 				}
 				else
 				{
-					int num = (int)Mathf.Log((float)this.npcWC.GetComponent<NPCController>().life.baseType, 2f) - 1;
-					int num2 = (int)(this.npcWC.GetComponent<NPCController>().life.npcType - NPCType.Warrior);
-					int level = this.npcWC.GetComponent<NPCController>().life.level;
+					int num = (int)Mathf.Log((float)life.baseType, 2f) - 1;
+					int num2 = (int)(life.npcType - NPCType.Warrior);
+					int level = life.level;
 					weaponProperty = DatabaseManager.WeaponsWID[num, num2].Tier[level];
 				}
 				if (go.GetComponent<NPCController>().LayerId == 18)
 				{
 					Debug.LogWarning("We should try to make this int a here and see whats wrong!!!");
 				}
-				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, this.npcWC.GetComponent<NPCController>().life.baseType, this.npcWC.GetComponent<NPCController>().life.npcType, umWarrior, null);
+				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, life.baseType, life.npcType, umWarrior, null);
 			}
 			// Towers and town halls both take the gold arrow damage, not the weapon damage.
 			PlayerTower component = go.GetComponent<PlayerTower>();

@@ -209,6 +209,8 @@ public class PlayerMiningTests : EngineTest
 	{
 		Scene();
 		Engine.Step();
+		player.gameObject.SetActive(false);
+		player.gameObject.SetActive(true);
 		PPController.SetItem(PPKeys.PlayerHealthLevel, 1);
 		RaisePlayerLevelUpEvent();
 		Assert.Equal(150, life.MaxHealth);

@@ -59,20 +59,11 @@ public partial class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Layer 8 objects never collide with each other. Handlers are subscribed here and removed in
-    /// OnDisable, so a disable and enable cycle leaves them unsubscribed until Start runs again,
-    /// and Start runs only once.
+    /// Layer 8 objects never collide with each other.
     /// </summary>
     public void Start()
     {
         Physics.IgnoreLayerCollision(8, 8);
-
-        GameEvents.OnPlayerHealthChange += OnHealthChange;
-
-        EventsController.OnPlayerLevelUpEvent += PlayerLevelUpEvent;
-        EventsController.OnPlayerHealEvent += PlayerHealEvent;
-        EventsController.OnPlayerTowerFallEvent += PlayerTowerFall;
-        EventsController.OnPlayerReviveEvent += PlayerReviveEvent;
 
         // The armor level is reset to zero on every start.
         PPController.SetItem(PPKeys.ArmorLevel, 0);
@@ -134,11 +125,19 @@ public partial class PlayerController : MonoBehaviour
     }
 
     /// <summary>
+    /// The handlers are subscribed each time the object is enabled and removed in OnDisable.
     /// These flags are cleared each time the object is enabled. The shield is shown and then
     /// immediately scaled to zero, so it ends up hidden.
     /// </summary>
     private void OnEnable()
     {
+        GameEvents.OnPlayerHealthChange += OnHealthChange;
+
+        EventsController.OnPlayerLevelUpEvent += PlayerLevelUpEvent;
+        EventsController.OnPlayerHealEvent += PlayerHealEvent;
+        EventsController.OnPlayerTowerFallEvent += PlayerTowerFall;
+        EventsController.OnPlayerReviveEvent += PlayerReviveEvent;
+
         PlayerPrefs.SetInt(PPKeys.isFirstLevelKey.ToString(), 0);
         PlayerPrefs.SetInt(PPKeys.wasKilledKey.ToString(), 0);
 

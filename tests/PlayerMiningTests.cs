@@ -327,11 +327,13 @@ public class PlayerMiningTests : EngineTest
 		Scene();
 		var rock = Rock(new Vector3(0, 0, 20), 3);
 		rock.CollideWithPlayer(new Vector3(0, 0, 2), player.GetComponent<Collider>());
+		Rock(new Vector3(0, 0, 30)).CollideWithPlayer(Vector3.zero, player.GetComponent<Collider>());
 		var stone = rock.transform.GetChild(0).GetChild(0).Find("Broken");
 		Assert.Equal(new Vector3(0, 0, -700), stone.GetComponent<Rigidbody>().forces[0].force);
 		Engine.RunFor(7.3f);
 		Assert.True(stone == null);
-		Assert.Equal(6, Rocks);
+		Assert.Equal(11, Rocks);
+		Assert.Equal(8, player.gameObject.layer);
 	}
 
 	[Fact]

@@ -76,7 +76,7 @@ public class RockController : MonoBehaviour
 			brokenStoneMeshRenderer.material = renderer.sharedMaterial;
 			var fakeBrokenFilter = fakeBrokenStone.AddComponent<MeshFilter>();
 			var ownerFilter = renderer.GetComponent<MeshFilter>();
-			fakeBrokenFilter.mesh = ownerFilter.mesh;
+			fakeBrokenFilter.sharedMesh = ownerFilter.sharedMesh;
 			fakeBrokenStone.transform.SetParent(renderer.transform);
 			fakeBrokenStone.transform.localPosition = Vector3.zero;
 			fakeBrokenStone.transform.localRotation = Quaternion.identity;
@@ -144,11 +144,11 @@ public class RockController : MonoBehaviour
 
 								int layer = other.gameObject.layer;
 								// Moves the hitter to layer 0 for 0.6 s so the player briefly
-								// passes through. The captured layer is restored afterwards, so a
-								// second hit inside that window could capture 0 and restore 0.
+								// passes through. The captured layer is restored afterwards; a break
+								// inside another's window captures 0 and leaves the restore to it.
 								other.gameObject.layer = 0;
 
-								DOVirtual.DelayedCall(.6f, () => { other.gameObject.layer = layer; });
+								DOVirtual.DelayedCall(.6f, () => { if (layer != 0) other.gameObject.layer = layer; });
 							}
 						})
 					.SetEase(Ease.InBack);
@@ -178,7 +178,7 @@ public class RockController : MonoBehaviour
 			brokenStoneMeshRenderer.material = renderer.sharedMaterial;
 			var fakeBrokenFilter = fakeBrokenStone.AddComponent<MeshFilter>();
 			var ownerFilter = renderer.GetComponent<MeshFilter>();
-			fakeBrokenFilter.mesh = ownerFilter.mesh;
+			fakeBrokenFilter.sharedMesh = ownerFilter.sharedMesh;
 			fakeBrokenStone.transform.SetParent(renderer.transform);
 			fakeBrokenStone.transform.localPosition = Vector3.zero;
 			fakeBrokenStone.transform.localRotation = Quaternion.identity;
@@ -243,7 +243,7 @@ public class RockController : MonoBehaviour
 								int layer = other.gameObject.layer;
 								other.gameObject.layer = 0;
 
-								DOVirtual.DelayedCall(.6f, () => { other.gameObject.layer = layer; });
+								DOVirtual.DelayedCall(.6f, () => { if (layer != 0) other.gameObject.layer = layer; });
 							}
 						})
 					.SetEase(Ease.InBack);

@@ -211,8 +211,7 @@ public class EnemyHeroController : NPCController
 	protected internal override void OnHealthChange()
 	{
 		base.OnHealthChange();
-		bool num = life.Health <= 0;
-		if (num)
+		if (life.Health <= 0)
 		{
 			// Setting the destination to its own position halts the agent where it fell.
 			agent.SetDestination(base.transform.position);

@@ -46,7 +46,7 @@ public class AIManager : MonoBehaviour {
 
     private bool startAttacking;
     private Tween attackTimerTween;
-    private int towerEnemy;
+    private int fallenEnemyTowers;
     private List<NPCController> allNPC;
     private List<NPCController> allEnemy;
     private bool playerAttackEnemyTownhall;
@@ -171,11 +171,11 @@ public class AIManager : MonoBehaviour {
     }
 
     private void OnEnemyTowerFall() {
-        towerEnemy++;
+        fallenEnemyTowers++;
 
         // Fires only on the exact count, so the enemy town hall speed-up happens once, when the
         // number of fallen enemy towers equals the base count.
-        if (towerEnemy == enemyBasePos.Count) {
+        if (fallenEnemyTowers == enemyBasePos.Count) {
             EnemyAttackTownhall(enemyTownHall);
             InGameUIManager.Instance.EnemyTimerEnable(false);
         }

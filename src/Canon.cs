@@ -56,10 +56,10 @@ public class Canon : MonoBehaviour
 		// the first child's collider is handled here as if it had just entered.
 		if (this.dirTarget.childCount > 0)
 		{
-			Collider component = this.dirTarget.GetChild(0).GetComponent<Collider>();
-			if (component != null)
+			Collider childCollider = this.dirTarget.GetChild(0).GetComponent<Collider>();
+			if (childCollider != null)
 			{
-				this.OnTriggerEnterFromChild(component);
+				this.OnTriggerEnterFromChild(childCollider);
 			}
 		}
 	}
@@ -79,10 +79,10 @@ public class Canon : MonoBehaviour
 		// cancelled.
 		if (this.dirTarget.childCount > 0)
 		{
-			Collider component = this.dirTarget.GetChild(0).GetComponent<Collider>();
-			if (component != null)
+			Collider childCollider = this.dirTarget.GetChild(0).GetComponent<Collider>();
+			if (childCollider != null)
 			{
-				this.OnTriggerExitFromChild(component);
+				this.OnTriggerExitFromChild(childCollider);
 			}
 		}
 	}

@@ -5,7 +5,7 @@ using UnityEngine.AI;
 public class EnemyTower : ALife
 {
     public Transform brokenParts;
-    private NPCController nPCController;
+    private NPCController npcController;
     [SerializeField] private ParticleSystem fallParticle;
     private NavMeshObstacle navMeshObstacle;
 
@@ -98,9 +98,9 @@ public class EnemyTower : ALife
         EventsController.RaiseEnemyTownHallFallEvent();
 
         Vector3 total = Vector3.zero;
-        int chilcount = brokenParts.childCount;
+        int childCount = brokenParts.childCount;
 
-        for (int i = 0; i < chilcount; i++)
+        for (int i = 0; i < childCount; i++)
         {
             Transform child = brokenParts.GetChild(i);
             if (child != null)

@@ -181,7 +181,7 @@ public class AutoMiner : MonoBehaviour
         if (enableCollision && other.CompareTag("Train") && currentBrickCount > 0)
         {
             enableCollision = false;
-            List<AutoMinerBrick> autoMinerBricks = Array.ConvertAll(trolleyBricksRoot.gameObject.GetComponentsInChildren<AutoMinerBrick>(), item => (AutoMinerBrick)item).ToList();
+            List<AutoMinerBrick> autoMinerBricks = trolleyBricksRoot.gameObject.GetComponentsInChildren<AutoMinerBrick>().ToList();
             if (autoMinerBricks.Count > 0)
             {
                 // Bricks go out last-in first-out, and even and odd positions alternate the

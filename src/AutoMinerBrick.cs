@@ -23,9 +23,9 @@ public class AutoMinerBrick : MonoBehaviour
 		seq.Append(transform.DOMove(position, 0.5f));
 	}
 
-	public void MoveToShip(bool flag = false)
+	public void MoveToShip(bool jump = false)
 	{
-		seq.Append(flag ? transform.DOJump(ship.position, 2, 1, 0.5f) : transform.DOMove(ship.position, 0.5f));
+		seq.Append(jump ? transform.DOJump(ship.position, 2, 1, 0.5f) : transform.DOMove(ship.position, 0.5f));
 		seq.AppendCallback(() =>
 		{
 			transform.SetParent(slotRoot);

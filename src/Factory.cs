@@ -18,25 +18,25 @@ public class Factory : MonoBehaviour
 
 	public ParticleSystem GetBuildStepParticle(Vector3 pos)
 	{
-		var obj = PoolManager.Instance.ReturnObject(buildStepParticle);
-		var particle = obj.GetComponent<ParticleSystem>();
+		var effect = PoolManager.Instance.ReturnObject(buildStepParticle);
+		var particle = effect.GetComponent<ParticleSystem>();
 		particle.transform.localPosition = pos;
-		obj.SetActive(true);
+		effect.SetActive(true);
 		particle.Play();
 		// Each pooled effect is handed back after 3 seconds, so effects longer than that get cut
 		// off.
-		StartCoroutine(Utilities.PoolObjectWithDelay(3, obj));
+		StartCoroutine(Utilities.PoolObjectWithDelay(3, effect));
 		return particle;
 	}
 
 	public ParticleSystem GetBuildCompleteParticle(Vector3 pos)
 	{
-		var obj = PoolManager.Instance.ReturnObject(buildCompleteParticle);
-		var particle = obj.GetComponent<ParticleSystem>();
+		var effect = PoolManager.Instance.ReturnObject(buildCompleteParticle);
+		var particle = effect.GetComponent<ParticleSystem>();
 		particle.transform.localPosition = pos;
-		obj.SetActive(true);
+		effect.SetActive(true);
 		particle.Play();
-		StartCoroutine(Utilities.PoolObjectWithDelay(3, obj));
+		StartCoroutine(Utilities.PoolObjectWithDelay(3, effect));
 		return particle;
 	}
 }

@@ -58,14 +58,14 @@ public class FollowTarget : MonoBehaviour
         EventsController.OnEndMountEvent += EventsController_OnEndMountEvent;
     }
 
-    private void EventsController_OnEndMountEvent(MountAI obj)
+    private void EventsController_OnEndMountEvent(MountAI mount)
     {
         mountOffset = Vector3.zero;
     }
 
-    private void EventsController_OnMountedEvent(MountAI obj)
+    private void EventsController_OnMountedEvent(MountAI mount)
     {
-        mountOffset = obj.offset;
+        mountOffset = mount.offset;
     }
 
     private void OnDisable()

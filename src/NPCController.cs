@@ -95,8 +95,8 @@ public class NPCController : MonoBehaviour
 	{
 		// Example: a soldier at multiplier 2 gains 60 health, another type gains 240; the total is
 		// capped at 400.
-		var l = (this.npcType == NPCType.Soldier) ? 30 : 120;
-		this.life.Health += l * GameManager.Instance.CurrentLCD.lifeMultiplier;
+		var healthGain = (this.npcType == NPCType.Soldier) ? 30 : 120;
+		this.life.Health += healthGain * GameManager.Instance.CurrentLCD.lifeMultiplier;
 		if (isElite)
 		{
 			// Integer division: 75 health adds 37, not 38.
@@ -241,15 +241,15 @@ public class NPCController : MonoBehaviour
 		// 0.4.
 		var soundBase = (colActive) ? 0.2f + (0.1f * (((!isElite) ? 0 : 1) + (int)this.spawnInfo.coloniesType - 1)) : 0f;
 
-		var target = bezierPath.heart - this.transform.position;
-		target.y = 0;
+		var toHeart = bezierPath.heart - this.transform.position;
+		toHeart.y = 0;
 		// 1 at 5 units or closer from the heart to the player, 0 at 25 or more, on the XZ plane.
-		var val = 1f - Mathf.InverseLerp(5f, 25f,
+		var closeness = 1f - Mathf.InverseLerp(5f, 25f,
 			new Vector3(bezierPath.heart.x, 0, bezierPath.heart.z)
 				.DistanceTo(new Vector3(playerT.transform.position.x, 0, playerT.transform.position.z)));
 		if (this.lastState != NPCState.Dead)
 		{
-			if (val > soundBase)
+			if (closeness > soundBase)
 				EventManager.Broadcast(GameEvent.OnNPCVoiceHit, this.gameObject);
 		}
 
@@ -267,7 +267,7 @@ public class NPCController : MonoBehaviour
 			{
 				navmeshMovement.DisableMovement();
 				this.state = NPCState.Attacking;
-				this.transform.DOLookAt(this.transform.position + target, .3f, AxisConstraint.Y);
+				this.transform.DOLookAt(this.transform.position + toHeart, .3f, AxisConstraint.Y);
 			}
 		}
 		else

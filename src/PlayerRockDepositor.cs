@@ -12,9 +12,9 @@ public class PlayerRockDepositor : MonoBehaviour
 	{
 		for (int i = 0; i < this.bricks.Length; i++)
 		{
-			GameObject gameObject = Object.Instantiate<GameObject>(this.bricks[i]);
-			gameObject.SetActive(false);
-			this.brickList.Add(gameObject);
+			GameObject brick = Object.Instantiate<GameObject>(this.bricks[i]);
+			brick.SetActive(false);
+			this.brickList.Add(brick);
 		}
 		this.pc = base.GetComponent<PlayerController>();
 	}

@@ -92,17 +92,17 @@ public class PlayerTower : ALife
 		this.nPCController.animator.SetInteger(ControllerConstants.States, 1);
 		base.opponentBase.GetComponent<AuraSpawner>().Stop();
 		base.opponentBase.UpdateInfos();
-		for (int num = 0; num < base.rrSpawnInfo.Length; num++)
+		for (int i = 0; i < base.rrSpawnInfo.Length; i++)
 		{
-			global::UnityEngine.Object.Destroy(base.rrSpawnInfo[num]);
+			global::UnityEngine.Object.Destroy(base.rrSpawnInfo[i]);
 		}
-		for (int num = 0; num < base.infSpawnInfo.Length; num++)
+		for (int i = 0; i < base.infSpawnInfo.Length; i++)
 		{
-			global::UnityEngine.Object.Destroy(base.infSpawnInfo[num]);
+			global::UnityEngine.Object.Destroy(base.infSpawnInfo[i]);
 		}
-		for (int num = 0; num < base.aplSpawnInfo.Length; num++)
+		for (int i = 0; i < base.aplSpawnInfo.Length; i++)
 		{
-			global::UnityEngine.Object.Destroy(base.aplSpawnInfo[num]);
+			global::UnityEngine.Object.Destroy(base.aplSpawnInfo[i]);
 		}
 		GameEndManager.Instance.NewHeroTowerFallen(this);
 		Debug.LogError("Something we missing here ? :(");

@@ -117,15 +117,15 @@ public class PlayerTownHall : ALife
 		}
 		// Above 70% shows the intact castle, from over 40% to 70% shows broken1, and 40% or less
 		// shows both broken models. A MaxHealth of zero makes the ratio NaN or infinite.
-		float num = (float)base.Health / base.MaxHealth;
-		if (num <= 0.7f && num > 0.4f)
+		float healthRatio = (float)base.Health / base.MaxHealth;
+		if (healthRatio <= 0.7f && healthRatio > 0.4f)
 		{
 			this.castle.gameObject.SetActive(false);
 			this.broken1.SetActive(true);
 			this.broken2.SetActive(false);
 			return;
 		}
-		if (num <= 0.4f)
+		if (healthRatio <= 0.4f)
 		{
 			this.castle.gameObject.SetActive(false);
 			this.broken1.SetActive(true);

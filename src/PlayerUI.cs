@@ -108,9 +108,9 @@ public class PlayerUI : MonoBehaviour
             else
             {
                 // Removed after the 1.3 s that the rock text stays (0.8 s hold, 0.5 s fade).
-                GameObject rockText = Instantiate(floatingText.gameObject, pos, Quaternion.identity);
-                rockText.GetComponent<TextMeshPro>().text = msg;
-                Destroy(rockText, 1.3f);
+                GameObject textObject = Instantiate(floatingText.gameObject, pos, Quaternion.identity);
+                textObject.GetComponent<TextMeshPro>().text = msg;
+                Destroy(textObject, 1.3f);
             }
         }
     }

@@ -19,10 +19,10 @@ public class PoolManager : MonoBehaviour
         if (!pools.TryGetValue(prefab, out var pool))
             pools[prefab] = pool = new List<GameObject>();
 
-        foreach (var obj in pool)
+        foreach (var pooled in pool)
         {
-            if (!obj.activeSelf)
-                return obj;
+            if (!pooled.activeSelf)
+                return pooled;
         }
 
         var copy = Instantiate(prefab.gameObject);

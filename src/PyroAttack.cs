@@ -28,23 +28,23 @@ public class PyroAttack : MonoBehaviour
 			return;
 		}
 		ALife life = this.npcWC.GetComponent<NPCController>().life;
-		Transform transform;
+		Transform origin;
 		// Launches from launchPoint for XyzMove attacks and from the hand ball otherwise.
 		if (this.npcWC.GetComponent<NPCController>().life.AttackType == ALife.TrowAttackType.XyzMove)
 		{
-			transform = this.launchPoint;
+			origin = this.launchPoint;
 		}
 		else
 		{
-			transform = this.handBall.transform;
+			origin = this.handBall.transform;
 		}
-		Vector3 position = transform.position;
-		GameObject particle = global::UnityEngine.Object.Instantiate<GameObject>(this.pyroPrefab, position, transform.rotation);
+		Vector3 position = origin.position;
+		GameObject particle = global::UnityEngine.Object.Instantiate<GameObject>(this.pyroPrefab, position, origin.rotation);
 		particle.SetActive(true);
 		// The hit goes to the player or the enemy base object, picked by which side owns the
 		// weapon, not to enemyTarget; enemyTarget only sets where the arc ends.
 		GameObject go = this.npcWC.isPlayer ? Globals.playerController.gameObject : Globals.enemyBaseController.gameObject;
-		this.dirTarget = position - transform.position;
+		this.dirTarget = position - origin.position;
 		Vector3 endPos = enemyTarget.transform.position + new Vector3(0f, 1f, 0f);
 		// Arcs backward and upward from the launch position (1.5 units back and 0.7 up, then 3
 		// back and 1.5 up), then ends 10% of the way from the target back toward that last point,
@@ -52,14 +52,14 @@ public class PyroAttack : MonoBehaviour
 		particle.transform.DOLocalPath(new Vector3[]
 		{
 			position,
-			position - transform.forward * 1.5f + new Vector3(0f, 0.7f, 0f),
-			position - transform.forward * 3f + new Vector3(0f, 1.5f, 0f),
-			endPos + (position - transform.forward * 3f - endPos) * 0.1f
+			position - origin.forward * 1.5f + new Vector3(0f, 0.7f, 0f),
+			position - origin.forward * 3f + new Vector3(0f, 1.5f, 0f),
+			endPos + (position - origin.forward * 3f - endPos) * 0.1f
 		}, 0.25f, PathType.CatmullRom, PathMode.Full3D, 10, null).onComplete += delegate()
 		{
-			GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.explosion.gameObject, particle.transform.position, particle.transform.rotation);
-			gameObject.SetActive(true);
-			gameObject.GetComponent<ParticleSystem>().Play();
+			GameObject explosionCopy = global::UnityEngine.Object.Instantiate<GameObject>(this.explosion.gameObject, particle.transform.position, particle.transform.rotation);
+			explosionCopy.SetActive(true);
+			explosionCopy.GetComponent<ParticleSystem>().Play();
 			NPCController umWarrior = null;
 			if (this.npcWC != null)
 			{
@@ -75,10 +75,10 @@ public class PyroAttack : MonoBehaviour
 				}
 				else
 				{
-					int num = (int)Mathf.Log((float)life.baseType, 2f) - 1;
-					int num2 = (int)(life.npcType - NPCType.Warrior);
+					int baseIndex = (int)Mathf.Log((float)life.baseType, 2f) - 1;
+					int typeIndex = (int)(life.npcType - NPCType.Warrior);
 					int level = life.level;
-					weaponProperty = DatabaseManager.WeaponsWID[num, num2].Tier[level];
+					weaponProperty = DatabaseManager.WeaponsWID[baseIndex, typeIndex].Tier[level];
 				}
 				if (go.GetComponent<NPCController>().LayerId == 18)
 				{
@@ -87,22 +87,22 @@ public class PyroAttack : MonoBehaviour
 				go.GetComponent<NPCController>().GetHitByNPC(weaponProperty.baseDamage, go.transform.position, life.baseType, life.npcType, umWarrior, null);
 			}
 			// Towers and town halls both take the gold arrow damage, not the weapon damage.
-			PlayerTower component = go.GetComponent<PlayerTower>();
-			if (component != null)
+			PlayerTower tower = go.GetComponent<PlayerTower>();
+			if (tower != null)
 			{
-				component.Damage(PlayerTower._goldArrow.WeaponDamage, false);
+				tower.Damage(PlayerTower._goldArrow.WeaponDamage, false);
 			}
-			PlayerTownHall component2 = go.GetComponent<PlayerTownHall>();
-			if (component2 != null)
+			PlayerTownHall townHall = go.GetComponent<PlayerTownHall>();
+			if (townHall != null)
 			{
-				component2.Damage(PlayerTower._goldArrow.WeaponDamage, false);
+				townHall.Damage(PlayerTower._goldArrow.WeaponDamage, false);
 			}
 			global::UnityEngine.Object.Destroy(particle);
 			// The explosion copy is destroyed right away only if its particle system is not
 			// playing.
-			if (!gameObject.GetComponent<ParticleSystem>().isPlaying)
+			if (!explosionCopy.GetComponent<ParticleSystem>().isPlaying)
 			{
-				global::UnityEngine.Object.Destroy(gameObject);
+				global::UnityEngine.Object.Destroy(explosionCopy);
 			}
 		};
 	}

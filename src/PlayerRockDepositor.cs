@@ -81,7 +81,7 @@ public class PlayerRockDepositor : MonoBehaviour
 		this.index = 0;
 		// Spreads the deposit over a fixed total of 0.3 seconds: 10 bricks gives 0.03 seconds
 		// each. An amount of zero gives an infinite delay.
-		this.delay = 0.3f / (float)amount;
+		this.delay = 0.3f / amount;
 		base.StopCoroutine("Depositing");
 		base.StartCoroutine("Depositing");
 	}
@@ -91,7 +91,7 @@ public class PlayerRockDepositor : MonoBehaviour
 		this._counter = amount;
 		// Starts from the last amount bricks: with 8 bricks and amount 3, index is 5.
 		this.index = this.brickList.Count - amount;
-		this.delay = 0.22f / (float)amount;
+		this.delay = 0.22f / amount;
 		base.StopCoroutine("Depositing");
 		base.StartCoroutine("Using");
 	}
@@ -101,7 +101,7 @@ public class PlayerRockDepositor : MonoBehaviour
 		this._counter = this.brickList.Count;
 		this.EnableBricks(0);
 		this.index = 0;
-		this.delay = 0.3f / (float)this._counter;
+		this.delay = 0.3f / this._counter;
 		base.StopCoroutine("Depositing");
 		base.StartCoroutine("Using");
 	}
@@ -115,7 +115,7 @@ public class PlayerRockDepositor : MonoBehaviour
 		{
 			Transform brick = this.brickList[this.index].transform;
 			brick.SetParent(base.transform);
-			brick.localPosition = this.offset + Vector3.up * this.size.y * (float)this.index;
+			brick.localPosition = this.offset + Vector3.up * this.size.y * this.index;
 			brick.gameObject.SetActive(true);
 			yield return new WaitForSeconds(this.delay);
 		}

@@ -36,10 +36,9 @@ public class ReturnHomeMarker : MonoBehaviour
     private void Awake ()
     {
         // 메인 카메라
-        Camera camera = Camera.main;
         // Cached once here; if Camera.main changes later, the marker keeps projecting through the
         // old camera.
-        mainCamera = camera;
+        mainCamera = Camera.main;
     }
     //---------------------------------------------------------------------------------------------
     /// <summary>

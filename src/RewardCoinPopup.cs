@@ -71,7 +71,7 @@ public class RewardCoinPopup : IPopup
 
     public override void OnPopupOpen()
     {
-        moneyEarnedInLevel = PlayerPrefs.GetInt("MoneyEarned");
+        moneyEarnedInLevel = PlayerPrefs.GetInt(Constants.MoneyEarned);
 
         // Ad count scales with coins earned, e.g. 400 coins gives 1200.
         upgradeAd.AdCount = moneyEarnedInLevel * 3;

@@ -11,10 +11,10 @@ public class SkinChanger : MonoBehaviour
 	{
 		// Skin swap: re-colours the model white, rebinds the animator and weapon mounts, then
 		// re-parents the player and rebakes its mesh.
-		FactoryProdDesFurn component = this.playerController.GetComponent<FactoryProdDesFurn>();
-		if (component != null)
+		FactoryProdDesFurn skinTransforms = this.playerController.GetComponent<FactoryProdDesFurn>();
+		if (skinTransforms != null)
 		{
-			component.SetSkinTransforms(this.leftHand, this.rightHand);
+			skinTransforms.SetSkinTransforms(this.leftHand, this.rightHand);
 		}
 		InitSetting.Clr = Color.white;
 		InitSetting.Instance.SetColorRecursive(base.gameObject);

@@ -27,10 +27,10 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 	{
 		if (index >= 0 && index < this.list.Count)
 		{
-			NPCMovement component = this.list[index].GetComponent<NPCMovement>();
-			if (component != null)
+			NPCMovement movement = this.list[index].GetComponent<NPCMovement>();
+			if (movement != null)
 			{
-				component.AttackCallback();
+				movement.AttackCallback();
 			}
 		}
 	}
@@ -58,14 +58,14 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 
 	public virtual void SpawnNPC(int count, int totalCount, int chosen = -1)
 	{
-		bool flag = false;
+		bool isElite = false;
 		if (this.indices == null)
 		{
 			// The first call builds the slot stack. With no slots the stack is empty, so nothing
 			// ever spawns.
-			bool flag2 = this.list.Count > 0;
+			bool hasSlots = this.list.Count > 0;
 			List<int> list;
-			if (flag2)
+			if (hasSlots)
 			{
 				list = Enumerable.Range(0, this.list.Count).ToList<int>();
 			}
@@ -74,7 +74,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 				list = new List<int>();
 			}
 			List<int> list2 = list;
-			if (flag2)
+			if (hasSlots)
 			{
 				// Swap receives element values, which here equal their indices.
 				list2.Swap<int>(list2[0], list2[this.list.Count - 1]);
@@ -85,35 +85,35 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int rank = 0;
 		// Integer division: 7 / 10 * 5 is 0. An EnemyNPCCount of zero throws.
 		int ratio = totalCount / GameManager.EnemyNPCCount * 5;
 		Debug.Log("P.spawnRatio: " + ratio);
 		// Enemy archers and hero bases never become elite.
 		if (GameManager.SpawnElite(totalCount, ratio) && (!this.isEnemy || this.npcType != NPCType.Archer) && this.baseType != BaseType.HERO)
 		{
-			num = 2;
-			flag = true;
+			rank = 2;
+			isElite = true;
 			this.eliteCount++;
 		}
 		if (this.npcType == NPCType.Priest)
 		{
 			// Priests get a second elite roll based on the share of elites, with rank 3 to 11
 			// (Random.Range's upper bound is exclusive).
-			float num2 = (float)this.eliteCount / (float)totalCount;
+			float eliteShare = (float)this.eliteCount / (float)totalCount;
 			if (this.isEnemy)
 			{
-				num2 *= GameManager.PriestRatio;
+				eliteShare *= GameManager.PriestRatio;
 			}
-			if (GameManager.InRatio(num2, 0.25f))
+			if (GameManager.InRatio(eliteShare, 0.25f))
 			{
-				num = UnityEngine.Random.Range(3, 12);
-				flag = true;
+				rank = UnityEngine.Random.Range(3, 12);
+				isElite = true;
 				this.eliteCount++;
 			}
 		}
 		int index = this.indices.Pop();
-		this.list[index].InstantiateNPC(num, index, flag, chosen);
+		this.list[index].InstantiateNPC(rank, index, isElite, chosen);
 		// Formation lines are shared transforms, snapped onto the NavMesh near the next unit's
 		// line within 1 unit. This step is skipped for the last slot, and for a line the spawner
 		// does not have.

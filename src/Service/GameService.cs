@@ -27,9 +27,9 @@ namespace Service {
                 return;
             }
             if (Application.platform == RuntimePlatform.Android) {
-                var gs = FindObjectOfType<UniWebViewManager>();
-                if (gs != null) {
-                    Destroy(gs.gameObject);
+                var webViewManager = FindObjectOfType<UniWebViewManager>();
+                if (webViewManager != null) {
+                    Destroy(webViewManager.gameObject);
                 }
             }
 

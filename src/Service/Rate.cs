@@ -63,10 +63,10 @@ namespace Service
 
         private bool IsToShowDailyRating()
         {
-            var rate = GetTime(DAILY_RATE_TIME);
+            var lastRateTime = GetTime(DAILY_RATE_TIME);
             var now = DateTime.Now;
 
-            var diffInSeconds = now.Subtract(rate).TotalSeconds;
+            var diffInSeconds = now.Subtract(lastRateTime).TotalSeconds;
             return debug ? diffInSeconds > MAX_SECONDS_TO_SHOW_DAILY_RATE_DEBUG : diffInSeconds > MAX_SECONDS_TO_SHOW_DAILY_RATE;
         }
 
@@ -99,14 +99,14 @@ namespace Service
 
         IEnumerator IE_Close()
         {
-            IActionCommand j = new CustomActionCommand(
+            IActionCommand closeAnimation = new CustomActionCommand(
             () =>
             {
                 m_PopUpBox.DOScale(0f, 0.5f).SetEase(Ease.InBack);
                 FadePanel(0);
             }
             );
-            yield return j.ToActionFinished().CarryMe(this);
+            yield return closeAnimation.ToActionFinished().CarryMe(this);
 
             m_Canvas.gameObject.SetActive(false);
         }

@@ -100,7 +100,7 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 		{
 			// Priests get a second elite roll based on the share of elites, with rank 3 to 11
 			// (Random.Range's upper bound is exclusive).
-			float eliteShare = (float)this.eliteCount / (float)totalCount;
+			float eliteShare = (float)this.eliteCount / totalCount;
 			if (this.isEnemy)
 			{
 				eliteShare *= GameManager.PriestRatio;

@@ -73,13 +73,12 @@ public partial class SoldierSpawnInfo : MonoBehaviour
 			{
 				list = new List<int>();
 			}
-			List<int> list2 = list;
 			if (hasSlots)
 			{
 				// Swap receives element values, which here equal their indices.
-				list2.Swap<int>(list2[0], list2[this.list.Count - 1]);
+				list.Swap<int>(list[0], list[this.list.Count - 1]);
 			}
-			this.indices = new Stack<int>(list2);
+			this.indices = new Stack<int>(list);
 		}
 		if (this.indices.Count == 0)
 		{

@@ -26,8 +26,7 @@ public class UpgradeAd : MonoBehaviour
     private void OnEnable()
     {
         // A consent status of 0 shows the plain sprite, any other status the ad sprite.
-        var sr = Advertisement.ConsentStatus == 0;
-        switchButton.overrideSprite = sr ? defaultButtton : adButton;
+        switchButton.overrideSprite = Advertisement.ConsentStatus == 0 ? defaultButtton : adButton;
     }
     
     private void OnDisable()
@@ -70,7 +69,6 @@ public class UpgradeAd : MonoBehaviour
     /// </summary>
     public bool CheckForAd()
     {
-        var sr = switchButton.overrideSprite == adButton;
-        return sr;
+        return switchButton.overrideSprite == adButton;
     }
 }

@@ -25,10 +25,10 @@ public class SkinSelectPopup : IPopup
 
     private IEnumerator CheckForGDPR()
     {
-        if(Advertisement.ConsentStatus == 0)
+        if(Advertisement.ConsentStatus == MaxSdkBase.ConsentFlowUserGeography.Unknown)
             yield break;
         // Waits while consent status is neither NotDetermined nor Unknown and GDPR is not waiting;
-        // a status of 0 skips the wait entirely.
+        // an Unknown status skips the wait entirely.
         while(Advertisement.ConsentStatus != MaxSdkBase.ConsentFlowUserGeography.NotDetermined && Advertisement.ConsentStatus != MaxSdkBase.ConsentFlowUserGeography.Unknown && !GDPR._Current.waiting)
             yield return null;
     }

@@ -25,8 +25,8 @@ public class UpgradeAd : MonoBehaviour
     
     private void OnEnable()
     {
-        // A consent status of 0 shows the plain sprite, any other status the ad sprite.
-        switchButton.overrideSprite = Advertisement.ConsentStatus == 0 ? defaultButtton : adButton;
+        // An Unknown consent status shows the plain sprite, any other status the ad sprite.
+        switchButton.overrideSprite = Advertisement.ConsentStatus == MaxSdkBase.ConsentFlowUserGeography.Unknown ? defaultButtton : adButton;
     }
     
     private void OnDisable()

@@ -25,9 +25,8 @@ public class UpgradeAd : MonoBehaviour
     
     private void OnEnable()
     {
-        // A consent status of 0 shows the plain sprite, any other status the ad sprite.
-        var sr = Advertisement.ConsentStatus == 0;
-        switchButton.overrideSprite = sr ? defaultButtton : adButton;
+        // An Unknown consent status shows the plain sprite, any other status the ad sprite.
+        switchButton.overrideSprite = Advertisement.ConsentStatus == MaxSdkBase.ConsentFlowUserGeography.Unknown ? defaultButtton : adButton;
     }
     
     private void OnDisable()
@@ -70,7 +69,6 @@ public class UpgradeAd : MonoBehaviour
     /// </summary>
     public bool CheckForAd()
     {
-        var sr = switchButton.overrideSprite == adButton;
-        return sr;
+        return switchButton.overrideSprite == adButton;
     }
 }

@@ -41,7 +41,7 @@ public partial class DataManager : MonoBehaviour {
         return Random.Range(towerHealthRange.x, towerHealthRange.y + 1);
     }
 
-    public int GetCurrentSoliderCount(NPCType npcType) {
+    public int GetCurrentSoliderCount(NPCType nPCType) {
         return default(int);
     }
 }

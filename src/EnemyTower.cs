@@ -5,7 +5,7 @@ using UnityEngine.AI;
 public class EnemyTower : ALife
 {
     public Transform brokenParts;
-    private NPCController npcController;
+    private NPCController nPCController;
     [SerializeField] private ParticleSystem fallParticle;
     private NavMeshObstacle navMeshObstacle;
 

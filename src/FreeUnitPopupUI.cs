@@ -81,7 +81,7 @@ public class FreeUnitPopupUI : IPopup
     {
     }
 
-    private void RemoveSoldier(NPCController npc, int index)
+    private void RemoveSoldier(NPCController nPC, int index)
     {
     }
 

@@ -145,7 +145,7 @@ public class Canon : MonoBehaviour
 	{
 		foreach (Collider collider in Physics.OverlapSphere(this.dirTarget.transform.position, this.damageRadius))
 		{
-			if (!(collider.tag != this.attackTag) && !(collider.gameObject.layer != LayerMask.NameToLayer(this.attackLayer)))
+			if (collider.tag == this.attackTag && collider.gameObject.layer == LayerMask.NameToLayer(this.attackLayer))
 			{
 				float maxHealth = collider.GetComponent<BaseController>().GetData().ep.GetFloat(AttributeType.MaxHealth);
 				// The distance is measured from the blast point. Past damageRadius the value goes

@@ -76,9 +76,9 @@ public partial class PPController : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this increments the player death counter.
+    /// Increments the player death counter, as RemoveNPC does the NPC one.
     /// </summary>
-    public static void RemoveEnemy()
+    public static void RemovePlayer()
     {
         PlayerPrefs.SetInt(PPKeys.PlayerDiedCount.ToString(), PlayerPrefs.GetInt(PPKeys.PlayerDiedCount.ToString(), 0) + 1);
     }

@@ -235,7 +235,7 @@ public partial class PlayerController : MonoBehaviour
         else if (!disabled)
         {
             LockPlayerHealth();
-            PPController.RemoveEnemy();
+            PPController.RemovePlayer();
 
             // Random.Range(6, 8) is re-evaluated on each loop check and its integer upper bound is
             // exclusive. Rocks spawn at the player and fly out within a radius of 4.

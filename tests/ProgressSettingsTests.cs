@@ -64,7 +64,7 @@ public class ProgressSettingsTests : EngineTest
 		Assert.Equal(new[] { NPCType.Archer, NPCType.Archer, NPCType.Archer }, updates);
 		EventsController.OnBarrackUpdateEvent -= onUpdate;
 
-		PPController.RemoveEnemy();
+		PPController.RemovePlayer();
 		PPController.RemoveNPC();
 		PPController.RemoveNPC();
 		PPController.SetBaseCompleteCount(3);
